@@ -1,0 +1,12 @@
+namespace BankKits
+{
+	/// <summary>
+	/// VIPKit is 0, GoldKit 1 and VehicleKit 2, by declaration order.
+	/// </summary>
+	public enum NewbieKits
+	{
+		VIPKit,
+		GoldKit,
+		VehicleKit
+	}
+}

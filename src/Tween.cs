@@ -1,0 +1,10 @@
+public interface Tween
+{
+	void Play ();
+
+	void Stop ();
+
+	void OnInit();
+
+	void OnSetToInitialState();
+}
