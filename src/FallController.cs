@@ -2,6 +2,7 @@ using System;
 using Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.Sounds;
 using UniRx;
 using UnityEngine;
+using SpecialCoeffForSoundsType = Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.Sounds.SpecialCoeffForSoundsType;
 using Random = System.Random;
 
 /// <summary>

@@ -7,6 +7,7 @@ using Battle.VehicleControllers.VehiclesComponents;
 using ExitGames.Client.Photon;
 using global::ClipMaker;
 using UnityEngine;
+using SpecialCoeffForSoundsType = Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.Sounds.SpecialCoeffForSoundsType;
 using Object = UnityEngine.Object;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 using Avatars.PlayerRobot;
