@@ -219,6 +219,8 @@ namespace UnityEngine
         {
             frameCount++;
             Time.time += deltaTime;
+            var nextFrame = _nextFrame;
+            _nextFrame = new List<Action>();
             RunStarts();
             Time.deltaTime = Time.fixedDeltaTime;
             for (float step = 0f; step < deltaTime - 1E-6f; step += Time.fixedDeltaTime)
@@ -230,8 +232,6 @@ namespace UnityEngine
             SendToAll("Update");
             ResumeCoroutines(false);
             RunInvokes();
-            var nextFrame = _nextFrame;
-            _nextFrame = new List<Action>();
             nextFrame.ForEach(a => a());
             Context.Run();
             SendToAll("LateUpdate");
