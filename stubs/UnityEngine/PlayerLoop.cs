@@ -24,6 +24,9 @@ namespace UnityEngine
 
         internal static readonly EngineSynchronizationContext Context = new EngineSynchronizationContext();
         internal static int frameCount;
+
+        /// <summary>The physics step, run after each FixedUpdate pass (bodies move, collisions are found).</summary>
+        internal static event Action PhysicsStep;
         /// <summary>Set while the host adds a component whose fields it fills before Awake.</summary>
         internal static bool holdWake;
 
@@ -226,6 +229,7 @@ namespace UnityEngine
             for (float step = 0f; step < deltaTime - 1E-6f; step += Time.fixedDeltaTime)
             {
                 SendToAll("FixedUpdate");
+                PhysicsStep?.Invoke();
             }
             Time.deltaTime = deltaTime;
             RunStarts();
