@@ -1,24 +1,10 @@
 using System.Collections;
 using System.Threading.Tasks;
-using Controllers;
 using UnityEngine;
-using DG.Tweening;
-using Events;
-using Events.EventInfo;
-using Modules.PhotonPart.PhotonControllers.RoomControllers;
-using Disconnect;
-using Modules.PhotonPart.PhotonControllers.RoomControllers;
-using Modules.PhotonPart.PhotonControllers.SubModules;
-using Photon.Pun;
-using Photon.Pun.UtilityScripts;
 using System.Linq;
-using Data;
 using Engine.PropertyDrawer;
 using ExitGames.Client.Photon;
-using Zenject;
 using Debug = UnityEngine.Debug;
-using Sirenix.Utilities;
-using Battle.VehicleControllers.CommonControllers;
 
 
 using Battle.VehicleControllers;

@@ -96,7 +96,7 @@ namespace UnityEngine
 
         private static GameObject CreateTree(GameObject source, Dictionary<object, object> map, List<(Component, Component)> created)
         {
-            var go = new GameObject(source.name) { layer = source.layer, isAsset = true };
+            var go = new GameObject(source.name) { layer = source.layer, tag = source.tag, isAsset = true };
             go.SetActive(source.activeSelf);
             map[source] = go;
             map[source.transform] = go.transform;

@@ -14,6 +14,8 @@ namespace UnityEngine
             _gameObject = owner;
         }
 
+        public bool CompareTag(string tag) => _gameObject.tag == tag;
+
         public T GetComponent<T>() => _gameObject.GetComponent<T>();
 
         public T[] GetComponents<T>() => _gameObject.GetComponents<T>();

@@ -33,6 +33,8 @@ namespace UnityEngine
 
         public int layer { get; set; }
 
+        public string tag { get; set; } = "Untagged";
+
         public bool activeSelf => _activeSelf;
 
         public bool activeInHierarchy => _activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);

@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Object (Unity engine): names, Instantiate of hierarchies, Destroy at the
 // end of the frame, and Unity's "== null" once an object is destroyed.
 using System;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -53,6 +54,16 @@ namespace UnityEngine
         {
             PlayerLoop.QueueDestroy(obj);
         }
+
+        /// <summary>Destroys the object t seconds of game time from now.</summary>
+        public static void Destroy(Object obj, float t)
+        {
+            PlayerLoop.QueueDestroy(obj, t);
+        }
+
+        /// <summary>The live objects of that type in the scene.</summary>
+        public static T[] FindObjectsOfType<T>() where T : Component =>
+            PlayerLoop.SceneObjects().SelectMany(go => go.GetComponents<T>()).ToArray();
 
         public static void DestroyImmediate(Object obj)
         {

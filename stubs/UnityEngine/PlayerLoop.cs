@@ -20,6 +20,7 @@ namespace UnityEngine
         private static readonly List<Coroutine> _coroutines = new List<Coroutine>();
         private static readonly List<InvokeCall> _invokes = new List<InvokeCall>();
         private static readonly List<Object> _toDestroy = new List<Object>();
+        private static readonly List<(Object, float)> _delayedDestroys = new List<(Object, float)>();
         private static List<Action> _nextFrame = new List<Action>();
 
         internal static readonly EngineSynchronizationContext Context = new EngineSynchronizationContext();
@@ -56,6 +57,7 @@ namespace UnityEngine
             _coroutines.Clear();
             _invokes.Clear();
             _toDestroy.Clear();
+            _delayedDestroys.Clear();
             _nextFrame.Clear();
             Context.Clear();
             frameCount = 0;
@@ -240,6 +242,11 @@ namespace UnityEngine
             Context.Run();
             SendToAll("LateUpdate");
             ResumeCoroutines(true);
+            foreach (var due in _delayedDestroys.Where(d => Time.time >= d.Item2 - 1E-5f).ToList())
+            {
+                _delayedDestroys.Remove(due);
+                QueueDestroy(due.Item1);
+            }
             foreach (var obj in _toDestroy.ToList())
             {
                 DestroyNow(obj);
@@ -349,6 +356,11 @@ namespace UnityEngine
         #endregion
 
         #region Destroy
+        internal static void QueueDestroy(Object obj, float delay)
+        {
+            _delayedDestroys.Add((obj, Time.time + delay));
+        }
+
         internal static void QueueDestroy(Object obj)
         {
             if (!ReferenceEquals(obj, null) && !_toDestroy.Contains(obj))
@@ -365,12 +377,15 @@ namespace UnityEngine
             }
             if (obj is GameObject go)
             {
-                foreach (var g in go.Hierarchy().Reverse().ToList())
+                // Every OnDestroy runs while the whole hierarchy can still be reached, as in Unity.
+                var hierarchy = go.Hierarchy().Reverse().ToList();
+                foreach (var g in hierarchy)
                 {
-                    foreach (var c in g.components.ToList())
-                    {
-                        DestroyComponent(c);
-                    }
+                    g.components.ToList().ForEach(SendDestroyMessages);
+                }
+                foreach (var g in hierarchy)
+                {
+                    g.components.ForEach(c => c.destroyed = true);
                     g.destroyed = true;
                     _objects.Remove(g);
                 }
@@ -393,7 +408,13 @@ namespace UnityEngine
 
         private static void DestroyComponent(Component c)
         {
-            if (c is MonoBehaviour b)
+            SendDestroyMessages(c);
+            c.destroyed = true;
+        }
+
+        private static void SendDestroyMessages(Component c)
+        {
+            if (c is MonoBehaviour b && !b.destroyed)
             {
                 Disable(b);
                 if (b.awoken)
@@ -403,7 +424,6 @@ namespace UnityEngine
                 StopCoroutines(b);
                 _behaviours.Remove(b);
             }
-            c.destroyed = true;
         }
         #endregion
     }

@@ -2,7 +2,8 @@
 // the build as JSON. A ScriptableObject's file is {"type": name, "fields": {...}}; a prefab's is
 // {"name", "components": [{"type", "fields"}], "children": [...]}. A field that holds an asset names
 // its path; a field that holds a part of the same prefab names it as "#path/in/prefab" ("#" alone is
-// the root) and, for a component, "#path:Type". Each asset is loaded once, as in Unity.
+// the root) and, for a component, "#path:Type"; an AudioClip field names a blank placeholder clip. An
+// object may give its "layer" (number or name) and "tag". Each asset is loaded once, as in Unity.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -77,6 +78,14 @@ namespace UnityEngine
             {
                 go.name = name.GetString();
             }
+            if (json.TryGetProperty("layer", out JsonElement layer))
+            {
+                go.layer = layer.ValueKind == JsonValueKind.String ? LayerMask.NameToLayer(layer.GetString()) : layer.GetInt32();
+            }
+            if (json.TryGetProperty("tag", out JsonElement tag))
+            {
+                go.tag = tag.GetString();
+            }
             if (json.TryGetProperty("active", out JsonElement active))
             {
                 go.SetActive(active.GetBoolean());
@@ -138,7 +147,7 @@ namespace UnityEngine
             {
                 return type == typeof(bool) ? value.GetBoolean() : System.Convert.ChangeType(value.GetDouble(), type);
             }
-            if (typeof(Object).IsAssignableFrom(type))
+            if (typeof(Object).IsAssignableFrom(type) && value.ValueKind == JsonValueKind.String)
             {
                 return Reference(value.GetString(), type, prefabRoot);
             }
@@ -167,13 +176,21 @@ namespace UnityEngine
                 items.ForEach(item => list.Add(item));
                 return list;
             }
-            // A serializable class or struct (Vector3, Color...): its fields by name.
+            // A serializable class or struct (Vector3, Color...), or an asset kept inside this one
+            // (a Mesh): its fields, or else properties, by name.
             object result = Activator.CreateInstance(type, true);
             foreach (JsonProperty property in value.EnumerateObject())
             {
-                var field = type.GetField(property.Name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
-                                                         | System.Reflection.BindingFlags.NonPublic);
-                field.SetValue(result, Convert(property.Value, field.FieldType, prefabRoot));
+                const System.Reflection.BindingFlags members = System.Reflection.BindingFlags.Instance
+                    | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+                var field = type.GetField(property.Name, members);
+                if (field != null)
+                {
+                    field.SetValue(result, Convert(property.Value, field.FieldType, prefabRoot));
+                    continue;
+                }
+                var setter = type.GetProperty(property.Name, members);
+                setter.SetValue(result, Convert(property.Value, setter.PropertyType, prefabRoot));
             }
             return result;
         }
@@ -182,7 +199,8 @@ namespace UnityEngine
         {
             if (!path.StartsWith("#"))
             {
-                Object asset = Load(path);
+                // Sound has no file here: a clip is a blank placeholder of that name.
+                Object asset = type == typeof(AudioClip) ? AudioClip.Create(path, 44100, 1, 44100, false) : Load(path);
                 return asset is GameObject go && typeof(Component).IsAssignableFrom(type) ? go.GetComponent(type) : asset;
             }
             string[] parts = path.Substring(1).Split(':');

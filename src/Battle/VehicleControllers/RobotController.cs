@@ -10,20 +10,11 @@ using UnityEngine;
 using SpecialCoeffForSoundsType = Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.Sounds.SpecialCoeffForSoundsType;
 using Object = UnityEngine.Object;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
-using Avatars.PlayerRobot;
-using Avatars.SetAvatar;
 using Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts;
-using Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.Aiming;
-using Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.RooMMotionControllerInterface;
 using Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.WWR_move;
-using Assets.AS.MyScripts.Sounds;
 using Assets.Scripts;
 using Assets.Scripts.Battle.VehicleControllers.VehiclesComponents;
-using AS.Vehicles.Control.Components;
-using Core;
-using MikeSchweitzer.Tools;
 using Photon;
-using Fenrodex.Bus;
 
 namespace Battle.VehicleControllers
 {

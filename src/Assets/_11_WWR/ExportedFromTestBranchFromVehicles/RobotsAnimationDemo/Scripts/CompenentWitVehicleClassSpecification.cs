@@ -16,7 +16,7 @@ namespace Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.
 		/// </summary>
 		private void OnValidate()
 		{
-			if (_class == VehicleClass.Unknown)
+			if (_class == VehicleClass.None)
 			{
 				var vehicleComponent = GetComponent<VehicleController>() ?? GetComponentInParent<VehicleController>();
 				if (vehicleComponent == null)

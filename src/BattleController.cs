@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The battle's registry: every vehicle by player id, this client's own vehicle, and the layer
+/// masks shared by the battle code.
+/// </summary>
+public class BattleController : MonoBehaviour
+{
+    public static Dictionary<int, VehicleController> allVehicles = new Dictionary<int, VehicleController>();
+
+    public static VehicleController MyVehicle;
+
+    public static int MyPlayerId;
+
+    public static int TerrainLayerMask => 1 << LayerMask.NameToLayer("Terrain");
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// Shell kinds of the vehicles' weapons.
+/// </summary>
+public class GunShellInfo
+{
+    public enum ShellType
+    {
+        None,
+        Radius,
+        Drone
+    }
+}

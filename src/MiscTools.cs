@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public static class MiscTools
+{
+    public static bool CheckIfLayerInMask(int mask, int layer)
+    {
+        return (mask & (1 << layer)) != 0;
+    }
+}
+
+public static class ArrayExtensions
+{
+    /// <summary>A random item of the array.</summary>
+    public static T GetRandomItem<T>(this T[] items)
+    {
+        return items[Random.Range(0, items.Length)];
+    }
+}

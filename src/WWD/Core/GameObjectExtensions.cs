@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace WWD.Core
+{
+    public static class GameObjectExtensions
+    {
+        public static bool GetActive(this GameObject gameObject)
+        {
+            return gameObject.activeSelf;
+        }
+    }
+}
