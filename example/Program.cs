@@ -3,6 +3,10 @@
 // game's scripts did. Usage: dotnet run --project example -- <scene>
 using System;
 using System.Collections.Generic;
+using _11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo;
+using _11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.VisualEffects.HolidayEffects;
+using Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.EffectsController;
+using Battle.VehicleControllers;
 using UnityEngine;
 
 public static class Program
@@ -10,7 +14,11 @@ public static class Program
     private static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>
     {
         ["follow"] = Follow,
+        ["battle"] = Battle,
     };
+
+    /// <summary>The project's own layers, as its settings name them.</summary>
+    public const int TerrainLayer = 9;
 
     public static int Main(string[] args)
     {
@@ -50,6 +58,107 @@ public static class Program
             target.transform.position += step;
             EngineHost.Frame();
             Console.WriteLine($"frame {frame,2}: target {target.transform.position}  camera point {cameraPoint.transform.position}  weather point {weatherPoint.transform.position}");
+        }
+    }
+
+    /// <summary>
+    /// The battle scene's fixed parts: ground, camera, network rate, holiday decorations and the
+    /// weather point that follows the player's vehicle.
+    /// </summary>
+    public static (GameObject weather, GameObject decorations) BuildBattleScene()
+    {
+        LayerMask.Define("Terrain", TerrainLayer);
+        var ground = new GameObject("Ground") { layer = TerrainLayer };
+        var groundCollider = ground.AddComponent<BoxCollider>();
+        groundCollider.size = new Vector3(200f, 1f, 200f);
+        groundCollider.center = new Vector3(0f, -0.5f, 0f);
+
+        new GameObject("BattleCamera").AddComponent<BattleCamera>();
+
+        var settings = new GameObject("SceneSettings");
+        EngineHost.AddComponent<PhotonNetworkRateController>(settings, ("_needRate", 30));
+        var decorations = new GameObject("NewYearDecorations");
+        decorations.transform.SetParent(settings.transform);
+        EngineHost.AddComponent<NewYearEffects>(settings, ("_objectsContainer", decorations));
+
+        var weather = new GameObject("WeatherPoint");
+        weather.transform.position = new Vector3(0f, 30f, 0f);
+        var rain = new GameObject("Rain").AddComponent<ParticleSystem>();
+        rain.transform.SetParent(weather.transform, false);
+        EngineHost.AddComponent<SynchronisePosition>(weather, ("_synchronisationType", "ForCustomSyncCallsOnly"), ("_yAxisSynchronisation", false));
+        EngineHost.AddComponent<PointForWeatherEffectsController>(weather, ("_effectsForPlay", new[] { rain }));
+        return (weather, decorations);
+    }
+
+    /// <summary>Spawns a robot through Photon, as the battle does for a player or a bot.</summary>
+    public static RobotController SpawnRobot(int playerId, Vector3 position, Quaternion rotation)
+    {
+        var data = new VehicleInstantiationData { Data = new VehicleData { playerId = playerId, spineRotationPercentagesSpeed = 50f } };
+        return PhotonNetwork.Instantiate("Robot", position, rotation, 0, new object[] { data }).GetComponent<RobotController>();
+    }
+
+    /// <summary>
+    /// A player's robot drops onto the ground, walks, turns, aims the camera, and is killed.
+    /// </summary>
+    private static void Battle()
+    {
+        var (weather, decorations) = BuildBattleScene();
+        foreach (var id in new[] { EventId.TankJoinedBattle, EventId.MainTankAppeared, EventId.TankHealthChanged, EventId.TankKilled })
+        {
+            Dispatcher.Subscribe(id, (eventId, info) => Console.WriteLine($"  event {eventId} {Describe(info)}"));
+        }
+        Console.WriteLine($"network send rate {PhotonNetwork.sendRate}, new-year decorations shown: {decorations.activeSelf}");
+
+        var robot = SpawnRobot(1, new Vector3(0f, 6f, 0f), Quaternion.identity);
+        var animator = robot.GetComponentInChildren<Animator>();
+        var legs = robot.transform.Find("Visual/Legs");
+        var spine = robot.transform.Find("Visual/Legs/Spine");
+        Action<string> print = phase => Console.WriteLine(
+            $"{phase,-8} t={Time.time:F2} pos {robot.transform.position} legs yaw {legs.eulerAngles.y:F1} spine {spine.eulerAngles} " +
+            $"Walk {animator.GetInteger("Walk")} WalkSpeed {animator.GetFloat("WalkSpeed"):F2} Fall {animator.GetBool("Fall")} " +
+            $"JetPackEnd {animator.GetBool("JetPackEnd")} Death {animator.GetBool("Death")} camera {BattleCamera.Instance.transform.position} " +
+            $"weather {weather.transform.position} sounds [{string.Join(", ", Array.ConvertAll(UnityEngine.Object.FindObjectsOfType<AudioSource>(), a => a.clip.name))}]");
+
+        Run(40, "drop", print);
+        Input.SetAxis("Vertical", 1f);
+        Run(20, "forward", print);
+        Input.SetAxis("Vertical", 0f);
+        Input.SetAxis("Horizontal", 1f);
+        Run(30, "right", print);
+        Input.SetAxis("Horizontal", 0f);
+        Input.SetAxis("Mouse X", 0.05f);
+        Run(20, "aim", print);
+        Input.SetAxis("Mouse X", 0f);
+
+        Console.WriteLine("an enemy's shell deals deadly damage");
+        Dispatcher.Send(EventId.TankTakesDamage, new EventInfo_U(1, 1000, 2, 0, 1, Vector3.zero), Dispatcher.EventTargetType.ToAll);
+        Run(100, "dying", print);
+
+        Console.WriteLine("the robot respawns elsewhere; the weather point follows it");
+        robot.photonView.RPC("Respawn", PhotonTargets.All, new Vector3(10f, 0f, 5f), Quaternion.identity, true);
+        Run(10, "respawn", print);
+    }
+
+    private static void Run(int frames, string phase, Action<string> print)
+    {
+        for (int i = 1; i <= frames; i++)
+        {
+            EngineHost.Frame();
+            if (i % 10 == 0)
+            {
+                print(phase);
+            }
+        }
+    }
+
+    private static string Describe(EventInfo info)
+    {
+        switch (info)
+        {
+            case EventInfo_I i: return $"({i.int1})";
+            case EventInfo_II ii: return $"({ii.int1}, {ii.int2})";
+            case EventInfo_III iii: return $"({iii.int1}, {iii.int2}, {iii.int3})";
+            default: return info.GetType().Name;
         }
     }
 }

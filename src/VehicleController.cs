@@ -74,8 +74,6 @@ public abstract class VehicleController : Photon.MonoBehaviour
 
     private UsualWeaponTypes _rightWeaponType;
     private UsualWeaponTypes _leftWeaponType;
-    private int _lastAttackerId;
-    private GunShellInfo.ShellType _lastShellType;
     #endregion
 
     #region Accessors
@@ -140,6 +138,11 @@ public abstract class VehicleController : Photon.MonoBehaviour
     protected virtual float TurretAxisControl => IsMain ? Input.GetAxis("Mouse X") : 0f;
 
     protected virtual bool FireButtonPressed => IsMain && Input.GetButton("Fire1");
+
+    /// <summary>Who dealt the deadly damage, and with what.</summary>
+    protected int LastAttackerId { get; private set; }
+
+    protected GunShellInfo.ShellType LastShellType { get; private set; }
 
     public VehicleController Target => aimingController?.Target;
 
@@ -318,8 +321,8 @@ public abstract class VehicleController : Photon.MonoBehaviour
         }
         if (Armor == 0)
         {
-            _lastAttackerId = (int)info[2];
-            _lastShellType = (GunShellInfo.ShellType)(int)info[3];
+            LastAttackerId = (int)info[2];
+            LastShellType = (GunShellInfo.ShellType)(int)info[3];
             VehicleTakeDeadlyDamage();
         }
     }
@@ -340,7 +343,7 @@ public abstract class VehicleController : Photon.MonoBehaviour
     protected virtual void VehicleTakeDeadlyDamage()
     {
         isAvailable = false;
-        CallDeathEvent(_lastAttackerId, _lastShellType);
+        CallDeathEvent(LastAttackerId, LastShellType);
     }
 
     protected void CallDeathEvent(int attackerId, GunShellInfo.ShellType shellType)

@@ -802,12 +802,16 @@ namespace Battle.VehicleControllers
 
         protected override void VehicleTakeDeadlyDamage()
         {
-            base.VehicleTakeDeadlyDamage();
+            // The death event waits for the death animation, so the base's immediate one is not sent.
+            isAvailable = false;
             rb.useGravity = false;
             foreach (var boundCollider in BoundColliders)
             {
                 boundCollider.enabled = false;
             }
+            RobotVisualController.Death();
+            PlayPreDeathSound();
+            StartCoroutine(CallDeathEventWithDelay(LastAttackerId, LastShellType, DEAFAULT_DEATH_ANIMATION_TIME));
         }
 
         private IEnumerator CallDeathEventWithDelay(int attackerId, GunShellInfo.ShellType shellType, float delayTime)
