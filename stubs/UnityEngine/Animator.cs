@@ -17,16 +17,10 @@ namespace UnityEngine
             public bool boolValue;
         }
 
-        // Unity's serialized name, which a prefab's file sets.
-        private bool m_ApplyRootMotion;
         // A list, so that Instantiate gives the clone its own copy.
         private List<Parameter> _parameters = new List<Parameter>();
 
-        public bool applyRootMotion
-        {
-            get => m_ApplyRootMotion;
-            set => m_ApplyRootMotion = value;
-        }
+        public bool applyRootMotion { get; set; }
 
         /// <summary>Host read-back: the state last started by Play, or null.</summary>
         public string PlayedState { get; private set; }

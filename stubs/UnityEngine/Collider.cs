@@ -1,27 +1,14 @@
 // Stand-in for UnityEngine.Collider, SphereCollider, BoxCollider, CapsuleCollider and Collision (Unity
 // engine): simple shapes placed in world space by their transform (position, rotation, lossy scale, as
-// Unity scales them), which the physics queries and the rigidbody step test with real geometry. Their
-// settings are kept in fields of Unity's serialized names (m_Radius, m_Center...), which a prefab's file sets.
+// Unity scales them), which the physics queries and the rigidbody step test with real geometry.
 namespace UnityEngine
 {
     public abstract class Collider : Component
     {
-        // Unity's serialized names, which a prefab's file sets.
-        private bool m_Enabled = true;
-        private bool m_IsTrigger;
-
-        public bool enabled
-        {
-            get => m_Enabled;
-            set => m_Enabled = value;
-        }
+        public bool enabled { get; set; } = true;
 
         /// <summary>Queries still find a trigger, as Unity's do by default; rigidbodies pass through it.</summary>
-        public bool isTrigger
-        {
-            get => m_IsTrigger;
-            set => m_IsTrigger = value;
-        }
+        public bool isTrigger { get; set; }
 
         /// <summary>The rigidbody this collider moves with: the nearest one on its object or above it.</summary>
         internal Rigidbody attachedRigidbody => gameObject.GetComponentInParent<Rigidbody>();
@@ -45,20 +32,9 @@ namespace UnityEngine
 
     public class SphereCollider : Collider
     {
-        private Vector3 m_Center;
-        private float m_Radius = 0.5f;
+        public Vector3 center { get; set; }
 
-        public Vector3 center
-        {
-            get => m_Center;
-            set => m_Center = value;
-        }
-
-        public float radius
-        {
-            get => m_Radius;
-            set => m_Radius = value;
-        }
+        public float radius { get; set; } = 0.5f;
 
         internal Vector3 WorldCenter => transform.TransformPoint(center);
 
@@ -74,20 +50,9 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        private Vector3 m_Center;
-        private Vector3 m_Size = Vector3.one;
+        public Vector3 center { get; set; }
 
-        public Vector3 center
-        {
-            get => m_Center;
-            set => m_Center = value;
-        }
-
-        public Vector3 size
-        {
-            get => m_Size;
-            set => m_Size = value;
-        }
+        public Vector3 size { get; set; } = Vector3.one;
 
         private Vector3 HalfExtents
         {
@@ -195,35 +160,14 @@ namespace UnityEngine
 
     public class CapsuleCollider : Collider
     {
-        private Vector3 m_Center;
-        private float m_Radius = 0.5f;
-        private float m_Height = 2f;
-        private int m_Direction = 1;
+        public Vector3 center { get; set; }
 
-        public Vector3 center
-        {
-            get => m_Center;
-            set => m_Center = value;
-        }
+        public float radius { get; set; } = 0.5f;
 
-        public float radius
-        {
-            get => m_Radius;
-            set => m_Radius = value;
-        }
-
-        public float height
-        {
-            get => m_Height;
-            set => m_Height = value;
-        }
+        public float height { get; set; } = 2f;
 
         /// <summary>The axis of the capsule: 0 X, 1 Y, 2 Z.</summary>
-        public int direction
-        {
-            get => m_Direction;
-            set => m_Direction = value;
-        }
+        public int direction { get; set; } = 1;
 
         /// <summary>The world segment between the centres of the two end spheres, and their radius.</summary>
         internal void WorldSegment(out Vector3 p0, out Vector3 p1, out float worldRadius)

@@ -117,15 +117,16 @@ namespace UnityEngine
         {
             foreach (JsonProperty property in fields.EnumerateObject())
             {
-                if (target is Transform t && property.Name.StartsWith("local"))
+                // A serialized field, or else a property (an engine component's, such as a
+                // transform's localPosition or a collider's radius).
+                var field = Cloner.SerializedFields(target.GetType()).FirstOrDefault(f => f.Name == property.Name);
+                if (field != null)
                 {
-                    // A transform's place is set through its properties.
-                    typeof(Transform).GetProperty(property.Name).SetValue(t,
-                        Convert(property.Value, typeof(Transform).GetProperty(property.Name).PropertyType, prefabRoot));
+                    field.SetValue(target, Convert(property.Value, field.FieldType, prefabRoot));
                     continue;
                 }
-                var field = Cloner.SerializedFields(target.GetType()).First(f => f.Name == property.Name);
-                field.SetValue(target, Convert(property.Value, field.FieldType, prefabRoot));
+                var setter = target.GetType().GetProperty(property.Name);
+                setter.SetValue(target, Convert(property.Value, setter.PropertyType, prefabRoot));
             }
         }
 

@@ -16,25 +16,14 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        // Unity's serialized names, which a prefab's file sets.
-        private bool m_UseGravity = true;
-        private RigidbodyInterpolation m_Interpolate;
         private Vector3 _force;
 
         public Vector3 velocity { get; set; }
 
-        public bool useGravity
-        {
-            get => m_UseGravity;
-            set => m_UseGravity = value;
-        }
+        public bool useGravity { get; set; } = true;
 
         /// <summary>Only kept: the stand-in draws nothing between steps.</summary>
-        public RigidbodyInterpolation interpolation
-        {
-            get => m_Interpolate;
-            set => m_Interpolate = value;
-        }
+        public RigidbodyInterpolation interpolation { get; set; }
 
         /// <summary>A force (Unity's ForceMode.Force, on the default mass of 1), applied at the next physics step.</summary>
         public void AddForce(Vector3 force)
