@@ -5,9 +5,6 @@ using System.Threading.Tasks;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Consumables.BattleItems.BattleTurret.Movers;
-using Dispatcher = App.Common.Receivers.Dispatcher;
-using EventId = App.Common.Receivers.EventId;
-using EventInfo_I = App.Common.Receivers.EventInfo_I;
 using RootForObjectGroups = Common.RootForObjectGroups.RootForObjectGroups;
 using ObjectGroupType = Common.RootForObjectGroups.ObjectGroupType;
 
