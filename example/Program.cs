@@ -19,6 +19,7 @@ public static class Program
 
     /// <summary>The project's own layers, as its settings name them.</summary>
     public const int TerrainLayer = 9;
+    public const int VehicleLayer = 10;
 
     public static int Main(string[] args)
     {
@@ -68,12 +69,18 @@ public static class Program
     public static (GameObject weather, GameObject decorations) BuildBattleScene()
     {
         LayerMask.Define("Terrain", TerrainLayer);
+        LayerMask.Define("Vehicle", VehicleLayer);
         var ground = new GameObject("Ground") { layer = TerrainLayer };
         var groundCollider = ground.AddComponent<BoxCollider>();
         groundCollider.size = new Vector3(200f, 1f, 200f);
         groundCollider.center = new Vector3(0f, -0.5f, 0f);
 
         new GameObject("BattleCamera").AddComponent<BattleCamera>();
+        var gui = new GameObject("BattleGUI");
+        var fireButton = new GameObject("FireButton");
+        fireButton.transform.SetParent(gui.transform);
+        fireButton.AddComponent<FireButton>();
+        gui.AddComponent<BattleGUI>();
 
         var settings = new GameObject("SceneSettings");
         EngineHost.AddComponent<PhotonNetworkRateController>(settings, ("_needRate", 30));
@@ -90,11 +97,21 @@ public static class Program
         return (weather, decorations);
     }
 
-    /// <summary>Spawns a robot through Photon, as the battle does for a player or a bot.</summary>
-    public static RobotController SpawnRobot(int playerId, Vector3 position, Quaternion rotation)
+    /// <summary>Spawns this player's robot through Photon.</summary>
+    public static RobotController SpawnRobot(int playerId, Vector3 position, Quaternion rotation, int team = 0)
     {
-        var data = new VehicleInstantiationData { Data = new VehicleData { playerId = playerId, spineRotationPercentagesSpeed = 50f } };
-        return PhotonNetwork.Instantiate("Robot", position, rotation, 0, new object[] { data }).GetComponent<RobotController>();
+        return PhotonNetwork.Instantiate("Robot", position, rotation, 0, RobotData(playerId, team)).GetComponent<RobotController>();
+    }
+
+    /// <summary>Another player's robot, as it arrives from the room.</summary>
+    public static RobotController SpawnRemoteRobot(int playerId, Vector3 position, Quaternion rotation, int team = 0)
+    {
+        return PhotonHost.InstantiateRemote("Robot", position, rotation, playerId, RobotData(playerId, team)).GetComponent<RobotController>();
+    }
+
+    private static object[] RobotData(int playerId, int team)
+    {
+        return new object[] { new VehicleInstantiationData { Data = new VehicleData { playerId = playerId, team = team, spineRotationPercentagesSpeed = 50f } } };
     }
 
     /// <summary>
@@ -103,7 +120,8 @@ public static class Program
     private static void Battle()
     {
         var (weather, decorations) = BuildBattleScene();
-        foreach (var id in new[] { EventId.TankJoinedBattle, EventId.MainTankAppeared, EventId.TankHealthChanged, EventId.TankKilled })
+        foreach (var id in new[] { EventId.TankJoinedBattle, EventId.MainTankAppeared, EventId.TankHealthChanged, EventId.TankKilled,
+                     EventId.TargetAimed, EventId.AoeAverageDamagePerHit, EventId.TankShotMissed })
         {
             Dispatcher.Subscribe(id, (eventId, info) => Console.WriteLine($"  event {eventId} {Describe(info)}"));
         }
@@ -117,7 +135,7 @@ public static class Program
             $"{phase,-8} t={Time.time:F2} pos {robot.transform.position} legs yaw {legs.eulerAngles.y:F1} spine {spine.eulerAngles} " +
             $"Walk {animator.GetInteger("Walk")} WalkSpeed {animator.GetFloat("WalkSpeed"):F2} Fall {animator.GetBool("Fall")} " +
             $"JetPackEnd {animator.GetBool("JetPackEnd")} Death {animator.GetBool("Death")} camera {BattleCamera.Instance.transform.position} " +
-            $"weather {weather.transform.position} sounds [{string.Join(", ", Array.ConvertAll(UnityEngine.Object.FindObjectsOfType<AudioSource>(), a => a.clip.name))}]");
+            $"weather {weather.transform.position} sounds [{string.Join(", ", PlayingSounds())}]");
 
         Run(40, "drop", print);
         Input.SetAxis("Vertical", 1f);
@@ -130,6 +148,24 @@ public static class Program
         Run(20, "aim", print);
         Input.SetAxis("Mouse X", 0f);
 
+        Console.WriteLine("two enemies stand in front; the player fires: hands alternate, rockets and grenades fly");
+        var enemy = SpawnRemoteRobot(2, new Vector3(0f, 0f, 25f), Quaternion.Euler(0f, 180f, 0f));
+        var secondEnemy = SpawnRemoteRobot(3, new Vector3(2.5f, 0f, 26f), Quaternion.Euler(0f, 180f, 0f));
+        robot.CameraInModelLookDirection.rotation = Quaternion.identity;
+        EngineHost.Frames(10);
+        Input.SetButton("Fire1", true);
+        for (int i = 1; i <= 150; i++)
+        {
+            EngineHost.Frame();
+            if (i % 10 == 0)
+            {
+                var shells = Array.FindAll(UnityEngine.Object.FindObjectsOfType<Shell>(), shell => shell.gameObject.activeInHierarchy);
+                Console.WriteLine($"fire     t={Time.time:F2} shells flying [{string.Join(", ", Array.ConvertAll(shells, shell => $"{shell.shellName} {shell.transform.position}"))}] " +
+                                  $"enemy armor {enemy.Armor}, second enemy armor {secondEnemy.Armor}, sounds [{string.Join(", ", PlayingSounds())}]");
+            }
+        }
+        Input.SetButton("Fire1", false);
+
         Console.WriteLine("an enemy's shell deals deadly damage");
         Dispatcher.Send(EventId.TankTakesDamage, new EventInfo_U(1, 1000, 2, 0, 1, Vector3.zero), Dispatcher.EventTargetType.ToAll);
         Run(100, "dying", print);
@@ -137,6 +173,11 @@ public static class Program
         Console.WriteLine("the robot respawns elsewhere; the weather point follows it");
         robot.photonView.RPC("Respawn", PhotonTargets.All, new Vector3(10f, 0f, 5f), Quaternion.identity, true);
         Run(10, "respawn", print);
+    }
+
+    private static string[] PlayingSounds()
+    {
+        return Array.ConvertAll(UnityEngine.Object.FindObjectsOfType<AudioSource>(), a => a.clip.name);
     }
 
     private static void Run(int frames, string phase, Action<string> print)
@@ -158,6 +199,7 @@ public static class Program
             case EventInfo_I i: return $"({i.int1})";
             case EventInfo_II ii: return $"({ii.int1}, {ii.int2})";
             case EventInfo_III iii: return $"({iii.int1}, {iii.int2}, {iii.int3})";
+            case EventInfo_IIB iib: return $"({iib.int1}, {iib.int2}, {iib.bool1})";
             default: return info.GetType().Name;
         }
     }

@@ -14,4 +14,6 @@ public class BattleController : MonoBehaviour
     public static int MyPlayerId;
 
     public static int TerrainLayerMask => 1 << LayerMask.NameToLayer("Terrain");
+
+    public static int CommonVehicleMask => 1 << LayerMask.NameToLayer("Vehicle");
 }

@@ -4,13 +4,16 @@ using UnityEngine;
 /// <summary>
 /// A pooled shell. Once activated it flies each physics step by CalculateDeltaPosForCurrentFrame,
 /// checking the step for a hit; on a hit it damages its targets, plays its hit effect and goes back
-/// to the pool, as it does when it has flown its maximum distance.
+/// to the pool, as it does when it has flown its shooting distance.
 /// </summary>
 public class Shell : MonoBehaviour
 {
-    private const float MAX_FLIGHT_DISTANCE = 500f;
+    private const int DEFAULT_SHOOTING_DISTANCE = 500;
 
     public string shellName;
+
+    /// <summary>How far this flight may go before it counts as a miss.</summary>
+    public int ShootingDistance;
 
     [SerializeField] protected float speed = 60f;
     [SerializeField] protected GameObject hitVehicleEffect;
@@ -33,6 +36,7 @@ public class Shell : MonoBehaviour
         this.victimId = victimId;
         this.shellType = shellType;
         _flownDistance = 0f;
+        ShootingDistance = DEFAULT_SHOOTING_DISTANCE;
         gameObject.SetActive(true);
     }
 
@@ -52,7 +56,7 @@ public class Shell : MonoBehaviour
         RotateShell(null, deltaPos);
         transform.position += deltaPos;
         _flownDistance += deltaPos.magnitude;
-        if (_flownDistance > MAX_FLIGHT_DISTANCE)
+        if (_flownDistance > ShootingDistance)
         {
             Dispatcher.Send(EventId.TankShotMissed, new EventInfo_II(ownerId, (int)shellType));
             ShellPoolManager.ReturnShell(this);

@@ -199,6 +199,7 @@ public abstract class VehicleController : Photon.MonoBehaviour
     public virtual async Task OnPhotonInstantiate(PhotonMessageInfo info)
     {
         rb = GetComponent<Rigidbody>();
+        aimingController = new AimingController(this);
         data = instantiationData.Data;
         Armor = data.armor;
         weapons[DefaultShellType] = new VehicleWeapon(GetHeating(DefaultShellType), GetCooling(DefaultShellType), data.reloadTime);
@@ -223,8 +224,8 @@ public abstract class VehicleController : Photon.MonoBehaviour
     }
 
     /// <summary>
-    /// Each frame, once initialised: turret, components that are not MonoBehaviours, aiming, and
-    /// the owner's fire.
+    /// Each frame, once initialised: turret, components that are not MonoBehaviours, the owner's
+    /// aim and fire (another client's copy gets its aim with the fire event).
     /// </summary>
     protected virtual void Update()
     {
@@ -234,7 +235,10 @@ public abstract class VehicleController : Photon.MonoBehaviour
         }
         TurretRotation();
         UpdateForNoMonoBehaviourComponents();
-        aimingController?.Aiming();
+        if (IsMine)
+        {
+            aimingController.Aiming();
+        }
         foreach (var weapon in weapons.Values)
         {
             weapon.Cool(Time.deltaTime);

@@ -48,11 +48,13 @@ namespace UnityEngine
 
         internal static void Clear()
         {
-            foreach (var go in _objects.ToList())
+            // Assets (loaded prefabs) outlive the scene, as in Unity.
+            foreach (var go in _objects.Where(IsLive).ToList())
             {
+                go.components.ForEach(c => c.destroyed = true);
                 go.destroyed = true;
+                _objects.Remove(go);
             }
-            _objects.Clear();
             _behaviours.Clear();
             _coroutines.Clear();
             _invokes.Clear();

@@ -88,7 +88,7 @@ namespace Battle.Shells
 			haveTarget = (owner != null && owner.TargetAimed);
 			Vector3 posStart = transform.position;
 			// Without an aimed target the arc ends 100 units straight ahead.
-			Vector3 posEnd = (owner.TargetAimed ? owner.Target.transform.position : transform.position + transform.forward * DEFAULT_PLANED_DISTANCE_TO_TARGET);
+			Vector3 posEnd = (haveTarget ? owner.Target.transform.position : transform.position + transform.forward * DEFAULT_PLANED_DISTANCE_TO_TARGET);
 			// Horizontal only; flight progress and curve percent are both measured in XZ.
 			planedDistanceToTargetXZ = Vector3.Distance(new Vector3(posStart.x,0,posStart.z), new Vector3(posEnd.x, 0, posEnd.z));
 			// Reset because the same instance can be activated again.

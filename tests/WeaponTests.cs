@@ -1,0 +1,113 @@
+using System.Collections.Generic;
+using System.Linq;
+using Battle.VehicleControllers;
+using ExitGames.Client.Photon;
+using UnityEngine;
+using Xunit;
+
+public class WeaponTests
+{
+    private readonly RobotController _player;
+
+    public WeaponTests()
+    {
+        TestScene.Reset();
+        Program.BuildBattleScene();
+        _player = Program.SpawnRobot(1, Vector3.zero, Quaternion.identity);
+    }
+
+    private static Shell[] FlyingShells() =>
+        Object.FindObjectsOfType<Shell>().Where(shell => shell.gameObject.activeInHierarchy).ToArray();
+
+    private static Animator AnimatorOf(RobotController robot) => robot.GetComponentInChildren<Animator>();
+
+    [Fact]
+    public void HeldFireShootsAtTheAimedEnemyWithAlternatingHandsShellsFromThePoolAndShotSounds()
+    {
+        var enemy = Program.SpawnRemoteRobot(2, new Vector3(0f, 0f, 20f), Quaternion.Euler(0f, 180f, 0f));
+        EngineHost.Frames(2);
+        Assert.Equal(enemy, _player.Target);
+
+        Input.SetButton("Fire1", true);
+        EngineHost.Frame();
+        Assert.True(AnimatorOf(_player).GetBool("Fire_Big_R"));
+        Assert.False(AnimatorOf(_player).GetBool("Fire_Big_L"));
+        Assert.Equal(new[] { "Rocket" }, FlyingShells().Select(shell => shell.shellName));
+        Assert.Contains("rocket_shot", TestScene.Sounds());
+        Assert.True(BattleGUI.FireButtons[GunShellInfo.ShellType.None].ReloadProgress < 0.1f);
+
+        EngineHost.Frames(55);
+        Assert.True(AnimatorOf(_player).GetBool("Fire_Big_L"));
+        Assert.Contains("Grenade", FlyingShells().Select(shell => shell.shellName));
+        Assert.Contains("grenade_shot", TestScene.Sounds());
+    }
+
+    [Fact]
+    public void TheBurstEventMakesTheShootersCopyFireTheSameHandAtTheSameTarget()
+    {
+        var shooter = Program.SpawnRemoteRobot(2, new Vector3(0f, 0f, 20f), Quaternion.Euler(0f, 180f, 0f));
+
+        Dispatcher.Send(EventId.StartBurstFireWithPositionAndWeaponId,
+            new EventInfo_IIIV(2, 1, (int)WeaponHand.Right, new Vector3(0f, 1.8f, 0f)), Dispatcher.EventTargetType.ToAll);
+
+        Assert.True(AnimatorOf(shooter).GetBool("Fire_Big_R"));
+        Assert.False(AnimatorOf(_player).GetBool("Fire_Big_R"));
+        Assert.Equal(_player, shooter.Target);
+        var shell = Assert.Single(FlyingShells());
+        Vector3 aimed = _player.transform.TransformPoint(new Vector3(0f, 1.8f, 0f));
+        Assert.True(Vector3.Angle(shell.transform.forward, aimed - shell.transform.position) < 1f);
+
+        EngineHost.Frames(30);
+        Assert.Equal(90, _player.Armor);
+    }
+
+    [Fact]
+    public void TheShootRpcDamagesTheVictimAndUpdatesTheHealthPropertyOfItsOwner()
+    {
+        var shooter = Program.SpawnRemoteRobot(2, new Vector3(0f, 0f, 20f), Quaternion.Euler(0f, 180f, 0f));
+
+        shooter.photonView.RPC("Shoot", PhotonTargets.All, 1, new Vector3(0f, 1.5f, 0f), 25);
+
+        Assert.Equal(75, _player.Armor);
+        Assert.Equal(75, PhotonNetwork.player.CustomProperties["hl"]);
+        Assert.Contains("robot_blow", TestScene.Sounds());
+    }
+
+    [Fact]
+    public void ASplashShellArcsToItsTargetAndDamagesEveryEnemyInItsRadiusButNoFriend()
+    {
+        var target = Program.SpawnRemoteRobot(2, new Vector3(0f, 0f, 20f), Quaternion.Euler(0f, 180f, 0f));
+        var nearEnemy = Program.SpawnRemoteRobot(3, new Vector3(2.5f, 0f, 21f), Quaternion.identity);
+        var farEnemy = Program.SpawnRemoteRobot(4, new Vector3(12f, 0f, 20f), Quaternion.identity);
+        var friend = Program.SpawnRemoteRobot(5, new Vector3(-2.5f, 0f, 21f), Quaternion.identity, team: 1);
+        _player.data.team = 1;
+        var averages = new List<int>();
+        Dispatcher.Subscribe(EventId.AoeAverageDamagePerHit, (id, info) => averages.Add(((EventInfo_II)info).int2));
+        EngineHost.Frame();
+
+        _player.GetComponentInChildren<WeaponContainer>().GetLeftWeaponPrefab().Shot();
+        EngineHost.Frames(60);
+
+        Assert.Equal(new[] { 90, 90, 100, 100 }, new[] { target.Armor, nearEnemy.Armor, farEnemy.Armor, friend.Armor });
+        Assert.Equal(new[] { 10 }, averages);
+        Assert.Empty(FlyingShells());
+    }
+
+    [Fact]
+    public void AShellThatHitsNoVehicleSendsTheMissedShotEventAndThePoolReusesIt()
+    {
+        var missed = new List<int>();
+        Dispatcher.Subscribe(EventId.TankShotMissed, (id, info) => missed.Add(((EventInfo_II)info).int1));
+        _player.CameraInModelLookDirection.rotation = Quaternion.Euler(30f, 0f, 0f);
+        var rightWeapon = _player.GetComponentInChildren<WeaponContainer>().GetRightWeaponPrefab();
+
+        rightWeapon.Shot();
+        Shell first = Assert.Single(FlyingShells());
+        EngineHost.Frames(30);
+
+        Assert.Equal(new[] { 1 }, missed);
+        Assert.Empty(FlyingShells());
+        rightWeapon.Shot();
+        Assert.Same(first, Assert.Single(FlyingShells()));
+    }
+}
