@@ -40,6 +40,8 @@ public class WeaponTests
         Assert.True(AnimatorOf(_player).GetBool("Fire_Big_L"));
         Assert.Contains("Grenade", FlyingShells().Select(shell => shell.shellName));
         Assert.Contains("grenade_shot", TestScene.Sounds());
+        // The right weapon's streak ended: its after-smoke plays at its shot point.
+        Assert.NotNull(_player.WeaponInRightHandShotPoint.Find("Smoke(Clone)"));
     }
 
     [Fact]
