@@ -15,6 +15,7 @@ public static class Program
     {
         ["follow"] = Follow,
         ["battle"] = Battle,
+        ["tank"] = Tank,
     };
 
     /// <summary>The project's own layers, as its settings name them.</summary>
@@ -109,6 +110,20 @@ public static class Program
         return PhotonHost.InstantiateRemote("Robot", position, rotation, playerId, RobotData(playerId, team)).GetComponent<RobotController>();
     }
 
+    /// <summary>A bot robot, spawned by this client as the room's master.</summary>
+    public static RobotBotController SpawnBot(int playerId, Vector3 position, Quaternion rotation, int team = 0)
+    {
+        var data = new BotInstantiationData { Data = new VehicleData { playerId = playerId, team = team, spineRotationPercentagesSpeed = 50f }, BotBehaviour = new BotBehaviour() };
+        return PhotonNetwork.Instantiate("RobotBot", position, rotation, 0, new object[] { data }).GetComponent<RobotBotController>();
+    }
+
+    /// <summary>This player's tank.</summary>
+    public static TankControllerIT SpawnTank(int playerId, Vector3 position, Quaternion rotation)
+    {
+        var data = new VehicleInstantiationData { Data = new VehicleData { playerId = playerId, reloadTime = 0.5f } };
+        return PhotonNetwork.Instantiate("Tank", position, rotation, 0, new object[] { data }).GetComponent<TankControllerIT>();
+    }
+
     private static object[] RobotData(int playerId, int team)
     {
         return new object[] { new VehicleInstantiationData { Data = new VehicleData { playerId = playerId, team = team, spineRotationPercentagesSpeed = 50f } } };
@@ -127,7 +142,7 @@ public static class Program
         }
         Console.WriteLine($"network send rate {PhotonNetwork.sendRate}, new-year decorations shown: {decorations.activeSelf}");
 
-        var robot = SpawnRobot(1, new Vector3(0f, 6f, 0f), Quaternion.identity);
+        var robot = SpawnRobot(1, new Vector3(0f, 6f, 0f), Quaternion.identity, team: 1);
         var animator = robot.GetComponentInChildren<Animator>();
         var legs = robot.transform.Find("Visual/Legs");
         var spine = robot.transform.Find("Visual/Legs/Spine");
@@ -149,8 +164,8 @@ public static class Program
         Input.SetAxis("Mouse X", 0f);
 
         Console.WriteLine("two enemies stand in front; the player fires: hands alternate, rockets and grenades fly");
-        var enemy = SpawnRemoteRobot(2, new Vector3(0f, 0f, 25f), Quaternion.Euler(0f, 180f, 0f));
-        var secondEnemy = SpawnRemoteRobot(3, new Vector3(2.5f, 0f, 26f), Quaternion.Euler(0f, 180f, 0f));
+        var enemy = SpawnRemoteRobot(2, new Vector3(0f, 0f, 25f), Quaternion.Euler(0f, 180f, 0f), team: 2);
+        var secondEnemy = SpawnRemoteRobot(3, new Vector3(2.5f, 0f, 26f), Quaternion.Euler(0f, 180f, 0f), team: 2);
         robot.CameraInModelLookDirection.rotation = Quaternion.identity;
         EngineHost.Frames(10);
         Input.SetButton("Fire1", true);
@@ -166,6 +181,25 @@ public static class Program
         }
         Input.SetButton("Fire1", false);
 
+        Console.WriteLine("a bot of the enemies' team appears: it picks the player, walks toward it (its legs and animator; no root " +
+                          "motion here), turns its spine to it and, brought near, fires once its aim is on the player");
+        var bot = SpawnBot(4, new Vector3(-10f, 0f, 40f), Quaternion.Euler(0f, 180f, 0f), team: 2);
+        var botLegs = bot.transform.Find("Visual/Legs");
+        var botSpine = bot.transform.Find("Visual/Legs/Spine");
+        for (int i = 1; i <= 160; i++)
+        {
+            if (i == 61)
+            {
+                bot.transform.position = new Vector3(-3f, 0f, 12f);
+            }
+            EngineHost.Frame();
+            if (i % 20 == 0)
+            {
+                Console.WriteLine($"bot      t={Time.time:F2} target {(bot.BotAI.Target ? bot.BotAI.Target.data.playerId : 0)} move {bot.NeedMoveDirection} " +
+                                  $"legs yaw {botLegs.eulerAngles.y:F1} spine {botSpine.eulerAngles} Walk {bot.GetComponentInChildren<Animator>().GetInteger("Walk")} " +
+                                  $"aimed {bot.TargetAimed} player armor {robot.Armor}");
+            }
+        }
         Console.WriteLine("an enemy's shell deals deadly damage");
         Dispatcher.Send(EventId.TankTakesDamage, new EventInfo_U(1, 1000, 2, 0, 1, Vector3.zero), Dispatcher.EventTargetType.ToAll);
         Run(100, "dying", print);
@@ -173,6 +207,33 @@ public static class Program
         Console.WriteLine("the robot respawns elsewhere; the weather point follows it");
         robot.photonView.RPC("Respawn", PhotonTargets.All, new Vector3(10f, 0f, 5f), Quaternion.identity, true);
         Run(10, "respawn", print);
+    }
+
+    /// <summary>
+    /// A tank on the ground: grounded by its contacts, its respawn effect once, a shot into the
+    /// ground with the terrain sound, damage voiced while armor remains, then lifted off the ground.
+    /// </summary>
+    private static void Tank()
+    {
+        BuildBattleScene();
+        var tank = SpawnTank(1, Vector3.zero, Quaternion.identity);
+        Action<string> print = phase => Console.WriteLine(
+            $"{phase,-9} t={Time.time:F2} pos {tank.transform.position} on ground {tank.CheckIsOnGround()} armor {tank.Armor} " +
+            $"respawn effects {tank.MiddleBottomPoint.childCount} sounds [{string.Join(", ", PlayingSounds())}]");
+        Run(10, "spawn", print);
+        Input.SetAxis("Vertical", 1f);
+        Run(20, "drive", print);
+        Input.SetAxis("Vertical", 0f);
+        tank.Turret.localRotation = Quaternion.Euler(40f, 0f, 0f);
+        Input.SetButton("Fire1", true);
+        Run(10, "fire", print);
+        Input.SetButton("Fire1", false);
+        Dispatcher.Send(EventId.TankTakesDamage, new EventInfo_U(1, 30, 2, 0, 1, Vector3.zero), Dispatcher.EventTargetType.ToAll);
+        Run(10, "damaged", print);
+        tank.photonView.RPC("Respawn", PhotonTargets.All, new Vector3(0f, 0f, 20f), Quaternion.identity, true);
+        Run(10, "respawned", print);
+        tank.transform.position = new Vector3(0f, 10f, 20f);
+        Run(10, "lifted", print);
     }
 
     private static string[] PlayingSounds()

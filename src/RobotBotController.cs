@@ -98,6 +98,7 @@ public class RobotBotController : RobotController
         {
             tankBotAI.OthersBotUpdate();
         }
+        base.Update();
     }
 
     #endregion

@@ -1,8 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using Audio.VoiceEventHandlers;
-using Controls;
-using Rewired;
 using UnityEngine;
 using UnityEngine.Assertions;
 using Object = UnityEngine.Object;

@@ -30,11 +30,18 @@ public static class PhotonHost
 
     /// <summary>
     /// Empties the room: room and player properties, remote players, the event cache, PrefabCache,
-    /// OnEventCall and the view numbering; the send rate goes back to its default.
+    /// OnEventCall and the view numbering; the send rate goes back to its default, this client is the master.
     /// </summary>
     public static void Reset()
     {
         PhotonNetwork.Reset();
+    }
+
+    /// <summary>Whether this client is the room's master (true after Reset), to run the other clients' branches.</summary>
+    public static bool IsMasterClient
+    {
+        get => PhotonNetwork.isMasterClient;
+        set => PhotonNetwork.isMasterClient = value;
     }
 
     /// <summary>

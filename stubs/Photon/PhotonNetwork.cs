@@ -38,8 +38,8 @@ public static class PhotonNetwork
     /// <summary>Always true: the offline room needs no server.</summary>
     public static bool connected => true;
 
-    /// <summary>Always true: this client is the room's master client.</summary>
-    public static bool isMasterClient => true;
+    /// <summary>True unless the host makes this client another one (PhotonHost.IsMasterClient).</summary>
+    public static bool isMasterClient { get; internal set; } = true;
 
     /// <summary>How many times per second the client sends; kept, nothing is sent.</summary>
     public static int sendRate { get; set; } = DefaultSendRate;
@@ -212,6 +212,7 @@ public static class PhotonNetwork
         PrefabCache.Clear();
         OnEventCall = null;
         sendRate = DefaultSendRate;
+        isMasterClient = true;
     }
     #endregion
 }

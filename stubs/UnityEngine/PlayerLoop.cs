@@ -86,6 +86,27 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>The message with its argument to each running script of the object that has it.</summary>
+        internal static void SendToObject(GameObject go, string message, object argument)
+        {
+            foreach (var b in go.components.OfType<MonoBehaviour>().Where(Runs).ToList())
+            {
+                MethodInfo method = null;
+                for (Type t = b.GetType(); t != null && method == null && t != typeof(MonoBehaviour); t = t.BaseType)
+                {
+                    method = t.GetMethods(InstanceMembers).FirstOrDefault(m => m.Name == message && m.GetParameters().Length == 1);
+                }
+                try
+                {
+                    method?.Invoke(b, new[] { argument });
+                }
+                catch (TargetInvocationException e)
+                {
+                    Debug.LogError(e.InnerException);
+                }
+            }
+        }
+
         internal static MethodInfo FindMethod(Type type, string name)
         {
             if (_messages.TryGetValue((type, name), out MethodInfo found))

@@ -3,7 +3,8 @@
 // {"name", "components": [{"type", "fields"}], "children": [...]}. A field that holds an asset names
 // its path; a field that holds a part of the same prefab names it as "#path/in/prefab" ("#" alone is
 // the root) and, for a component, "#path:Type"; an AudioClip field names a blank placeholder clip. An
-// object may give its "layer" (number or name) and "tag". Each asset is loaded once, as in Unity.
+// object may give its "layer" (number or name) and "tag". A prefab variant is {"base": prefab path,
+// "types": {component type: its subclass}}. Each asset is loaded once, as in Unity.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,7 +20,7 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object
         {
-            Object asset = Load(path);
+            Object asset = typeof(T) == typeof(AudioClip) ? Reference(path, typeof(AudioClip), null) : Load(path);
             if (asset is GameObject go && typeof(Component).IsAssignableFrom(typeof(T)))
             {
                 return go.GetComponent<T>();
@@ -38,7 +39,21 @@ namespace UnityEngine
             {
                 return null;
             }
-            using JsonDocument document = JsonDocument.Parse(File.ReadAllText(file));
+            string text = File.ReadAllText(file);
+            using (JsonDocument variant = JsonDocument.Parse(text))
+            {
+                if (variant.RootElement.TryGetProperty("base", out JsonElement basePrefab))
+                {
+                    // A prefab variant: its base prefab with some component types replaced by subclasses.
+                    text = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", basePrefab.GetString() + ".json"));
+                    foreach (JsonProperty replaced in variant.RootElement.GetProperty("types").EnumerateObject())
+                    {
+                        text = text.Replace("\"" + replaced.Name + "\"", "\"" + replaced.Value.GetString() + "\"")
+                            .Replace(":" + replaced.Name + "\"", ":" + replaced.Value.GetString() + "\"");
+                    }
+                }
+            }
+            using JsonDocument document = JsonDocument.Parse(text);
             JsonElement json = document.RootElement;
             Object asset;
             if (json.TryGetProperty("components", out _) || json.TryGetProperty("children", out _))

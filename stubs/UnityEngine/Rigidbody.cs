@@ -1,8 +1,8 @@
 // Stand-in for UnityEngine.Rigidbody (Unity engine): after each FixedUpdate pass a body on a live active
 // object gains gravity (when useGravity) and its added forces, then moves its transform by its velocity.
 // Its own solid sphere colliders stop at the other solid colliders of the scene, and the velocity into
-// them is lost (no bounce, no friction, no push-out); other shapes of a body pass through. No collision
-// messages are sent.
+// them is lost (no bounce, no friction, no push-out); other shapes of a body pass through. When a sphere
+// starts or stops touching a collider, both sides get OnCollisionEnter / OnCollisionExit.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -52,6 +52,7 @@ namespace UnityEngine
         private const float ContactOffset = 0.001f;
 
         private static readonly List<Rigidbody> _bodies = new List<Rigidbody>();
+        private static readonly Dictionary<Rigidbody, HashSet<Collider>> _contacts = new Dictionary<Rigidbody, HashSet<Collider>>();
 
         static PhysicsWorld()
         {
@@ -63,12 +64,50 @@ namespace UnityEngine
         private static void Step()
         {
             _bodies.RemoveAll(b => b.destroyed || b.gameObject.destroyed);
+            foreach (var gone in _contacts.Keys.Where(b => b.destroyed).ToList())
+            {
+                _contacts.Remove(gone);
+            }
             foreach (Rigidbody body in _bodies.ToList())
             {
                 if (!body.destroyed && body.gameObject.activeInHierarchy && PlayerLoop.IsLive(body.gameObject))
                 {
+                    Vector3 velocity = body.velocity;
                     Move(body, Time.fixedDeltaTime);
+                    UpdateContacts(body, velocity);
                 }
+            }
+        }
+
+        /// <summary>
+        /// OnCollisionEnter / OnCollisionExit to both sides when the body's spheres start or stop
+        /// touching a collider; the relative velocity is the body's before the contact.
+        /// </summary>
+        private static void UpdateContacts(Rigidbody body, Vector3 velocity)
+        {
+            var now = new HashSet<Collider>();
+            var spheres = body.gameObject.GetComponentsInChildren<SphereCollider>()
+                .Where(s => !s.destroyed && s.enabled && !s.isTrigger && s.attachedRigidbody == body).ToList();
+            foreach (Collider obstacle in Physics.SceneColliders(Physics.AllLayers).Where(c => !c.isTrigger && c.attachedRigidbody != body))
+            {
+                if (spheres.Any(s => obstacle.DistanceTo(s.WorldCenter) <= s.WorldRadius + 2f * ContactOffset))
+                {
+                    now.Add(obstacle);
+                }
+            }
+            _contacts.TryGetValue(body, out var before);
+            before = before ?? new HashSet<Collider>();
+            _contacts[body] = now;
+            Collider own = spheres.FirstOrDefault();
+            foreach (Collider other in now.Where(c => !before.Contains(c)))
+            {
+                PlayerLoop.SendToObject(body.gameObject, "OnCollisionEnter", new Collision(other, velocity));
+                PlayerLoop.SendToObject(other.gameObject, "OnCollisionEnter", new Collision(own, -velocity));
+            }
+            foreach (Collider other in before.Where(c => !now.Contains(c) && c != null))
+            {
+                PlayerLoop.SendToObject(body.gameObject, "OnCollisionExit", new Collision(other, velocity));
+                PlayerLoop.SendToObject(other.gameObject, "OnCollisionExit", new Collision(own, -velocity));
             }
         }
 
