@@ -16,6 +16,8 @@ public static class Program
         ["follow"] = Follow,
         ["battle"] = Battle,
         ["tank"] = Tank,
+        ["drone"] = Drone,
+        ["shield"] = Shield,
     };
 
     /// <summary>The project's own layers, as its settings name them.</summary>
@@ -122,6 +124,12 @@ public static class Program
     {
         var data = new VehicleInstantiationData { Data = new VehicleData { playerId = playerId, reloadTime = 0.5f } };
         return PhotonNetwork.Instantiate("Tank", position, rotation, 0, new object[] { data }).GetComponent<TankControllerIT>();
+    }
+
+    /// <summary>A consumable of the owner's (drone, shield), through Photon as the battle spawns it.</summary>
+    public static GameObject SpawnConsumable(string prefab, VehicleController owner, ConsumableInfo info)
+    {
+        return PhotonNetwork.Instantiate(prefab, owner.transform.position, owner.transform.rotation, 0, new object[] { owner.data.playerId, info });
     }
 
     private static object[] RobotData(int playerId, int team)
@@ -234,6 +242,61 @@ public static class Program
         Run(10, "respawned", print);
         tank.transform.position = new Vector3(0f, 10f, 20f);
         Run(10, "lifted", print);
+    }
+
+    /// <summary>
+    /// The player's drone appears above the robot, follows it, finds the enemy, turns and fires a
+    /// shell per barrel, switches off after its duration, falls and explodes.
+    /// </summary>
+    private static void Drone()
+    {
+        BuildBattleScene();
+        var robot = SpawnRobot(1, Vector3.zero, Quaternion.identity, team: 1);
+        var enemy = SpawnRemoteRobot(2, new Vector3(6f, 0f, 20f), Quaternion.Euler(0f, 180f, 0f), team: 2);
+        Dispatcher.Subscribe(EventId.DroneActivated, (id, info) => Console.WriteLine("  event DroneActivated"));
+        Dispatcher.Subscribe(EventId.CachedBattleConsumableDestroyed, (id, info) => Console.WriteLine($"  event CachedBattleConsumableDestroyed ({((EventInfo_I)info).int1})"));
+        var drone = SpawnConsumable("Drone", robot, new ConsumableInfo { range = 2, powerValue = 20f, radius = 40f, duration = 5f, SuperWeaponType = SuperWeaponType.Drone });
+        var model = drone.transform.Find("Model").gameObject;
+        for (int i = 1; i <= 400 && drone != null; i++)
+        {
+            if (i == 150)
+            {
+                robot.transform.position = new Vector3(-4f, 0f, 0f);
+            }
+            EngineHost.Frame();
+            if (i % 25 == 0)
+            {
+                var shells = Array.FindAll(UnityEngine.Object.FindObjectsOfType<Shell>(), shell => shell.gameObject.activeInHierarchy).Length;
+                Console.WriteLine(drone == null ? $"t={Time.time:F2} the drone is gone" :
+                    $"t={Time.time:F2} drone at {drone.transform.position} facing {drone.transform.forward} visible {model.activeInHierarchy} " +
+                    $"shells flying {shells} enemy armor {enemy.Armor} sounds [{string.Join(", ", PlayingSounds())}]");
+            }
+        }
+    }
+
+    /// <summary>
+    /// A shield on the robot (placed on its shield point, sized, fading in) and one on the tank (on
+    /// its bottom point); both go after their duration, the tank's with the sound of the end.
+    /// </summary>
+    private static void Shield()
+    {
+        BuildBattleScene();
+        var robot = SpawnRobot(1, Vector3.zero, Quaternion.identity);
+        var tank = SpawnTank(2, new Vector3(10f, 0f, 0f), Quaternion.identity);
+        var robotShield = SpawnConsumable("ShieldWWR", robot, new ConsumableInfo { duration = 1f });
+        var tankShield = SpawnConsumable("ShieldIT", tank, new ConsumableInfo { duration = 1.5f });
+        var high = robotShield.transform.Find("High");
+        for (int i = 1; i <= 100; i++)
+        {
+            EngineHost.Frame();
+            if (i % 10 == 0)
+            {
+                Console.WriteLine($"t={Time.time:F2} robot shield " + (robotShield == null ? "gone" :
+                    $"on {robotShield.transform.parent.name} size {high.localScale} high quality {high.gameObject.activeSelf} slice {high.GetComponent<MeshRenderer>().material.GetFloat("_Slice"):F2}") +
+                    " tank shield " + (tankShield == null ? "gone" : $"on {tankShield.transform.parent.name}") +
+                    $" sounds [{string.Join(", ", PlayingSounds())}]");
+            }
+        }
     }
 
     private static string[] PlayingSounds()

@@ -16,4 +16,10 @@ public class BattleController : MonoBehaviour
     public static int TerrainLayerMask => 1 << LayerMask.NameToLayer("Terrain");
 
     public static int CommonVehicleMask => 1 << LayerMask.NameToLayer("Vehicle");
+
+    /// <summary>What blocks sight and shots.</summary>
+    public static int ObstacleMask => TerrainLayerMask;
+
+    /// <summary>What shells and rays hit: the terrain and the vehicles.</summary>
+    public static int HitMask => TerrainLayerMask | CommonVehicleMask;
 }

@@ -52,9 +52,8 @@ public class BattleTurret_Attack : BaseBattleTurretState
 
        // Aiming continues every update, even while reloading.
        bool isRotated = BattleTurret.RotateToPoint(BattleTurret.Target.Turret.position);
-       // The reloader is asked before the aim result is checked. CloneRegular asks it only once
-       // aimed.
-       if (reloader.AskPermission() && isRotated)
+       // The reloader is asked only once aimed, as CloneRegular does.
+       if (isRotated && reloader.AskPermission())
        {
             // Range is measured to the target's root transform, while aiming uses its Turret
             // point.

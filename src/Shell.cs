@@ -82,8 +82,10 @@ public class Shell : MonoBehaviour
             Dispatcher.Send(EventId.TankShotMissed, new EventInfo_II(ownerId, (int)shellType));
             return null;
         }
+        // Only the owner's own client deals the damage; its copies on other clients only show the shot.
         VehicleController owner;
-        if (!BattleController.allVehicles.TryGetValue(ownerId, out owner) || !VehicleController.AreFriends(owner, victim))
+        bool hasOwner = BattleController.allVehicles.TryGetValue(ownerId, out owner);
+        if (!hasOwner || owner.IsMine && !VehicleController.AreFriends(owner, victim))
         {
             InflictDamage(victim, hit);
         }

@@ -99,9 +99,14 @@ public abstract class VehicleController : Photon.MonoBehaviour
 
     public bool SpineRotateSystemIsOn { get; set; } = true;
 
+    /// <summary>Whether the vehicle is under control at all (a target for drones).</summary>
+    public bool GlobalControlSystemIsOn { get; set; } = true;
+
     public int Armor { get; protected set; }
 
     public int MaxArmor => data.armor;
+
+    public int Attack => data.attack;
 
     /// <summary>The room property under which a bot's health is kept.</summary>
     public string KeyForHealth => "hl" + data.playerId;

@@ -11,6 +11,8 @@ public class VehicleData
     public int armor = 100;
     public int attack = 10;
     public float reloadTime = 1f;
+    /// <summary>Speed level in percent: 100 is the normal speed.</summary>
+    public float speed = 100f;
     /// <summary>The spine's turn speed in percent of the camera's, above 0 and at most 100.</summary>
     public float spineRotationPercentagesSpeed = 100f;
 }

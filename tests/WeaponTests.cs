@@ -59,8 +59,10 @@ public class WeaponTests
         Vector3 aimed = _player.transform.TransformPoint(new Vector3(0f, 1.8f, 0f));
         Assert.True(Vector3.Angle(shell.transform.forward, aimed - shell.transform.position) < 1f);
 
+        // The shooter's own client deals the damage; its copy here only shows the shot.
         EngineHost.Frames(30);
-        Assert.Equal(90, _player.Armor);
+        Assert.Empty(FlyingShells());
+        Assert.Equal(100, _player.Armor);
     }
 
     [Fact]

@@ -44,10 +44,10 @@ namespace BattleDroneEnemySearching
             return new Dictionary<int, IState>
             {
                 { (int)BattleTurretStates.AppearingId, new BattleTurret_Appearing(this, battleTurret)},
-                { (int)BattleTurretStates.SearchTargetId, new BattleTurret_Searching(this, battleTurret, targetSearchPeriod) },
+                { (int)BattleTurretStates.SearchingId, new BattleTurret_Searching(this, battleTurret, targetSearchPeriod) },
                 { (int)BattleTurretStates.AttackId, new BattleTurret_Attack(this, battleTurret, reloadTime) },
                 { (int)BattleTurretStates.WaitingTargetId, new BattleTurret_WaitTarget(this, battleTurret, waitingTargetPeriod) },
-                { (int)BattleTurretStates.CloneId, new BattleTurret_CloneRegular(this, battleTurret, reloadTime)},
+                { (int)BattleTurretStates.CloneRegularId, new BattleTurret_CloneRegular(this, battleTurret, reloadTime)},
                 { (int)BattleTurretStates.OfflineId, new BattleTurret_Offline(this, battleTurret)}
             };
         }

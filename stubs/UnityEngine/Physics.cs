@@ -34,6 +34,13 @@ namespace UnityEngine
         public Collider collider { get; internal set; }
     }
 
+    public enum QueryTriggerInteraction
+    {
+        UseGlobal,
+        Ignore,
+        Collide
+    }
+
     public static class Physics
     {
         public const int IgnoreRaycastLayer = 1 << 2;
@@ -57,6 +64,16 @@ namespace UnityEngine
         public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo,
                                       float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
             Cast(origin, direction, radius, out hitInfo, maxDistance, layerMask);
+
+        /// <summary>Whether a collider of the mask lies between start and end (triggers left out when asked).</summary>
+        public static bool Linecast(Vector3 start, Vector3 end, int layerMask, QueryTriggerInteraction queryTriggerInteraction)
+        {
+            Vector3 line = end - start;
+            float length = line.magnitude;
+            return SceneColliders(layerMask).Any(collider =>
+                (queryTriggerInteraction != QueryTriggerInteraction.Ignore || !collider.isTrigger)
+                && collider.Cast(start, line / length, 0f, length, out _));
+        }
 
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers) =>
             SceneColliders(layerMask).Where(c => c.DistanceTo(position) <= radius).ToArray();

@@ -12,5 +12,8 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = 0.02f;
 
         public static float smoothDeltaTime => deltaTime;
+
+        /// <summary>Nothing scales time here, so it is the same as time.</summary>
+        public static float unscaledTime => time;
     }
 }

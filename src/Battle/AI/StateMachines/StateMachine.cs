@@ -47,8 +47,9 @@ namespace Battle.AI.StateMachines
                 CurrentState.OnExit(newState);
             }
 
+            var previousState = CurrentState;
             CurrentState = newState;
-            newState.OnEnter(CurrentState);
+            newState.OnEnter(previousState);
         }
 
         /// <summary>
