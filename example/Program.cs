@@ -6,6 +6,8 @@ using System.Collections.Generic;
 using _11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo;
 using _11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.VisualEffects.HolidayEffects;
 using Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.EffectsController;
+using Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.AnimationEvents;
+using Battle.ColliderMarker;
 using Battle.VehicleControllers;
 using UnityEngine;
 
@@ -73,7 +75,9 @@ public static class Program
     {
         LayerMask.Define("Terrain", TerrainLayer);
         LayerMask.Define("Vehicle", VehicleLayer);
+        new GameObject("BattleController").AddComponent<ColliderMarker>().gameObject.AddComponent<BattleController>();
         var ground = new GameObject("Ground") { layer = TerrainLayer };
+        ground.AddComponent<ColliderMark>().ColliderMaterial = ColliderMark.MaterialType.Ground;
         var groundCollider = ground.AddComponent<BoxCollider>();
         groundCollider.size = new Vector3(200f, 1f, 200f);
         groundCollider.center = new Vector3(0f, -0.5f, 0f);
@@ -162,7 +166,13 @@ public static class Program
 
         Run(40, "drop", print);
         Input.SetAxis("Vertical", 1f);
-        Run(20, "forward", print);
+        var steps = robot.GetComponentInChildren<AnimationStepEventListener>();
+        for (int step = 0; step < 4; step++)
+        {
+            // The walk animation's foot-step events, as its clip would send them.
+            steps.FootStepAnimEvent(0);
+            Run(step == 1 ? 5 : 10, "forward", print);
+        }
         Input.SetAxis("Vertical", 0f);
         Input.SetAxis("Horizontal", 1f);
         Run(30, "right", print);
@@ -208,9 +218,15 @@ public static class Program
                                   $"aimed {bot.TargetAimed} player armor {robot.Armor}");
             }
         }
+        Console.WriteLine("an enemy's shell takes 50 armor: the low-HP smoke starts");
+        Dispatcher.Send(EventId.TankTakesDamage, new EventInfo_U(1, 50, 2, 0, 1, Vector3.zero), Dispatcher.EventTargetType.ToAll);
+        PrintLowHpEffects(robot);
+
         Console.WriteLine("an enemy's shell deals deadly damage");
         Dispatcher.Send(EventId.TankTakesDamage, new EventInfo_U(1, 1000, 2, 0, 1, Vector3.zero), Dispatcher.EventTargetType.ToAll);
+        PrintLowHpEffects(robot);
         Run(100, "dying", print);
+        PrintLowHpEffects(robot);
 
         Console.WriteLine("the robot respawns elsewhere; the weather point follows it");
         robot.photonView.RPC("Respawn", PhotonTargets.All, new Vector3(10f, 0f, 5f), Quaternion.identity, true);
@@ -295,6 +311,17 @@ public static class Program
                     $"on {robotShield.transform.parent.name} size {high.localScale} high quality {high.gameObject.activeSelf} slice {high.GetComponent<MeshRenderer>().material.GetFloat("_Slice"):F2}") +
                     " tank shield " + (tankShield == null ? "gone" : $"on {tankShield.transform.parent.name}") +
                     $" sounds [{string.Join(", ", PlayingSounds())}]");
+            }
+        }
+    }
+
+    private static void PrintLowHpEffects(RobotController robot)
+    {
+        foreach (var particles in robot.GetComponentsInChildren<ParticleSystem>())
+        {
+            if (particles.transform.parent.name == "LowHp(Clone)")
+            {
+                Console.WriteLine($"  low-HP effect {particles.name} at {particles.transform.parent.parent.name}: playing {particles.isPlaying}, size {particles.main.startSize:F2}");
             }
         }
     }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Battle.ColliderMarker;
 using UnityEngine;
 
 /// <summary>
@@ -7,11 +8,23 @@ using UnityEngine;
 /// </summary>
 public class BattleController : MonoBehaviour
 {
+    public static BattleController Instance { get; private set; }
+
     public static Dictionary<int, VehicleController> allVehicles = new Dictionary<int, VehicleController>();
 
     public static VehicleController MyVehicle;
 
     public static int MyPlayerId;
+
+    private void Awake()
+    {
+        Instance = this;
+    }
+
+    public ColliderMarker GetColliderMarker()
+    {
+        return GetComponent<ColliderMarker>();
+    }
 
     public static int TerrainLayerMask => 1 << LayerMask.NameToLayer("Terrain");
 

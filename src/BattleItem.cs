@@ -37,3 +37,12 @@ public class ConsumableInfo
     public float duration;
     public SuperWeaponType SuperWeaponType;
 }
+
+/// <summary>
+/// A vehicle's consumable slot: what it holds and whether it can be used now (its reload is over).
+/// </summary>
+public class BattleConsumable
+{
+    public ConsumableInfo consumableInfo;
+    public bool ReadyForUse = true;
+}

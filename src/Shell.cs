@@ -48,7 +48,7 @@ public class Shell : MonoBehaviour
         {
             VehicleController victim = FindAndDamageTargets(hit);
             var mark = hit.collider.GetComponent<ColliderMark>();
-            PlayEffect(victim != null, mark != null ? mark.materialType : ColliderMark.MaterialType.Standart,
+            PlayEffect(victim != null, mark != null ? mark.ColliderMaterial : ColliderMark.MaterialType.Standart,
                 hit.point, Quaternion.LookRotation(hit.normal), victim);
             ShellPoolManager.ReturnShell(this);
             return;

@@ -72,6 +72,7 @@ public abstract class VehicleController : Photon.MonoBehaviour
     public Dictionary<GunShellInfo.ShellType, VehicleWeapon> weapons = new Dictionary<GunShellInfo.ShellType, VehicleWeapon>();
     public GunShellInfo.ShellType DefaultShellType;
 
+    private SuperWeaponReloadSoundPlayer _superWeaponReloadSoundPlayer;
     private UsualWeaponTypes _rightWeaponType;
     private UsualWeaponTypes _leftWeaponType;
     #endregion
@@ -216,6 +217,10 @@ public abstract class VehicleController : Photon.MonoBehaviour
         {
             BattleController.MyVehicle = this;
             BattleController.MyPlayerId = data.playerId;
+            if (instantiationData.SuperWeapon != null && _WeaponReloadSoundsLibrary != null)
+            {
+                _superWeaponReloadSoundPlayer = new SuperWeaponReloadSoundPlayer(instantiationData.SuperWeapon, _WeaponReloadSoundsLibrary);
+            }
         }
         if (IsBot && PhotonNetwork.isMasterClient)
         {
@@ -244,6 +249,7 @@ public abstract class VehicleController : Photon.MonoBehaviour
         {
             aimingController.Aiming();
         }
+        _superWeaponReloadSoundPlayer?.CustomUpdate();
         foreach (var weapon in weapons.Values)
         {
             weapon.Cool(Time.deltaTime);

@@ -24,6 +24,9 @@ public class VehicleInstantiationData
 {
     public VehicleData Data;
 
+    /// <summary>The vehicle's super weapon, if it has one.</summary>
+    public BattleConsumable SuperWeapon;
+
     /// <summary>The bot's part of the data; null for a player's vehicle.</summary>
     public BotInstantiationData AsBot()
     {

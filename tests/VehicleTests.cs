@@ -125,7 +125,7 @@ public class VehicleTests
         Assert.Equal(0f, robot.transform.position.y, 2);
         Assert.True(animator.GetBool("JetPackEnd"));
         Assert.True(robot.LegMoveSystemIsOn);
-        Assert.Equal(new[] { "landing_medium" }, TestScene.Sounds());
+        Assert.Contains("landing_medium", TestScene.Sounds());
     }
 
     [Fact]

@@ -8,6 +8,27 @@ namespace UnityEngine
     {
         public bool isPlaying { get; private set; }
 
+        /// <summary>The main settings; setting through it changes this system, as in Unity.</summary>
+        public MainModule main => new MainModule(this);
+
+        private float _startSize = 1f;
+
+        public struct MainModule
+        {
+            private readonly ParticleSystem _system;
+
+            internal MainModule(ParticleSystem system)
+            {
+                _system = system;
+            }
+
+            public float startSize
+            {
+                get => _system._startSize;
+                set => _system._startSize = value;
+            }
+        }
+
         public void Play(bool withChildren = true)
         {
             foreach (ParticleSystem system in Systems(withChildren))

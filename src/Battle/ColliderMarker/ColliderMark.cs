@@ -16,6 +16,24 @@ namespace Battle.ColliderMarker
             Rock
         }
 
-        public MaterialType materialType;
+        public MaterialType ColliderMaterial;
+    }
+
+    /// <summary>
+    /// Finds the mark of a collider: its own, else its parents', else the standard one.
+    /// </summary>
+    public class ColliderMarker : MonoBehaviour
+    {
+        private ColliderMark _standartMark;
+
+        public ColliderMark GetMarkByCollider(Collider collider)
+        {
+            var mark = collider.GetComponentInParent<ColliderMark>();
+            if (mark != null)
+            {
+                return mark;
+            }
+            return _standartMark != null ? _standartMark : _standartMark = gameObject.AddComponent<ColliderMark>();
+        }
     }
 }

@@ -50,8 +50,11 @@ namespace Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.
 
         protected virtual void OnDestroy()
         {
-            // Any destroyed instance clears the static, including a duplicate removed in Awake.
-            _instance = null;
+            // Only the instance itself clears the static; a duplicate removed in Awake leaves it.
+            if (_instance == this)
+            {
+                _instance = null;
+            }
         }
     }
 }

@@ -39,8 +39,9 @@ namespace Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.
         {
             if (!_owner.IsMain && _owner.IsAvailable)
             {
-                // Destroy is deferred, so this collision still goes on to play its sound.
+                // Only the player's own vehicle sounds its collisions.
                 Destroy(this);
+                return;
             }
             var objectForCollision = collision.collider.gameObject;
             var timeFromLastCollision = (Time.time - _lastCollisionTime);

@@ -12,7 +12,14 @@ namespace Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.
 
         public float GetVolumeForType(SoundGroup group)
         {
-            // Always returns 1 and ignores SpeecialGroups.
+            // The group's own coefficient, 1 for a group with no entry.
+            foreach (var settings in SpeecialGroups)
+            {
+                if (settings.Group == group)
+                {
+                    return settings.VolumeCoeff;
+                }
+            }
             return 1;
         }
     }
