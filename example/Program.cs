@@ -20,6 +20,7 @@ public static class Program
         ["tank"] = Tank,
         ["drone"] = Drone,
         ["shield"] = Shield,
+        ["debug"] = DebugTools,
     };
 
     /// <summary>The project's own layers, as its settings name them.</summary>
@@ -313,6 +314,55 @@ public static class Program
                     $" sounds [{string.Join(", ", PlayingSounds())}]");
             }
         }
+    }
+
+    /// <summary>A robot's visual controller under the debug input reader, and the FPS counter.</summary>
+    public static (InputReader reader, FPSCounter fps) BuildDebugScene()
+    {
+        BuildBattleScene();
+        var robot = SpawnRemoteRobot(2, Vector3.zero, Quaternion.identity);
+        var cameraRoot = new GameObject("DebugCamera");
+        var reader = EngineHost.AddComponent<InputReader>(new GameObject("InputReader"),
+            ("CameraTransform", cameraRoot.transform), ("RobotUnderPlayerControll", robot.GetComponentInChildren<BaseMonoRobotVisualController>()));
+        var fpsText = new GameObject("FPS");
+        fpsText.AddComponent<UnityEngine.UI.Text>();
+        var fps = EngineHost.AddComponent<FPSCounter>(fpsText);
+        return (reader, fps);
+    }
+
+    /// <summary>
+    /// Keys and mouse drive a robot's visual controller (walk, turn, camera, weapons) through the
+    /// debug input reader; the FPS counter shows the frame rate and its colour.
+    /// </summary>
+    private static void DebugTools()
+    {
+        var (reader, fps) = BuildDebugScene();
+        var visual = reader.RobotUnderPlayerControll;
+        var legs = visual.transform.Find("Legs");
+        var animator = visual.GetComponent<Animator>();
+        var fpsText = fps.GetComponent<UnityEngine.UI.Text>();
+        Action<string> print = phase => Console.WriteLine(
+            $"{phase,-10} t={Time.time:F2} legs yaw {legs.eulerAngles.y:F1} Walk {animator.GetInteger("Walk")} camera yaw {reader.CameraTransform.eulerAngles.y:F1} " +
+            $"Fire_Big_L {animator.GetBool("Fire_Big_L")} Fire_Big_R {animator.GetBool("Fire_Big_R")} {fpsText.text} ({fpsText.color}) sounds [{string.Join(", ", PlayingSounds())}]");
+        Run(60, "idle", print);
+        Input.SetKey(KeyCode.W, true);
+        Input.SetKey(KeyCode.D, true);
+        Run(30, "W+D", print);
+        Input.SetKey(KeyCode.W, false);
+        Input.SetKey(KeyCode.D, false);
+        Input.SetAxis("Mouse X", 3f);
+        Run(20, "mouse", print);
+        Input.SetAxis("Mouse X", 0f);
+        foreach (var key in new[] { KeyCode.Alpha0, KeyCode.Alpha1, KeyCode.Alpha2 })
+        {
+            Input.SetKey(key, true);
+            EngineHost.Frame();
+            Input.SetKey(key, false);
+            print(key.ToString());
+        }
+        Console.WriteLine("slow frames: 20 per second");
+        EngineHost.FrameTime = 0.05f;
+        Run(40, "slow", print);
     }
 
     private static void PrintLowHpEffects(RobotController robot)

@@ -1,8 +1,15 @@
-// Stand-in for the UnityEngine.Assertions namespace (Unity engine): the callers only import it
-// (TankControllerIT); no assertion is called.
+// Stand-in for the UnityEngine.Assertions namespaces (Unity engine): the callers only import them
+// (TankControllerIT, MatChanger); no assertion is called.
 namespace UnityEngine.Assertions
 {
     public static class Assert
+    {
+    }
+}
+
+namespace UnityEngine.Assertions.Must
+{
+    public static class MustExtensions
     {
     }
 }

@@ -20,7 +20,7 @@ namespace UnityEngine
         {
             for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
             {
-                bool engineType = t.Namespace == "UnityEngine";
+                bool engineType = t.Namespace != null && t.Namespace.StartsWith("UnityEngine");
                 foreach (FieldInfo f in t.GetFields(InstanceFields))
                 {
                     if (engineType)

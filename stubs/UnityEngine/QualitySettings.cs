@@ -6,6 +6,9 @@ namespace UnityEngine
     {
         private static int _level = 2;
 
+        /// <summary>Unity's default quality levels.</summary>
+        public static string[] names { get; } = { "Very Low", "Low", "Medium", "High", "Very High", "Ultra" };
+
         public static int GetQualityLevel() => _level;
 
         public static void SetQualityLevel(int index) => _level = index;
