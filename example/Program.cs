@@ -3,9 +3,11 @@
 // game's scripts did. Usage: dotnet run --project example -- <scene>
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using _11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo;
 using _11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.VisualEffects.HolidayEffects;
 using Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.EffectsController;
+using BankKits;
 using Battle.VehicleControllers;
 using UnityEngine;
 
@@ -16,6 +18,7 @@ public static class Program
         ["follow"] = Follow,
         ["battle"] = Battle,
         ["tank"] = Tank,
+        ["bank"] = BankScene,
     };
 
     /// <summary>The project's own layers, as its settings name them.</summary>
@@ -234,6 +237,55 @@ public static class Program
         Run(10, "respawned", print);
         tank.transform.position = new Vector3(0f, 10f, 20f);
         Run(10, "lifted", print);
+    }
+
+    /// <summary>The bank window with its kits tab and the tab's button.</summary>
+    public static (KitsBankTab tab, GameObject tabButton) BuildBank()
+    {
+        var bank = new GameObject("Bank");
+        var tabButton = new GameObject("KitsTabButton");
+        tabButton.transform.SetParent(bank.transform);
+        var tabObject = new GameObject("KitsTab");
+        tabObject.transform.SetParent(bank.transform);
+        var tab = EngineHost.AddComponent<KitsBankTab>(tabObject);
+        EngineHost.AddComponent<Bank>(bank, ("kitsTab", tab), ("kitsTabButton", tabButton));
+        return (tab, tabButton);
+    }
+
+    /// <summary>The lots a bank tab shows.</summary>
+    public static KitBehaviour[] Lots(BankTab tab)
+    {
+        return tab.GetComponentsInChildren<KitBehaviour>();
+    }
+
+    /// <summary>
+    /// The bank's kits tab on the profile's arrival: a VIP kit that starts later, a gold kit without
+    /// its daily reward and a vehicle kit inside its dates, which then runs out.
+    /// </summary>
+    private static void BankScene()
+    {
+        var (tab, tabButton) = BuildBank();
+        Action print = () => Console.WriteLine(
+            $"server time {GameData.CorrectedCurrentTimeStamp}: lots [{string.Join(", ", Array.ConvertAll(Lots(tab), Describe))}], kits tab shown {tabButton.activeSelf}");
+        ProfileInfo.LoadFromServer(@"{ ""serverTime"": 1000, ""bankKits"": { ""Newbie"": {
+            ""telrono.vip_kit"": { ""needToShow"": true, ""availableFrom"": 1500, ""availableTo"": 9000 },
+            ""telrono.gold_kit"": { ""needToShow"": true, ""availableFrom"": 900, ""availableTo"": 9000, ""displayedAmount"": 500, ""duration"": 30 },
+            ""telrono.vehicle_kit"": { ""needToShow"": true, ""availableFrom"": 900, ""availableTo"": 1003, ""content"": { ""Vehicle"": 1, ""Decal"": 2 } } } } }");
+        Console.WriteLine($"profile kits: [{string.Join(", ", ProfileInfo.bankKits[BankKits.Type.Newbie].Keys)}] (the gold kit lacks its daily reward)");
+        EngineHost.Frame();
+        print();
+        for (int second = 1; second <= 4; second++)
+        {
+            EngineHost.Frames(50);
+            print();
+        }
+    }
+
+    private static string Describe(KitBehaviour lot)
+    {
+        var vehicleKit = (lot as VehicleKitBehaviour)?.VehicleKit;
+        string content = vehicleKit?.Content == null ? "" : $" ({string.Join(", ", vehicleKit.Content.Select(item => $"{item.Key} {item.Value}"))})";
+        return $"{lot.NewbieKit.ID} {lot.NewbieKit.AvailableFrom}..{lot.NewbieKit.AvailableTo}{content}";
     }
 
     private static string[] PlayingSounds()

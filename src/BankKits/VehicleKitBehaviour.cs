@@ -2,6 +2,8 @@ namespace BankKits
 {
     public class VehicleKitBehaviour : KitBehaviour
     {
+        public VehicleKit VehicleKit { get; private set; }
+
         #region Initialization
 
         /// <summary>
@@ -11,7 +13,7 @@ namespace BankKits
         {
             base.Initialize(parameters);
 
-            NewbieKit = NewbieKit as VehicleKit;
+            VehicleKit = NewbieKit as VehicleKit;
         }
 
         #endregion
