@@ -19,6 +19,7 @@ public static class Program
         ["battle"] = Battle,
         ["tank"] = Tank,
         ["bank"] = BankScene,
+        ["shop"] = ShopScene,
     };
 
     /// <summary>The project's own layers, as its settings name them.</summary>
@@ -286,6 +287,154 @@ public static class Program
         var vehicleKit = (lot as VehicleKitBehaviour)?.VehicleKit;
         string content = vehicleKit?.Content == null ? "" : $" ({string.Join(", ", vehicleKit.Content.Select(item => $"{item.Key} {item.Value}"))})";
         return $"{lot.NewbieKit.ID} {lot.NewbieKit.AvailableFrom}..{lot.NewbieKit.AvailableTo}{content}";
+    }
+
+    /// <summary>The game server's data of the shop's modules: their ids and the price of each level.</summary>
+    public const string ModulesData = @"{ ""modules"": {
+        ""Cannon"": { ""id"": 1, ""prices"": [ { ""value"": 100, ""currency"": ""Silver"" }, { ""value"": 200, ""currency"": ""Silver"" }, { ""value"": 400, ""currency"": ""Silver"" } ] },
+        ""Armor"": { ""id"": 3, ""prices"": [ { ""value"": 150, ""currency"": ""Silver"" }, { ""value"": 300, ""currency"": ""Silver"" } ] },
+        ""Engine"": { ""id"": 4, ""prices"": [ { ""value"": 120, ""currency"": ""Silver"" }, { ""value"": 240, ""currency"": ""Silver"" } ] } } }";
+
+    /// <summary>
+    /// A profile whose installed vehicle 3 has its cannon at level 1, its armor at its last level and
+    /// an engine on its way (delivery from 900 to 1900, the server's time being 1000).
+    /// </summary>
+    public const string ModulesProfile = @"{ ""serverTime"": 1000, ""level"": 5, ""currentVehicle"": 3, ""vehicles"": { ""3"": {
+        ""modules"": { ""Cannon"": 1, ""Armor"": 2, ""Engine"": 0 },
+        ""awaitedModule"": { ""type"": ""Engine"", ""deliveryStart"": 900, ""deliveryEnd"": 1900, ""quickDeliveryPrice"": { ""value"": 20, ""currency"": ""Gold"" } } } } }";
+
+    /// <summary>
+    /// The hangar's module shop (a cell for each module type in its list) and the module window, with
+    /// the shop's data and the profile from the game server.
+    /// </summary>
+    public static (ModuleShop shop, HangarModuleWindow window) BuildModuleShop(string profile = ModulesProfile)
+    {
+        GameData.LoadFromServer(ModulesData);
+        ProfileInfo.LoadFromServer(profile);
+        new GameObject("Hangar").AddComponent<HangarController>();
+
+        var shopObject = new GameObject("ModuleShop");
+        var list = UiChild<tk2dUIScrollableArea>(shopObject, "List", ("_contentLength", 1600f));
+        foreach (ModuleType moduleType in new[] { ModuleType.Cannon, ModuleType.Reloader, ModuleType.Armor, ModuleType.Engine, ModuleType.Tracks })
+        {
+            var cell = new GameObject("btnModule_" + moduleType);
+            cell.transform.SetParent(list.transform, false);
+            cell.transform.localPosition = new Vector3(200f * (int)moduleType, 0f, 0f);
+            cell.AddComponent<tk2dUIToggleButton>();
+            EngineHost.AddComponent<ModuleShopItemCell>(cell, ("moduleType", moduleType),
+                ("sprUpgradeArrow", UiChild<tk2dSprite>(cell, "Arrow")), ("lblLevel", UiChild<tk2dTextMesh>(cell, "Level")));
+        }
+        var shop = EngineHost.AddComponent<ModuleShop>(shopObject,
+            ("toggleButtonGroup", UiChild<tk2dUIToggleButtonGroup>(shopObject, "Toggles")), ("scrollableArea", list));
+
+        var windowObject = new GameObject("ModuleWindow");
+        var level = UiChild<tk2dTextMesh>(windowObject, "Level");
+        EngineHost.AddComponent<LabelLocalizationAgent>(level.gameObject, ("key", "ModuleLevel"));
+        Func<string, GameObject> button = name =>
+        {
+            var item = UiChild<tk2dUIItem>(windowObject, name);
+            item.sendMessageTarget = windowObject;
+            return item.gameObject;
+        };
+        var btnBuy = button("btnBuy");
+        var btnDeliver = button("btnDeliver");
+        Func<GameObject, PriceRenderer> price = parent =>
+            UiChild<PriceRenderer>(parent, "Price", ("lblValue", UiChild<tk2dTextMesh>(parent, "Value")), ("sprCurrency", UiChild<tk2dSprite>(parent, "Currency")));
+        var window = EngineHost.AddComponent<HangarModuleWindow>(windowObject,
+            ("sprPicture", UiChild<tk2dSprite>(windowObject, "Picture")), ("lblTitle", UiChild<tk2dTextMesh>(windowObject, "Title")),
+            ("lblDescription", UiChild<tk2dTextMesh>(windowObject, "Description")), ("lblLevel", level),
+            ("btnDeliveryTimeRemaining", UiChild<tk2dTextMesh>(btnDeliver, "TimeRemaining")),
+            ("btnBuy", btnBuy), ("btnDeliver", btnDeliver), ("btnDeliverFree", button("btnDeliverFree")), ("btnInstalled", button("btnInstalled")),
+            ("btnBuyPriceRenderer", price(btnBuy)), ("btnDeliverPriceRenderer", price(btnDeliver)),
+            ("deliverProgressBar", UiChild<ProgressBar>(btnDeliver, "Progress", ("fill", new GameObject("Fill").transform))),
+            ("objectsToHideWhenBtnDeliveryForAdsViewingShown", new GameObject[0]));
+        return (shop, window);
+    }
+
+    /// <summary>A GUI element under its parent, with its serialized fields.</summary>
+    public static T UiChild<T>(GameObject parent, string name, params (string field, object value)[] fields) where T : Component
+    {
+        var child = new GameObject(name);
+        child.transform.SetParent(parent.transform, false);
+        return EngineHost.AddComponent<T>(child, fields);
+    }
+
+    /// <summary>What the module window shows: its labels and the buttons that are on.</summary>
+    public static string DescribeModuleWindow(HangarModuleWindow window)
+    {
+        Func<string, string> text = path => window.transform.Find(path).GetComponent<tk2dTextMesh>().text;
+        var buttons = new[] { "btnBuy", "btnDeliver", "btnDeliverFree", "btnInstalled" }.Where(name => window.transform.Find(name).gameObject.activeSelf);
+        return $"{text("Title")} / {text("Description")} / {text("Level")} / picture {window.transform.Find("Picture").GetComponent<tk2dSprite>().SpriteName} / " +
+               $"buttons [{string.Join(", ", buttons)}] buy {text("btnBuy/Value")} deliver {text("btnDeliver/Value")} in {text("btnDeliver/TimeRemaining")} " +
+               $"progress {window.transform.Find("btnDeliver/Progress").GetComponent<ProgressBar>().Percentage:F2}";
+    }
+
+    /// <summary>A pattern or decal cell of the bodykit shops, filled with its data.</summary>
+    public static T BuildBodykitCell<T>(string data, int discount = 0) where T : BodykitShopItemCell
+    {
+        var cell = new GameObject("Cell");
+        var vip = new GameObject("Vip");
+        vip.transform.SetParent(cell.transform, false);
+        var fields = new List<(string, object)>
+        {
+            ("lockScript", UiChild<ActivatedUpDownButton>(cell, "Lock")), ("sprImage", UiChild<tk2dSprite>(cell, "Image")),
+            ("icoVipObject", vip), ("lblLockedUntilLevel", UiChild<tk2dTextMesh>(cell, "LockedUntil")),
+            ("saleSticker", UiChild<SaleSticker>(cell, "Sale", ("lblDiscount", UiChild<tk2dTextMesh>(cell, "Discount")))),
+            ("descriptionLabels", new[] { UiChild<tk2dTextMesh>(cell, "Description") }),
+        };
+        if (typeof(T) == typeof(DecalShopItemCell))
+        {
+            fields.AddRange(new[] { "param1", "param2", "param3" }.Select(name => (name, (object)UiChild<tk2dTextMesh>(cell, name))));
+        }
+        var script = EngineHost.AddComponent<T>(cell, fields.ToArray());
+        var bodykitData = new BodykitData(new JsonPrefs(data));
+        bodykitData.SetDiscount(new TelroNo.DiscountInfo(discount));
+        script.Init(bodykitData, UiChild<tk2dUIScrollableArea>(cell, "List"));
+        script.UpdateElements();
+        return script;
+    }
+
+    /// <summary>What a bodykit cell shows.</summary>
+    public static string DescribeBodykitCell(BodykitShopItemCell cell)
+    {
+        var labels = cell.GetComponentsInChildren<tk2dTextMesh>().Where(label => label.text != "" && label.name != "Discount").Select(label => $"{label.name} {label.text}");
+        return $"{cell.name}: sprite {cell.transform.Find("Image").GetComponent<tk2dSprite>().SpriteName}, unlocked {cell.GetComponentInChildren<ActivatedUpDownButton>().Activated}, " +
+               $"VIP icon {cell.transform.Find("Vip").gameObject.activeSelf}, sale {cell.saleSticker.gameObject.activeSelf} " +
+               $"{cell.transform.Find("Discount").GetComponent<tk2dTextMesh>().text}, labels [{string.Join(", ", labels)}]";
+    }
+
+    /// <summary>
+    /// The module shop of the installed vehicle: its cells, the module window for the module in view
+    /// and for each module selected, a press of buy and the request it sends; then a pattern cell and
+    /// a decal cell.
+    /// </summary>
+    private static void ShopScene()
+    {
+        var (shop, window) = BuildModuleShop();
+        EngineHost.Frame();
+        GUIPager.SetActivePage(shop.GuiPageName);
+        EngineHost.Frame();
+        foreach (var cell in shop.GetComponentsInChildren<ModuleShopItemCell>())
+        {
+            var arrow = cell.transform.Find("Arrow");
+            Console.WriteLine($"cell {cell.name}: level {cell.transform.Find("Level").GetComponent<tk2dTextMesh>().text}, " +
+                              $"upgrade arrow {(arrow.gameObject.activeSelf ? arrow.GetComponent<tk2dSprite>().SpriteName : "hidden")}");
+        }
+        foreach (ModuleType module in new[] { ModuleType.Armor, ModuleType.Engine, ModuleType.Cannon })
+        {
+            shop.SelectItem(GameData.moduleInfos[module].Id);
+            EngineHost.Frame();
+            Console.WriteLine($"{module,-6} selected: {DescribeModuleWindow(window)}");
+        }
+        window.transform.Find("btnBuy").GetComponent<tk2dUIItem>().Click();
+        var request = Http.Manager.Instance().Requests.Last();
+        Console.WriteLine($"buy pressed: request {request.Method} ({string.Join(", ", request.Parameters.Select(p => $"{p.Key} {p.Value}"))}), " +
+                          $"answered not paid; cannon level still {ProfileInfo.InstalledVehicleUpgrades.ModuleLevels[ModuleType.Cannon]}");
+
+        Console.WriteLine(DescribeBodykitCell(BuildBodykitCell<PatternShopItemCell>(
+            @"{ ""id"": 1004, ""type"": ""Pattern"", ""idString"": ""camo_4"", ""description"": ""Desert"", ""availabilityLevel"": 3, ""vip"": true }", 20)));
+        Console.WriteLine(DescribeBodykitCell(BuildBodykitCell<DecalShopItemCell>(
+            @"{ ""id"": 7, ""type"": ""Decal"", ""idString"": ""decal_7"", ""description"": ""Tiger"", ""availabilityLevel"": 9, ""parameters"": { ""armor"": 0.15, ""speed"": 0.05 } }")));
     }
 
     private static string[] PlayingSounds()

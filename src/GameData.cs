@@ -1,14 +1,16 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The games built from this code.
+/// The games built from this code; several can be named at once.
 /// </summary>
+[System.Flags]
 public enum Game
 {
-    IronTanks,
-    IronTanksAmazon,
-    Armada,
-    WarfareRobots
+    IronTanks = 1,
+    IronTanksAmazon = 2,
+    Armada = 4,
+    WarfareRobots = 8
 }
 
 /// <summary>
@@ -19,6 +21,26 @@ public static class GameData
     public static Game CurrentGame = Game.WarfareRobots;
 
     public static bool isNewYear;
+
+    /// <summary>
+    /// Set while the server's time could not be had.
+    /// </summary>
+    public static bool timeGettingError;
+
+    /// <summary>
+    /// The shop's modules by type, as the game server describes them.
+    /// </summary>
+    public static Dictionary<ModuleType, ModuleData> moduleInfos = new Dictionary<ModuleType, ModuleData>();
+
+    public static Interface CurInterface
+    {
+        get { return IsGame(Game.Armada) ? Interface.Armada : IsGame(Game.WarfareRobots) ? Interface.WarfareRobots : Interface.IronTanks; }
+    }
+
+    public static string InterfaceShortName
+    {
+        get { return CurInterface.ToString(); }
+    }
 
     private static long serverTimeStamp;
     private static float serverTimeReceivedAt;
@@ -37,8 +59,28 @@ public static class GameData
         serverTimeReceivedAt = Time.time;
     }
 
+    /// <summary>
+    /// Whether the running game is one of those named.
+    /// </summary>
     public static bool IsGame(Game game)
     {
-        return CurrentGame == game;
+        return (CurrentGame & game) != 0;
+    }
+
+    /// <summary>
+    /// Takes the game server's data of the shop: { "modules": { "Cannon": { module data }, .. } }.
+    /// </summary>
+    public static void LoadFromServer(object gameData)
+    {
+        JsonPrefs prefs = new JsonPrefs(gameData);
+        moduleInfos.Clear();
+        foreach (var module in prefs.ValueObjectDict("modules"))
+        {
+            ModuleType moduleType;
+            if (HelpTools.TryParseToEnum(module.Key, out moduleType, true))
+            {
+                moduleInfos[moduleType] = new ModuleData(moduleType, new JsonPrefs(module.Value));
+            }
+        }
     }
 }

@@ -16,4 +16,17 @@ public static class HelpTools
         return Enum.GetNames(typeof(T)).Any(enumName => string.Equals(enumName, value, comparison))
                && Enum.TryParse(value, ignoreCase, out result);
     }
+
+    public static void SetTextToAllLabelsInCollection(tk2dTextMesh[] labels, string text)
+    {
+        foreach (var label in labels)
+        {
+            label.text = text;
+        }
+    }
+
+    public static bool Approximately(float a, float b)
+    {
+        return UnityEngine.Mathf.Approximately(a, b);
+    }
 }

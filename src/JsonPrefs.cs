@@ -58,6 +58,15 @@ public class JsonPrefs
         return values.TryGetValue(key, out value) && value is Dictionary<string, object> ? (Dictionary<string, object>)value : new Dictionary<string, object>();
     }
 
+    /// <summary>
+    /// The array under the key; empty when there is none.
+    /// </summary>
+    public List<object> ValueList(string key)
+    {
+        object value;
+        return values.TryGetValue(key, out value) && value is List<object> ? (List<object>)value : new List<object>();
+    }
+
     private static object Parse(JsonElement element)
     {
         switch (element.ValueKind)

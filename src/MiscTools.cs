@@ -6,6 +6,14 @@ public static class MiscTools
     {
         return (mask & (1 << layer)) != 0;
     }
+
+    public static void SetObjectsActivity(GameObject[] objects, bool isActive)
+    {
+        foreach (var obj in objects)
+        {
+            obj.SetActive(isActive);
+        }
+    }
 }
 
 public static class ArrayExtensions

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using BankKits;
+using Disconnect;
 
 /// <summary>
 /// The player's profile as the game server last sent it.
@@ -7,9 +8,68 @@ using BankKits;
 public static class ProfileInfo
 {
     /// <summary>
+    /// An amount of one currency.
+    /// </summary>
+    public class Price
+    {
+        public int value;
+        public CurrencyType currency;
+
+        public Price(int value, CurrencyType currency)
+        {
+            this.value = value;
+            this.currency = currency;
+        }
+
+        /// <summary>
+        /// The price as the server sends it: { "value": 100, "currency": "Gold" }.
+        /// </summary>
+        public static Price FromData(object data)
+        {
+            JsonPrefs prefs = new JsonPrefs(data);
+            CurrencyType currency;
+            HelpTools.TryParseToEnum(prefs.ValueString("currency"), out currency, true);
+            return new Price(prefs.ValueInt("value"), currency);
+        }
+
+        public override string ToString()
+        {
+            return string.Format("{0} {1}", value, currency);
+        }
+    }
+
+    /// <summary>
     /// The bank's kits by the bank tab they go to, then by kit id.
     /// </summary>
     public static Dictionary<Type, Dictionary<string, NewbieKit>> bankKits = new Dictionary<Type, Dictionary<string, NewbieKit>>();
+
+    /// <summary>
+    /// The upgrades of the player's vehicles by vehicle id.
+    /// </summary>
+    public static Dictionary<int, VehicleUpgrades> vehicleUpgrades = new Dictionary<int, VehicleUpgrades>();
+
+    public static int currentVehicle;
+
+    public static int Level;
+
+    public static bool IsPlayerVIP;
+
+    public static bool IsNeededToShowBtnModuleDeliveryForAdsViewing;
+
+    public static int InstalledVehicle
+    {
+        get { return currentVehicle; }
+    }
+
+    public static VehicleUpgrades InstalledVehicleUpgrades
+    {
+        get { return vehicleUpgrades.ContainsKey(InstalledVehicle) ? vehicleUpgrades[InstalledVehicle] : null; }
+    }
+
+    public static UserVehicle InstalledUserVehicle
+    {
+        get { return new UserVehicle(InstalledVehicle, InstalledVehicleUpgrades); }
+    }
 
     /// <summary>
     /// Takes the game server's profile data (a JSON object, parsed or as text) and tells the game it
@@ -19,6 +79,11 @@ public static class ProfileInfo
     {
         JsonPrefs prefs = new JsonPrefs(profileData);
         GameData.SetServerTime(prefs.ValueLong("serverTime"));
+        currentVehicle = prefs.ValueInt("currentVehicle");
+        Level = prefs.ValueInt("level");
+        IsPlayerVIP = prefs.ValueBool("vip");
+        IsNeededToShowBtnModuleDeliveryForAdsViewing = prefs.ValueBool("moduleDeliveryForAds");
+        LoadVehicleUpgrades(prefs);
 
         bankKits.Clear();
         foreach (var tab in prefs.ValueObjectDict("bankKits"))
@@ -40,5 +105,20 @@ public static class ProfileInfo
         }
 
         Dispatcher.Send(EventId.ProfileInfoLoadedFromServer, new EventInfo_SimpleEvent());
+    }
+
+    /// <summary>
+    /// Takes the upgrades of the vehicles the server data names ("vehicles", by id); the others stay.
+    /// </summary>
+    public static void LoadVehicleUpgrades(JsonPrefs prefs)
+    {
+        foreach (var vehicle in prefs.ValueObjectDict("vehicles"))
+        {
+            int vehicleId;
+            if (int.TryParse(vehicle.Key, out vehicleId))
+            {
+                vehicleUpgrades[vehicleId] = new VehicleUpgrades(new JsonPrefs(vehicle.Value));
+            }
+        }
     }
 }

@@ -163,7 +163,7 @@ public abstract class ShopBase<TShop, TItemCellScript> : MonoBehaviour
         {
             // The selected id is captured before OnClose runs, so subclasses still see the
             // selection while they close.
-            lastClickedItemIdBeforeHidingWindow = SelectedItemData.Id;
+            lastClickedItemIdBeforeHidingWindow = SelectedItemData != null ? SelectedItemData.Id : -1;
             OnClose();
         }
     }

@@ -1,0 +1,6 @@
+/// <summary>
+/// The page a toggle shows.
+/// </summary>
+public interface ITogglablePageController
+{
+}
