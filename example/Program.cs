@@ -20,6 +20,7 @@ public static class Program
         ["tank"] = Tank,
         ["bank"] = BankScene,
         ["shop"] = ShopScene,
+        ["hangar"] = HangarScene,
     };
 
     /// <summary>The project's own layers, as its settings name them.</summary>
@@ -180,7 +181,8 @@ public static class Program
             {
                 var shells = Array.FindAll(UnityEngine.Object.FindObjectsOfType<Shell>(), shell => shell.gameObject.activeInHierarchy);
                 Console.WriteLine($"fire     t={Time.time:F2} shells flying [{string.Join(", ", Array.ConvertAll(shells, shell => $"{shell.shellName} {shell.transform.position}"))}] " +
-                                  $"enemy armor {enemy.Armor}, second enemy armor {secondEnemy.Armor}, sounds [{string.Join(", ", PlayingSounds())}]");
+                                  $"enemy armor {enemy.Armor} energy-block glow {Glow(enemy):F2}, second enemy armor {secondEnemy.Armor} glow {Glow(secondEnemy):F2}, " +
+                                  $"sounds [{string.Join(", ", PlayingSounds())}]");
             }
         }
         Input.SetButton("Fire1", false);
@@ -435,6 +437,75 @@ public static class Program
             @"{ ""id"": 1004, ""type"": ""Pattern"", ""idString"": ""camo_4"", ""description"": ""Desert"", ""availabilityLevel"": 3, ""vip"": true }", 20)));
         Console.WriteLine(DescribeBodykitCell(BuildBodykitCell<DecalShopItemCell>(
             @"{ ""id"": 7, ""type"": ""Decal"", ""idString"": ""decal_7"", ""description"": ""Tiger"", ""availabilityLevel"": 9, ""parameters"": { ""armor"": 0.15, ""speed"": 0.05 } }")));
+    }
+
+    /// <summary>The energy-block glow on a robot's body: its second material's rim value.</summary>
+    public static float Glow(VehicleController robot)
+    {
+        return robot.transform.Find("Visual/Legs/Spine/Body").GetComponent<MeshRenderer>().materials[1].GetFloat("_RimMult");
+    }
+
+    /// <summary>The game server's data of the vehicles: vehicle 3 has its hangar model, vehicle 5 is coming soon.</summary>
+    public const string VehiclesData = @"{ ""vehicles"": { ""3"": { ""prefabNameHangar"": ""HangarRobot"" }, ""5"": { ""comingSoon"": true } } }";
+
+    /// <summary>
+    /// The hangar with its camera, and the hangar vehicle of the given id, not yet enabled; the
+    /// profile's vehicle 3 wears camouflage 4 and decal 7.
+    /// </summary>
+    public static HangarVehicle BuildHangar(int vehicleId, string profile = @"{ ""vehicles"": { ""3"": { ""camouflage"": 4, ""decal"": 7 } } }")
+    {
+        GameData.LoadFromServer(VehiclesData);
+        ProfileInfo.LoadFromServer(profile);
+        new GameObject("Hangar").AddComponent<HangarController>();
+        var camera = new GameObject("HangarCamera");
+        camera.transform.position = new Vector3(0f, 3f, 0f);
+        camera.AddComponent<HangarCameraController>();
+        var vehicleObject = new GameObject(vehicleId + "_Vehicle");
+        vehicleObject.SetActive(false);
+        var vehicle = vehicleObject.AddComponent<HangarVehicle>();
+        vehicle.Id = vehicleId;
+        VehicleShop.VehicleInViewInfo = GameData.vehicleInfos[vehicleId];
+        return vehicle;
+    }
+
+    /// <summary>What a hangar model's renderers show: material, shader, camouflage and decal.</summary>
+    public static string DescribeMaterials(HangarVehicle vehicle)
+    {
+        return string.Join("; ", vehicle.GetComponentsInChildren<MeshRenderer>().SelectMany(renderer => renderer.materials).Select(material =>
+            $"{material.name} shader {material.shader?.name ?? "-"} camouflage {material.GetTexture(BodykitController.CAMOUFLAGE_TEXTURE)?.name ?? "-"} " +
+            $"decal {material.GetTexture(BodykitController.DECAL_TEXTURE)?.name ?? "-"}"));
+    }
+
+    /// <summary>
+    /// The hangar shows the installed vehicle: its model is loaded, centred under the hangar camera,
+    /// painted with the profile's camouflage and decal and given the graphics level's materials; then
+    /// the graphics level is raised.
+    /// </summary>
+    private static void HangarScene()
+    {
+        foreach (var id in new[] { EventId.HangarVehicleGeometryLoaded, EventId.QualityLevelChanged })
+        {
+            Dispatcher.Subscribe(id, (eventId, info) => Console.WriteLine($"  event {eventId} {Describe(info)}"));
+        }
+        var vehicle = BuildHangar(3);
+        EngineHost.Frame();
+        vehicle.CamParamsLoaded += camParams => Console.WriteLine($"  camera parameters from {camParams.name}");
+        vehicle.gameObject.SetActive(true);
+        Action<string> print = phase => Console.WriteLine(
+            $"{phase}: vehicle at {vehicle.transform.position}, body centre {(vehicle.Body ? vehicle.BodyBounds.center.ToString() : "-")}, materials [{DescribeMaterials(vehicle)}]");
+        print("enabled");
+        for (int frame = 1; frame <= 4; frame++)
+        {
+            EngineHost.Frame();
+            print("frame " + frame);
+        }
+        Console.WriteLine("the graphics level is raised");
+        QualityManager.SetQualityLevel(GraphicsLevel.highQuality);
+        EngineHost.Frames(3);
+        print("high quality");
+        vehicle.gameObject.SetActive(false);
+        EngineHost.Frame();
+        Console.WriteLine($"disabled: models left {vehicle.transform.childCount}");
     }
 
     private static string[] PlayingSounds()

@@ -32,6 +32,11 @@ public static class GameData
     /// </summary>
     public static Dictionary<ModuleType, ModuleData> moduleInfos = new Dictionary<ModuleType, ModuleData>();
 
+    /// <summary>
+    /// The game's vehicles by id, as the game server describes them.
+    /// </summary>
+    public static Dictionary<int, VehicleInfo> vehicleInfos = new Dictionary<int, VehicleInfo>();
+
     public static Interface CurInterface
     {
         get { return IsGame(Game.Armada) ? Interface.Armada : IsGame(Game.WarfareRobots) ? Interface.WarfareRobots : Interface.IronTanks; }
@@ -68,11 +73,21 @@ public static class GameData
     }
 
     /// <summary>
-    /// Takes the game server's data of the shop: { "modules": { "Cannon": { module data }, .. } }.
+    /// Takes the game server's data of the shop: { "modules": { "Cannon": { module data }, .. },
+    /// "vehicles": { "3": { vehicle data }, .. } }.
     /// </summary>
     public static void LoadFromServer(object gameData)
     {
         JsonPrefs prefs = new JsonPrefs(gameData);
+        vehicleInfos.Clear();
+        foreach (var vehicle in prefs.ValueObjectDict("vehicles"))
+        {
+            int vehicleId;
+            if (int.TryParse(vehicle.Key, out vehicleId))
+            {
+                vehicleInfos[vehicleId] = new VehicleInfo(vehicleId, new JsonPrefs(vehicle.Value));
+            }
+        }
         moduleInfos.Clear();
         foreach (var module in prefs.ValueObjectDict("modules"))
         {

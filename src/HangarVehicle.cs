@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using AssetBundles;
-using Scripts.Common;
 using UnityEngine;
 
 public class HangarVehicle : MonoBehaviour
@@ -165,6 +164,8 @@ public class HangarVehicle : MonoBehaviour
                 " VehicleShop.VehicleInViewInfo.PrefabNameHangar = {1}", prefab, VehicleShop.VehicleInViewInfo.PrefabNameHangar));
             return;
         }
+        CenterVehicle();
+        CorrectVehiclePosition(hangarVehicleSourceGo);
 
         // The coming-soon model keeps the previous camera parameters. Those parameters are not
         // replaced, and no CamParamsLoaded event fires for it.

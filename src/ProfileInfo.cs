@@ -83,6 +83,7 @@ public static class ProfileInfo
         Level = prefs.ValueInt("level");
         IsPlayerVIP = prefs.ValueBool("vip");
         IsNeededToShowBtnModuleDeliveryForAdsViewing = prefs.ValueBool("moduleDeliveryForAds");
+        vehicleUpgrades.Clear();
         LoadVehicleUpgrades(prefs);
 
         bankKits.Clear();

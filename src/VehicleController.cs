@@ -114,6 +114,8 @@ public abstract class VehicleController : Photon.MonoBehaviour
 
     public Transform ForCam => forCam;
 
+    public BodykitController BodykitController => GetComponentInChildren<BodykitController>();
+
     /// <summary>Where the bot's AI wants to go; the clip maker's tasks set it under its other name.</summary>
     public Vector3 NeedMoveDirection { get; set; }
 

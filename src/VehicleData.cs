@@ -11,6 +11,7 @@ public class VehicleData
     public int armor = 100;
     public int attack = 10;
     public float reloadTime = 1f;
+    public int decalId;
     /// <summary>The spine's turn speed in percent of the camera's, above 0 and at most 100.</summary>
     public float spineRotationPercentagesSpeed = 100f;
 }
