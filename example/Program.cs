@@ -21,6 +21,7 @@ public static class Program
         ["bank"] = BankScene,
         ["shop"] = ShopScene,
         ["hangar"] = HangarScene,
+        ["tutorial"] = TutorialScene,
     };
 
     /// <summary>The project's own layers, as its settings name them.</summary>
@@ -140,6 +141,10 @@ public static class Program
     private static void Battle()
     {
         var (weather, decorations) = BuildBattleScene();
+        ProfileInfo.LoadFromServer(@"{ ""battleTutorialCompleted"": true }");
+        var gunSightRoot = BuildGunSight("WWR").transform.Find("Wrapper/Root");
+        Func<string> reticle = () => $"reticle {(gunSightRoot.gameObject.activeInHierarchy ? gunSightRoot.position.ToString() : "hidden")} " +
+                                     $"{(gunSightRoot.Find("Active").gameObject.activeSelf ? "on target" : "no target")}";
         foreach (var id in new[] { EventId.TankJoinedBattle, EventId.MainTankAppeared, EventId.TankHealthChanged, EventId.TankKilled,
                      EventId.TargetAimed, EventId.AoeAverageDamagePerHit, EventId.TankShotMissed })
         {
@@ -155,7 +160,7 @@ public static class Program
             $"{phase,-8} t={Time.time:F2} pos {robot.transform.position} legs yaw {legs.eulerAngles.y:F1} spine {spine.eulerAngles} " +
             $"Walk {animator.GetInteger("Walk")} WalkSpeed {animator.GetFloat("WalkSpeed"):F2} Fall {animator.GetBool("Fall")} " +
             $"JetPackEnd {animator.GetBool("JetPackEnd")} Death {animator.GetBool("Death")} camera {BattleCamera.Instance.transform.position} " +
-            $"weather {weather.transform.position} sounds [{string.Join(", ", PlayingSounds())}]");
+            $"weather {weather.transform.position} sounds [{string.Join(", ", PlayingSounds())}] {reticle()}");
 
         Run(40, "drop", print);
         Input.SetAxis("Vertical", 1f);
@@ -182,7 +187,7 @@ public static class Program
                 var shells = Array.FindAll(UnityEngine.Object.FindObjectsOfType<Shell>(), shell => shell.gameObject.activeInHierarchy);
                 Console.WriteLine($"fire     t={Time.time:F2} shells flying [{string.Join(", ", Array.ConvertAll(shells, shell => $"{shell.shellName} {shell.transform.position}"))}] " +
                                   $"enemy armor {enemy.Armor} energy-block glow {Glow(enemy):F2}, second enemy armor {secondEnemy.Armor} glow {Glow(secondEnemy):F2}, " +
-                                  $"sounds [{string.Join(", ", PlayingSounds())}]");
+                                  $"sounds [{string.Join(", ", PlayingSounds())}] {reticle()}");
             }
         }
         Input.SetButton("Fire1", false);
@@ -506,6 +511,121 @@ public static class Program
         vehicle.gameObject.SetActive(false);
         EngineHost.Frame();
         Console.WriteLine($"disabled: models left {vehicle.transform.childCount}");
+    }
+
+    /// <summary>
+    /// The hangar's reward tutorial step with its anchors under its wrapper, the main menu's vehicle
+    /// shop button it points at, and the hangar, which starts the tutorial; the profile is at the step.
+    /// </summary>
+    public static RewardTutorial BuildRewardTutorial(string profile = @"{ ""tutorialIndex"": 1 }")
+    {
+        LayerMask.Define("Character", 12);
+        ProfileInfo.LoadFromServer(profile);
+        var menuButton = new GameObject("VehicleShopBtn");
+        menuButton.transform.position = new Vector3(400f, -300f, 0f);
+        EngineHost.AddComponent<TutorialsController>(new GameObject("Tutorials"),
+            ("mainMenuButtons", new TutorialsController.MainMenuButtons { VehicleShopBtn = menuButton.transform }));
+        var tutorialObject = new GameObject("RewardTutorial");
+        var wrapper = new GameObject("Wrapper");
+        wrapper.transform.SetParent(tutorialObject.transform, false);
+        var tutorial = EngineHost.AddComponent<RewardTutorial>(tutorialObject, ("holder", new TutorialHolder { Wrapper = wrapper }),
+            ("CharacterAnchor", UiChild<tk2dUIMask>(wrapper, "CharacterAnchor").transform),
+            ("TutorialMessageAnchor", UiChild<tk2dUIMask>(wrapper, "MessageAnchor").transform));
+        new GameObject("Hangar").AddComponent<HangarController>();
+        return tutorial;
+    }
+
+    /// <summary>The fortune wheel's button with its three captions.</summary>
+    public static FortunePageMultiFuncButton BuildFortuneButton()
+    {
+        var button = new GameObject("FortuneButton");
+        Func<string, GameObject> label = name => UiChild<tk2dTextMesh>(button, name).gameObject;
+        return EngineHost.AddComponent<FortunePageMultiFuncButton>(button, ("_okLabel", label("OK")), ("_spinLabel", label("Spin")), ("_stopLabel", label("Stop")));
+    }
+
+    /// <summary>
+    /// The reward tutorial: it starts with the hangar on the reward page, places its character near
+    /// the vehicle shop button and its message beside the character, hides the scores; the reward is
+    /// taken and it closes. Then the fortune button's caption for each state of the wheel.
+    /// </summary>
+    private static void TutorialScene()
+    {
+        Dispatcher.Subscribe(EventId.ChangeElementStateRequest, (id, info) =>
+        {
+            var request = (ChangeElementStateRequestInfo)((EventInfo_U)info)[0];
+            Console.WriteLine($"  event {id}: {request.ElementType.Name} shown {request.State}");
+        });
+        GUIPager.SetActivePage(TutorialPages.Reward.ToString());
+        var tutorial = BuildRewardTutorial();
+        var wrapper = tutorial.transform.Find("Wrapper");
+        Action<string> print = phase =>
+        {
+            var character = wrapper.Find("CharacterAnchor").GetComponentInChildren<SpriteFromRes>();
+            var message = character ? character.GetComponentInChildren<tk2dTextMesh>() : null;
+            Console.WriteLine($"{phase}: profile at step {ProfileInfo.TutorialIndex}, active {tutorial.IsActive}, shown {wrapper.gameObject.activeSelf}" +
+                              (character ? $", character at {character.transform.position} on layer {character.gameObject.layer} with sprite {character.Sprite.dimensions}" : ", no character") +
+                              (message ? $", message \"{message.text}\" at {message.transform.localPosition} beside it" : ""));
+        };
+        EngineHost.Frames(2);
+        print("hangar started");
+        Console.WriteLine("the reward is taken");
+        Dispatcher.Send(EventId.GetTutorReward, new EventInfo_SimpleEvent());
+        EngineHost.Frames(2);
+        print("closed");
+
+        var fortuneButton = BuildFortuneButton();
+        foreach (var (state, activeForActions) in new[] { (FortunePage.RoulettState.NonActive, true), (FortunePage.RoulettState.NonActive, false), (FortunePage.RoulettState.Rotate, true) })
+        {
+            fortuneButton.SetCurrentFortunePageState(state, activeForActions);
+            var shown = fortuneButton.GetComponentsInChildren<tk2dTextMesh>().Select(label => label.name);
+            Console.WriteLine($"fortune wheel {state}, active for actions {activeForActions}: caption [{string.Join(", ", shown)}]");
+        }
+    }
+
+    /// <summary>
+    /// The battle's reticle of the given skin ("SJ", "TW" or "WWR") in the battle interface, its parts
+    /// under the module's wrapper; the battle camera becomes the main camera and an orthographic GUI
+    /// camera (640 units high) draws the interface.
+    /// </summary>
+    public static InterfaceModuleBase BuildGunSight(string skin)
+    {
+        var mainCamera = BattleCamera.Instance.gameObject;
+        mainCamera.tag = "MainCamera";
+        mainCamera.AddComponent<Camera>();
+        var guiCamera = new GameObject("GuiCamera").AddComponent<Camera>();
+        guiCamera.orthographic = true;
+        guiCamera.orthographicSize = 320f;
+        GameData.CurSceneGuiCamera = guiCamera;
+
+        var module = new GameObject("GunSight" + skin);
+        module.transform.SetParent(BattleGUI.Instance.transform, false);
+        var wrapper = UiChild<tk2dUIMask>(module, "Wrapper").gameObject;
+        switch (skin)
+        {
+            case "SJ":
+                var target = UiChild<tk2dUIMask>(wrapper, "Target").gameObject;
+                return EngineHost.AddComponent<Module_GunSightSJ>(module, ("wrapper", wrapper), ("staticGunsight", UiChild<tk2dSprite>(wrapper, "Static").gameObject),
+                    ("targetGunsight", target), ("innerSprite", UiChild<tk2dSprite>(target, "Inner")), ("outerSprite", UiChild<tk2dSprite>(target, "Outer")));
+            case "TW":
+                return EngineHost.AddComponent<Module_GunSightTW>(module, ("wrapper", wrapper), ("gunsightWrapper", UiChild<tk2dSprite>(wrapper, "Sight")));
+            default:
+                var root = UiChild<tk2dUIMask>(wrapper, "Root").gameObject;
+                // The default place is where the robot's aim line crosses the screen.
+                var defaultPosition = UiChild<tk2dUIMask>(wrapper, "Default").transform;
+                defaultPosition.position = new Vector3(0f, -2.7f, 0f);
+                var activePicture = UiChild<tk2dSprite>(root, "Active").gameObject;
+                activePicture.SetActive(false);
+                return EngineHost.AddComponent<Module_GunSightWWR>(module, ("wrapper", wrapper), ("_gunsightRoot", root), ("_defaultPosition", defaultPosition),
+                    ("_gunsightActivePicture", activePicture), ("_gunsightDisactivePicture", UiChild<tk2dSprite>(root, "Inactive").gameObject));
+        }
+    }
+
+    /// <summary>Where a world point is drawn on the GUI, as the reticles place it.</summary>
+    public static Vector3 OnGui(Vector3 world)
+    {
+        Vector3 viewport = Camera.main.WorldToViewportPoint(world);
+        viewport.z = 0f;
+        return GameData.CurSceneGuiCamera.ViewportToWorldPoint(viewport);
     }
 
     private static string[] PlayingSounds()

@@ -37,6 +37,11 @@ public static class GameData
     /// </summary>
     public static Dictionary<int, VehicleInfo> vehicleInfos = new Dictionary<int, VehicleInfo>();
 
+    /// <summary>
+    /// The camera the current scene's GUI is drawn with.
+    /// </summary>
+    public static Camera CurSceneGuiCamera;
+
     public static Interface CurInterface
     {
         get { return IsGame(Game.Armada) ? Interface.Armada : IsGame(Game.WarfareRobots) ? Interface.WarfareRobots : Interface.IronTanks; }

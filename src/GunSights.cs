@@ -1,11 +1,4 @@
 using System;
-using ControlManagement;
-using TanksCommon.Environment;
-using TanksCommon.UI;
-using TanksMulti.Environment;
-using TanksMulti.UI;
-using TanksMulti.UI.Player;
-using TanksMulti.Weapons;
 using UnityEngine;
 
 public class Module_GunSightSJ : InterfaceModuleBase, IGunSight
@@ -460,8 +453,8 @@ public class Module_GunSightWWR : InterfaceModuleBase, IGunSight
 
 	private void LateUpdate()
 	{
-		// Nothing moves unless the local vehicle exists and is the main one.
-		if (null == BattleController.MyVehicle || !BattleController.MyVehicle.IsMain)
+		// Nothing moves unless the local vehicle exists, is the main one and is alive.
+		if (null == BattleController.MyVehicle || !BattleController.MyVehicle.IsMain || !BattleController.MyVehicle.IsAvailable)
 		{
 			return;
 		}

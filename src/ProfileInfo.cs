@@ -52,6 +52,15 @@ public static class ProfileInfo
 
     public static int Level;
 
+    public static int TutorialIndex;
+
+    public static bool IsBattleTutorialCompleted;
+
+    /// <summary>
+    /// The reward tutorial's reward was taken.
+    /// </summary>
+    public static bool rewardTut;
+
     public static bool IsPlayerVIP;
 
     public static bool IsNeededToShowBtnModuleDeliveryForAdsViewing;
@@ -81,6 +90,9 @@ public static class ProfileInfo
         GameData.SetServerTime(prefs.ValueLong("serverTime"));
         currentVehicle = prefs.ValueInt("currentVehicle");
         Level = prefs.ValueInt("level");
+        TutorialIndex = prefs.ValueInt("tutorialIndex");
+        IsBattleTutorialCompleted = prefs.ValueBool("battleTutorialCompleted");
+        rewardTut = prefs.ValueBool("rewardTut");
         IsPlayerVIP = prefs.ValueBool("vip");
         IsNeededToShowBtnModuleDeliveryForAdsViewing = prefs.ValueBool("moduleDeliveryForAds");
         vehicleUpgrades.Clear();

@@ -52,7 +52,7 @@ public class RewardTutorial : Tutorial
             return;
 
         var tutorMessageHolder = character.GetComponent<SpriteFromRes>();
-        if (isBattleTutor)
+        if (isBattleTutor && tutorMessageHolder)
             tutorMessageHolder.SetTextureDimensions(shouldEvenlyAdjustPosX: true);
         var tutorMessageSize = tutorMessageHolder
             ? tutorMessageHolder.Sprite.GetComponent<tk2dSlicedSprite>().dimensions

@@ -141,6 +141,8 @@ public abstract class VehicleController : Photon.MonoBehaviour
 
     protected virtual bool FireButtonPressed => IsMain && Input.GetButton("Fire1");
 
+    public bool PrimaryFireIsOn => FireButtonPressed;
+
     /// <summary>Who dealt the deadly damage, and with what.</summary>
     protected int LastAttackerId { get; private set; }
 

@@ -62,6 +62,39 @@ namespace Battle.Aiming
                 Dispatcher.Send(EventId.TargetAimed, new EventInfo_IIB(_owner.data.playerId,
                     Target != null ? Target.data.playerId : previousTarget.data.playerId, Target != null));
             }
+            if (_owner.IsMain)
+            {
+                ShowGunSight();
+            }
+        }
+
+        /// <summary>
+        /// The player's reticle in the battle's interface: on the target's aimed point at its distance,
+        /// else on what the shot point looks at within reach; hidden while the vehicle is out of the battle.
+        /// </summary>
+        private void ShowGunSight()
+        {
+            IGunSight gunSight = BattleGUI.Instance != null ? BattleGUI.Instance.GetComponentInChildren<IGunSight>() : null;
+            if (gunSight == null)
+            {
+                return;
+            }
+            if (!_owner.IsAvailable)
+            {
+                gunSight.HideTargetGunSight();
+                gunSight.HideStaticGunSight();
+                return;
+            }
+            Transform shotPoint = _owner.ShotPoint;
+            if (Target != null)
+            {
+                gunSight.ShowTargetGunSight(_owner.TargetPosition, Vector3.Distance(shotPoint.position, _owner.TargetPosition));
+                return;
+            }
+            gunSight.HideTargetGunSight();
+            RaycastHit hit;
+            gunSight.ShowStaticGunSight(Physics.Raycast(shotPoint.position, shotPoint.forward, out hit, _owner.MaxAimDistance, _owner.HitMask)
+                ? hit.point : shotPoint.position + shotPoint.forward * _owner.MaxAimDistance);
         }
 
         private static Vector3 AimPoint(VehicleController vehicle)
