@@ -22,6 +22,7 @@ public static class Program
         ["shop"] = ShopScene,
         ["hangar"] = HangarScene,
         ["tutorial"] = TutorialScene,
+        ["analytics"] = AnalyticsScene,
     };
 
     /// <summary>The project's own layers, as its settings name them.</summary>
@@ -626,6 +627,37 @@ public static class Program
         Vector3 viewport = Camera.main.WorldToViewportPoint(world);
         viewport.z = 0f;
         return GameData.CurSceneGuiCamera.ViewportToWorldPoint(viewport);
+    }
+
+    /// <summary>The analytics wrapper of the game, started as the first scene starts it, and the profile it reports.</summary>
+    public static Scripts.Analytics.DevToDevAnalyticsWrapper StartAnalytics()
+    {
+        ProfileInfo.LoadFromServer(@"{ ""id"": ""1042"", ""level"": 5, ""silver"": 1200, ""gold"": 30, ""currentVehicle"": 3 }");
+        return new GameObject("Analytics").AddComponent<Scripts.Analytics.DevToDevAnalyticsWrapper>();
+    }
+
+    /// <summary>
+    /// The analytics: a level-up before the server data is dropped; the server data initialises the
+    /// SDK and sends the start event once; the hangar's start sends the buffered events; then a
+    /// level-up, silver earned, a battle start and the battle's frame rate reach the SDK stand-in.
+    /// </summary>
+    private static void AnalyticsScene()
+    {
+        StartAnalytics();
+        Action<string> print = phase => Console.WriteLine($"{phase}: SDK initialised {DevToDev.Analytics.IsInitialized} " +
+            $"user {DevToDev.Analytics.UserId ?? "-"} version {DevToDev.Analytics.ApplicationVersion ?? "-"}, received [{string.Join("; ", DevToDev.Analytics.Received)}]");
+        Scripts.Analytics.DTDShortSender.LevelUp();
+        print("level-up before the server data");
+        Dispatcher.Send(EventId.ServerDataReceived, new EventInfo_SimpleEvent());
+        Dispatcher.Send(EventId.ServerDataReceived, new EventInfo_SimpleEvent());
+        print("server data received twice");
+        new GameObject("Hangar").AddComponent<HangarController>();
+        EngineHost.Frame();
+        Scripts.Analytics.DTDShortSender.LevelUp();
+        Scripts.Analytics.DTDShortSender.CurrencyEarned(Disconnect.CurrencyType.Silver, 250);
+        Scripts.Analytics.DTDShortSender.GoToBattle(GameManager.MapId.Map2);
+        Scripts.Analytics.DTDShortSender.FpsStat(29.2, 0.4);
+        print("hangar started, then level-up, silver earned, battle start and frame rate");
     }
 
     private static string[] PlayingSounds()

@@ -1,8 +1,15 @@
 /// <summary>
-/// The running game's places: the folder of its resources.
+/// The running game's places: the folder of its resources and its battle maps.
 /// </summary>
 public class GameManager
 {
+    public enum MapId
+    {
+        Map1,
+        Map2,
+        Map3
+    }
+
     /// <summary>
     /// The Resources folder of the current game's own assets, named after the game.
     /// </summary>

@@ -48,9 +48,15 @@ public static class ProfileInfo
     /// </summary>
     public static Dictionary<int, VehicleUpgrades> vehicleUpgrades = new Dictionary<int, VehicleUpgrades>();
 
+    public static string profileId;
+
     public static int currentVehicle;
 
     public static int Level;
+
+    public static int Silver;
+
+    public static int Gold;
 
     public static int TutorialIndex;
 
@@ -88,8 +94,11 @@ public static class ProfileInfo
     {
         JsonPrefs prefs = new JsonPrefs(profileData);
         GameData.SetServerTime(prefs.ValueLong("serverTime"));
+        profileId = prefs.ValueString("id");
         currentVehicle = prefs.ValueInt("currentVehicle");
         Level = prefs.ValueInt("level");
+        Silver = prefs.ValueInt("silver");
+        Gold = prefs.ValueInt("gold");
         TutorialIndex = prefs.ValueInt("tutorialIndex");
         IsBattleTutorialCompleted = prefs.ValueBool("battleTutorialCompleted");
         rewardTut = prefs.ValueBool("rewardTut");

@@ -16,6 +16,11 @@ namespace Http
             return instance ?? (instance = new Manager());
         }
 
+        /// <summary>
+        /// The region of the game server the client plays on.
+        /// </summary>
+        public WorldRegion Region { get; set; } = WorldRegion.Europe;
+
         public List<Request> Requests { get; } = new List<Request>();
 
         public void Send(string method, Dictionary<string, object> parameters, Action<JsonPrefs> onAnswer)

@@ -1,7 +1,6 @@
 using Disconnect;
 using DevToDev;
 using UnityEngine;
-using UnityEngine.Purchasing;
 using Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.HelpTools;
 
 namespace Scripts.Analytics
