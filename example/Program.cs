@@ -3,10 +3,12 @@
 // game's scripts did. Usage: dotnet run --project example -- <scene>
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using _11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo;
 using _11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.VisualEffects.HolidayEffects;
 using Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.EffectsController;
 using Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.AnimationEvents;
+using BankKits;
 using Battle.ColliderMarker;
 using Battle.VehicleControllers;
 using UnityEngine;
@@ -21,6 +23,11 @@ public static class Program
         ["drone"] = Drone,
         ["shield"] = Shield,
         ["debug"] = DebugTools,
+        ["bank"] = BankScene,
+        ["shop"] = ShopScene,
+        ["hangar"] = HangarScene,
+        ["tutorial"] = TutorialScene,
+        ["analytics"] = AnalyticsScene,
     };
 
     /// <summary>The project's own layers, as its settings name them.</summary>
@@ -148,6 +155,10 @@ public static class Program
     private static void Battle()
     {
         var (weather, decorations) = BuildBattleScene();
+        ProfileInfo.LoadFromServer(@"{ ""battleTutorialCompleted"": true }");
+        var gunSightRoot = BuildGunSight("WWR").transform.Find("Wrapper/Root");
+        Func<string> reticle = () => $"reticle {(gunSightRoot.gameObject.activeInHierarchy ? gunSightRoot.position.ToString() : "hidden")} " +
+                                     $"{(gunSightRoot.Find("Active").gameObject.activeSelf ? "on target" : "no target")}";
         foreach (var id in new[] { EventId.TankJoinedBattle, EventId.MainTankAppeared, EventId.TankHealthChanged, EventId.TankKilled,
                      EventId.TargetAimed, EventId.AoeAverageDamagePerHit, EventId.TankShotMissed })
         {
@@ -163,7 +174,7 @@ public static class Program
             $"{phase,-8} t={Time.time:F2} pos {robot.transform.position} legs yaw {legs.eulerAngles.y:F1} spine {spine.eulerAngles} " +
             $"Walk {animator.GetInteger("Walk")} WalkSpeed {animator.GetFloat("WalkSpeed"):F2} Fall {animator.GetBool("Fall")} " +
             $"JetPackEnd {animator.GetBool("JetPackEnd")} Death {animator.GetBool("Death")} camera {BattleCamera.Instance.transform.position} " +
-            $"weather {weather.transform.position} sounds [{string.Join(", ", PlayingSounds())}]");
+            $"weather {weather.transform.position} sounds [{string.Join(", ", PlayingSounds())}] {reticle()}");
 
         Run(40, "drop", print);
         Input.SetAxis("Vertical", 1f);
@@ -195,7 +206,8 @@ public static class Program
             {
                 var shells = Array.FindAll(UnityEngine.Object.FindObjectsOfType<Shell>(), shell => shell.gameObject.activeInHierarchy);
                 Console.WriteLine($"fire     t={Time.time:F2} shells flying [{string.Join(", ", Array.ConvertAll(shells, shell => $"{shell.shellName} {shell.transform.position}"))}] " +
-                                  $"enemy armor {enemy.Armor}, second enemy armor {secondEnemy.Armor}, sounds [{string.Join(", ", PlayingSounds())}]");
+                                  $"enemy armor {enemy.Armor} energy-block glow {Glow(enemy):F2}, second enemy armor {secondEnemy.Armor} glow {Glow(secondEnemy):F2}, " +
+                                  $"sounds [{string.Join(", ", PlayingSounds())}] {reticle()}");
             }
         }
         Input.SetButton("Fire1", false);
@@ -259,6 +271,418 @@ public static class Program
         Run(10, "respawned", print);
         tank.transform.position = new Vector3(0f, 10f, 20f);
         Run(10, "lifted", print);
+    }
+
+    /// <summary>The bank window with its kits tab and the tab's button.</summary>
+    public static (KitsBankTab tab, GameObject tabButton) BuildBank()
+    {
+        var bank = new GameObject("Bank");
+        var tabButton = new GameObject("KitsTabButton");
+        tabButton.transform.SetParent(bank.transform);
+        var tabObject = new GameObject("KitsTab");
+        tabObject.transform.SetParent(bank.transform);
+        var tab = EngineHost.AddComponent<KitsBankTab>(tabObject);
+        EngineHost.AddComponent<Bank>(bank, ("kitsTab", tab), ("kitsTabButton", tabButton));
+        return (tab, tabButton);
+    }
+
+    /// <summary>The lots a bank tab shows.</summary>
+    public static KitBehaviour[] Lots(BankTab tab)
+    {
+        return tab.GetComponentsInChildren<KitBehaviour>();
+    }
+
+    /// <summary>
+    /// The bank's kits tab on the profile's arrival: a VIP kit that starts later, a gold kit without
+    /// its daily reward and a vehicle kit inside its dates, which then runs out.
+    /// </summary>
+    private static void BankScene()
+    {
+        var (tab, tabButton) = BuildBank();
+        Action print = () => Console.WriteLine(
+            $"server time {GameData.CorrectedCurrentTimeStamp}: lots [{string.Join(", ", Array.ConvertAll(Lots(tab), Describe))}], kits tab shown {tabButton.activeSelf}");
+        ProfileInfo.LoadFromServer(@"{ ""serverTime"": 1000, ""bankKits"": { ""Newbie"": {
+            ""telrono.vip_kit"": { ""needToShow"": true, ""availableFrom"": 1500, ""availableTo"": 9000 },
+            ""telrono.gold_kit"": { ""needToShow"": true, ""availableFrom"": 900, ""availableTo"": 9000, ""displayedAmount"": 500, ""duration"": 30 },
+            ""telrono.vehicle_kit"": { ""needToShow"": true, ""availableFrom"": 900, ""availableTo"": 1003, ""content"": { ""Vehicle"": 1, ""Decal"": 2 } } } } }");
+        Console.WriteLine($"profile kits: [{string.Join(", ", ProfileInfo.bankKits[BankKits.Type.Newbie].Keys)}] (the gold kit lacks its daily reward)");
+        EngineHost.Frame();
+        print();
+        for (int second = 1; second <= 4; second++)
+        {
+            EngineHost.Frames(50);
+            print();
+        }
+    }
+
+    private static string Describe(KitBehaviour lot)
+    {
+        var vehicleKit = (lot as VehicleKitBehaviour)?.VehicleKit;
+        string content = vehicleKit?.Content == null ? "" : $" ({string.Join(", ", vehicleKit.Content.Select(item => $"{item.Key} {item.Value}"))})";
+        return $"{lot.NewbieKit.ID} {lot.NewbieKit.AvailableFrom}..{lot.NewbieKit.AvailableTo}{content}";
+    }
+
+    /// <summary>The game server's data of the shop's modules: their ids and the price of each level.</summary>
+    public const string ModulesData = @"{ ""modules"": {
+        ""Cannon"": { ""id"": 1, ""prices"": [ { ""value"": 100, ""currency"": ""Silver"" }, { ""value"": 200, ""currency"": ""Silver"" }, { ""value"": 400, ""currency"": ""Silver"" } ] },
+        ""Armor"": { ""id"": 3, ""prices"": [ { ""value"": 150, ""currency"": ""Silver"" }, { ""value"": 300, ""currency"": ""Silver"" } ] },
+        ""Engine"": { ""id"": 4, ""prices"": [ { ""value"": 120, ""currency"": ""Silver"" }, { ""value"": 240, ""currency"": ""Silver"" } ] } } }";
+
+    /// <summary>
+    /// A profile whose installed vehicle 3 has its cannon at level 1, its armor at its last level and
+    /// an engine on its way (delivery from 900 to 1900, the server's time being 1000).
+    /// </summary>
+    public const string ModulesProfile = @"{ ""serverTime"": 1000, ""level"": 5, ""currentVehicle"": 3, ""vehicles"": { ""3"": {
+        ""modules"": { ""Cannon"": 1, ""Armor"": 2, ""Engine"": 0 },
+        ""awaitedModule"": { ""type"": ""Engine"", ""deliveryStart"": 900, ""deliveryEnd"": 1900, ""quickDeliveryPrice"": { ""value"": 20, ""currency"": ""Gold"" } } } } }";
+
+    /// <summary>
+    /// The hangar's module shop (a cell for each module type in its list) and the module window, with
+    /// the shop's data and the profile from the game server.
+    /// </summary>
+    public static (ModuleShop shop, HangarModuleWindow window) BuildModuleShop(string profile = ModulesProfile)
+    {
+        GameData.LoadFromServer(ModulesData);
+        ProfileInfo.LoadFromServer(profile);
+        new GameObject("Hangar").AddComponent<HangarController>();
+
+        var shopObject = new GameObject("ModuleShop");
+        var list = UiChild<tk2dUIScrollableArea>(shopObject, "List", ("_contentLength", 1600f));
+        foreach (ModuleType moduleType in new[] { ModuleType.Cannon, ModuleType.Reloader, ModuleType.Armor, ModuleType.Engine, ModuleType.Tracks })
+        {
+            var cell = new GameObject("btnModule_" + moduleType);
+            cell.transform.SetParent(list.transform, false);
+            cell.transform.localPosition = new Vector3(200f * (int)moduleType, 0f, 0f);
+            cell.AddComponent<tk2dUIToggleButton>();
+            EngineHost.AddComponent<ModuleShopItemCell>(cell, ("moduleType", moduleType),
+                ("sprUpgradeArrow", UiChild<tk2dSprite>(cell, "Arrow")), ("lblLevel", UiChild<tk2dTextMesh>(cell, "Level")));
+        }
+        var shop = EngineHost.AddComponent<ModuleShop>(shopObject,
+            ("toggleButtonGroup", UiChild<tk2dUIToggleButtonGroup>(shopObject, "Toggles")), ("scrollableArea", list));
+
+        var windowObject = new GameObject("ModuleWindow");
+        var level = UiChild<tk2dTextMesh>(windowObject, "Level");
+        EngineHost.AddComponent<LabelLocalizationAgent>(level.gameObject, ("key", "ModuleLevel"));
+        Func<string, GameObject> button = name =>
+        {
+            var item = UiChild<tk2dUIItem>(windowObject, name);
+            item.sendMessageTarget = windowObject;
+            return item.gameObject;
+        };
+        var btnBuy = button("btnBuy");
+        var btnDeliver = button("btnDeliver");
+        Func<GameObject, PriceRenderer> price = parent =>
+            UiChild<PriceRenderer>(parent, "Price", ("lblValue", UiChild<tk2dTextMesh>(parent, "Value")), ("sprCurrency", UiChild<tk2dSprite>(parent, "Currency")));
+        var window = EngineHost.AddComponent<HangarModuleWindow>(windowObject,
+            ("sprPicture", UiChild<tk2dSprite>(windowObject, "Picture")), ("lblTitle", UiChild<tk2dTextMesh>(windowObject, "Title")),
+            ("lblDescription", UiChild<tk2dTextMesh>(windowObject, "Description")), ("lblLevel", level),
+            ("btnDeliveryTimeRemaining", UiChild<tk2dTextMesh>(btnDeliver, "TimeRemaining")),
+            ("btnBuy", btnBuy), ("btnDeliver", btnDeliver), ("btnDeliverFree", button("btnDeliverFree")), ("btnInstalled", button("btnInstalled")),
+            ("btnBuyPriceRenderer", price(btnBuy)), ("btnDeliverPriceRenderer", price(btnDeliver)),
+            ("deliverProgressBar", UiChild<ProgressBar>(btnDeliver, "Progress", ("fill", new GameObject("Fill").transform))),
+            ("objectsToHideWhenBtnDeliveryForAdsViewingShown", new GameObject[0]));
+        return (shop, window);
+    }
+
+    /// <summary>A GUI element under its parent, with its serialized fields.</summary>
+    public static T UiChild<T>(GameObject parent, string name, params (string field, object value)[] fields) where T : Component
+    {
+        var child = new GameObject(name);
+        child.transform.SetParent(parent.transform, false);
+        return EngineHost.AddComponent<T>(child, fields);
+    }
+
+    /// <summary>What the module window shows: its labels and the buttons that are on.</summary>
+    public static string DescribeModuleWindow(HangarModuleWindow window)
+    {
+        Func<string, string> text = path => window.transform.Find(path).GetComponent<tk2dTextMesh>().text;
+        var buttons = new[] { "btnBuy", "btnDeliver", "btnDeliverFree", "btnInstalled" }.Where(name => window.transform.Find(name).gameObject.activeSelf);
+        return $"{text("Title")} / {text("Description")} / {text("Level")} / picture {window.transform.Find("Picture").GetComponent<tk2dSprite>().SpriteName} / " +
+               $"buttons [{string.Join(", ", buttons)}] buy {text("btnBuy/Value")} deliver {text("btnDeliver/Value")} in {text("btnDeliver/TimeRemaining")} " +
+               $"progress {window.transform.Find("btnDeliver/Progress").GetComponent<ProgressBar>().Percentage:F2}";
+    }
+
+    /// <summary>A pattern or decal cell of the bodykit shops, filled with its data.</summary>
+    public static T BuildBodykitCell<T>(string data, int discount = 0) where T : BodykitShopItemCell
+    {
+        var cell = new GameObject("Cell");
+        var vip = new GameObject("Vip");
+        vip.transform.SetParent(cell.transform, false);
+        var fields = new List<(string, object)>
+        {
+            ("lockScript", UiChild<ActivatedUpDownButton>(cell, "Lock")), ("sprImage", UiChild<tk2dSprite>(cell, "Image")),
+            ("icoVipObject", vip), ("lblLockedUntilLevel", UiChild<tk2dTextMesh>(cell, "LockedUntil")),
+            ("saleSticker", UiChild<SaleSticker>(cell, "Sale", ("lblDiscount", UiChild<tk2dTextMesh>(cell, "Discount")))),
+            ("descriptionLabels", new[] { UiChild<tk2dTextMesh>(cell, "Description") }),
+        };
+        if (typeof(T) == typeof(DecalShopItemCell))
+        {
+            fields.AddRange(new[] { "param1", "param2", "param3" }.Select(name => (name, (object)UiChild<tk2dTextMesh>(cell, name))));
+        }
+        var script = EngineHost.AddComponent<T>(cell, fields.ToArray());
+        var bodykitData = new BodykitData(new JsonPrefs(data));
+        bodykitData.SetDiscount(new TelroNo.DiscountInfo(discount));
+        script.Init(bodykitData, UiChild<tk2dUIScrollableArea>(cell, "List"));
+        script.UpdateElements();
+        return script;
+    }
+
+    /// <summary>What a bodykit cell shows.</summary>
+    public static string DescribeBodykitCell(BodykitShopItemCell cell)
+    {
+        var labels = cell.GetComponentsInChildren<tk2dTextMesh>().Where(label => label.text != "" && label.name != "Discount").Select(label => $"{label.name} {label.text}");
+        return $"{cell.name}: sprite {cell.transform.Find("Image").GetComponent<tk2dSprite>().SpriteName}, unlocked {cell.GetComponentInChildren<ActivatedUpDownButton>().Activated}, " +
+               $"VIP icon {cell.transform.Find("Vip").gameObject.activeSelf}, sale {cell.saleSticker.gameObject.activeSelf} " +
+               $"{cell.transform.Find("Discount").GetComponent<tk2dTextMesh>().text}, labels [{string.Join(", ", labels)}]";
+    }
+
+    /// <summary>
+    /// The module shop of the installed vehicle: its cells, the module window for the module in view
+    /// and for each module selected, a press of buy and the request it sends; then a pattern cell and
+    /// a decal cell.
+    /// </summary>
+    private static void ShopScene()
+    {
+        var (shop, window) = BuildModuleShop();
+        EngineHost.Frame();
+        GUIPager.SetActivePage(shop.GuiPageName);
+        EngineHost.Frame();
+        foreach (var cell in shop.GetComponentsInChildren<ModuleShopItemCell>())
+        {
+            var arrow = cell.transform.Find("Arrow");
+            Console.WriteLine($"cell {cell.name}: level {cell.transform.Find("Level").GetComponent<tk2dTextMesh>().text}, " +
+                              $"upgrade arrow {(arrow.gameObject.activeSelf ? arrow.GetComponent<tk2dSprite>().SpriteName : "hidden")}");
+        }
+        foreach (ModuleType module in new[] { ModuleType.Armor, ModuleType.Engine, ModuleType.Cannon })
+        {
+            shop.SelectItem(GameData.moduleInfos[module].Id);
+            EngineHost.Frame();
+            Console.WriteLine($"{module,-6} selected: {DescribeModuleWindow(window)}");
+        }
+        window.transform.Find("btnBuy").GetComponent<tk2dUIItem>().Click();
+        var request = Http.Manager.Instance().Requests.Last();
+        Console.WriteLine($"buy pressed: request {request.Method} ({string.Join(", ", request.Parameters.Select(p => $"{p.Key} {p.Value}"))}), " +
+                          $"answered not paid; cannon level still {ProfileInfo.InstalledVehicleUpgrades.ModuleLevels[ModuleType.Cannon]}");
+
+        Console.WriteLine(DescribeBodykitCell(BuildBodykitCell<PatternShopItemCell>(
+            @"{ ""id"": 1004, ""type"": ""Pattern"", ""idString"": ""camo_4"", ""description"": ""Desert"", ""availabilityLevel"": 3, ""vip"": true }", 20)));
+        Console.WriteLine(DescribeBodykitCell(BuildBodykitCell<DecalShopItemCell>(
+            @"{ ""id"": 7, ""type"": ""Decal"", ""idString"": ""decal_7"", ""description"": ""Tiger"", ""availabilityLevel"": 9, ""parameters"": { ""armor"": 0.15, ""speed"": 0.05 } }")));
+    }
+
+    /// <summary>The energy-block glow on a robot's body: its second material's rim value.</summary>
+    public static float Glow(VehicleController robot)
+    {
+        return robot.transform.Find("Visual/Legs/Spine/Body").GetComponent<MeshRenderer>().materials[1].GetFloat("_RimMult");
+    }
+
+    /// <summary>The game server's data of the vehicles: vehicle 3 has its hangar model, vehicle 5 is coming soon.</summary>
+    public const string VehiclesData = @"{ ""vehicles"": { ""3"": { ""prefabNameHangar"": ""HangarRobot"" }, ""5"": { ""comingSoon"": true } } }";
+
+    /// <summary>
+    /// The hangar with its camera, and the hangar vehicle of the given id, not yet enabled; the
+    /// profile's vehicle 3 wears camouflage 4 and decal 7.
+    /// </summary>
+    public static HangarVehicle BuildHangar(int vehicleId, string profile = @"{ ""vehicles"": { ""3"": { ""camouflage"": 4, ""decal"": 7 } } }")
+    {
+        GameData.LoadFromServer(VehiclesData);
+        ProfileInfo.LoadFromServer(profile);
+        new GameObject("Hangar").AddComponent<HangarController>();
+        var camera = new GameObject("HangarCamera");
+        camera.transform.position = new Vector3(0f, 3f, 0f);
+        camera.AddComponent<HangarCameraController>();
+        var vehicleObject = new GameObject(vehicleId + "_Vehicle");
+        vehicleObject.SetActive(false);
+        var vehicle = vehicleObject.AddComponent<HangarVehicle>();
+        vehicle.Id = vehicleId;
+        VehicleShop.VehicleInViewInfo = GameData.vehicleInfos[vehicleId];
+        return vehicle;
+    }
+
+    /// <summary>What a hangar model's renderers show: material, shader, camouflage and decal.</summary>
+    public static string DescribeMaterials(HangarVehicle vehicle)
+    {
+        return string.Join("; ", vehicle.GetComponentsInChildren<MeshRenderer>().SelectMany(renderer => renderer.materials).Select(material =>
+            $"{material.name} shader {material.shader?.name ?? "-"} camouflage {material.GetTexture(BodykitController.CAMOUFLAGE_TEXTURE)?.name ?? "-"} " +
+            $"decal {material.GetTexture(BodykitController.DECAL_TEXTURE)?.name ?? "-"}"));
+    }
+
+    /// <summary>
+    /// The hangar shows the installed vehicle: its model is loaded, centred under the hangar camera,
+    /// painted with the profile's camouflage and decal and given the graphics level's materials; then
+    /// the graphics level is raised.
+    /// </summary>
+    private static void HangarScene()
+    {
+        foreach (var id in new[] { EventId.HangarVehicleGeometryLoaded, EventId.QualityLevelChanged })
+        {
+            Dispatcher.Subscribe(id, (eventId, info) => Console.WriteLine($"  event {eventId} {Describe(info)}"));
+        }
+        var vehicle = BuildHangar(3);
+        EngineHost.Frame();
+        vehicle.CamParamsLoaded += camParams => Console.WriteLine($"  camera parameters from {camParams.name}");
+        vehicle.gameObject.SetActive(true);
+        Action<string> print = phase => Console.WriteLine(
+            $"{phase}: vehicle at {vehicle.transform.position}, body centre {(vehicle.Body ? vehicle.BodyBounds.center.ToString() : "-")}, materials [{DescribeMaterials(vehicle)}]");
+        print("enabled");
+        for (int frame = 1; frame <= 4; frame++)
+        {
+            EngineHost.Frame();
+            print("frame " + frame);
+        }
+        Console.WriteLine("the graphics level is raised");
+        QualityManager.SetQualityLevel(GraphicsLevel.highQuality);
+        EngineHost.Frames(3);
+        print("high quality");
+        vehicle.gameObject.SetActive(false);
+        EngineHost.Frame();
+        Console.WriteLine($"disabled: models left {vehicle.transform.childCount}");
+    }
+
+    /// <summary>
+    /// The hangar's reward tutorial step with its anchors under its wrapper, the main menu's vehicle
+    /// shop button it points at, and the hangar, which starts the tutorial; the profile is at the step.
+    /// </summary>
+    public static RewardTutorial BuildRewardTutorial(string profile = @"{ ""tutorialIndex"": 1 }")
+    {
+        LayerMask.Define("Character", 12);
+        ProfileInfo.LoadFromServer(profile);
+        var menuButton = new GameObject("VehicleShopBtn");
+        menuButton.transform.position = new Vector3(400f, -300f, 0f);
+        EngineHost.AddComponent<TutorialsController>(new GameObject("Tutorials"),
+            ("mainMenuButtons", new TutorialsController.MainMenuButtons { VehicleShopBtn = menuButton.transform }));
+        var tutorialObject = new GameObject("RewardTutorial");
+        var wrapper = new GameObject("Wrapper");
+        wrapper.transform.SetParent(tutorialObject.transform, false);
+        var tutorial = EngineHost.AddComponent<RewardTutorial>(tutorialObject, ("holder", new TutorialHolder { Wrapper = wrapper }),
+            ("CharacterAnchor", UiChild<tk2dUIMask>(wrapper, "CharacterAnchor").transform),
+            ("TutorialMessageAnchor", UiChild<tk2dUIMask>(wrapper, "MessageAnchor").transform));
+        new GameObject("Hangar").AddComponent<HangarController>();
+        return tutorial;
+    }
+
+    /// <summary>The fortune wheel's button with its three captions.</summary>
+    public static FortunePageMultiFuncButton BuildFortuneButton()
+    {
+        var button = new GameObject("FortuneButton");
+        Func<string, GameObject> label = name => UiChild<tk2dTextMesh>(button, name).gameObject;
+        return EngineHost.AddComponent<FortunePageMultiFuncButton>(button, ("_okLabel", label("OK")), ("_spinLabel", label("Spin")), ("_stopLabel", label("Stop")));
+    }
+
+    /// <summary>
+    /// The reward tutorial: it starts with the hangar on the reward page, places its character near
+    /// the vehicle shop button and its message beside the character, hides the scores; the reward is
+    /// taken and it closes. Then the fortune button's caption for each state of the wheel.
+    /// </summary>
+    private static void TutorialScene()
+    {
+        Dispatcher.Subscribe(EventId.ChangeElementStateRequest, (id, info) =>
+        {
+            var request = (ChangeElementStateRequestInfo)((EventInfo_U)info)[0];
+            Console.WriteLine($"  event {id}: {request.ElementType.Name} shown {request.State}");
+        });
+        GUIPager.SetActivePage(TutorialPages.Reward.ToString());
+        var tutorial = BuildRewardTutorial();
+        var wrapper = tutorial.transform.Find("Wrapper");
+        Action<string> print = phase =>
+        {
+            var character = wrapper.Find("CharacterAnchor").GetComponentInChildren<SpriteFromRes>();
+            var message = character ? character.GetComponentInChildren<tk2dTextMesh>() : null;
+            Console.WriteLine($"{phase}: profile at step {ProfileInfo.TutorialIndex}, active {tutorial.IsActive}, shown {wrapper.gameObject.activeSelf}" +
+                              (character ? $", character at {character.transform.position} on layer {character.gameObject.layer} with sprite {character.Sprite.dimensions}" : ", no character") +
+                              (message ? $", message \"{message.text}\" at {message.transform.localPosition} beside it" : ""));
+        };
+        EngineHost.Frames(2);
+        print("hangar started");
+        Console.WriteLine("the reward is taken");
+        Dispatcher.Send(EventId.GetTutorReward, new EventInfo_SimpleEvent());
+        EngineHost.Frames(2);
+        print("closed");
+
+        var fortuneButton = BuildFortuneButton();
+        foreach (var (state, activeForActions) in new[] { (FortunePage.RoulettState.NonActive, true), (FortunePage.RoulettState.NonActive, false), (FortunePage.RoulettState.Rotate, true) })
+        {
+            fortuneButton.SetCurrentFortunePageState(state, activeForActions);
+            var shown = fortuneButton.GetComponentsInChildren<tk2dTextMesh>().Select(label => label.name);
+            Console.WriteLine($"fortune wheel {state}, active for actions {activeForActions}: caption [{string.Join(", ", shown)}]");
+        }
+    }
+
+    /// <summary>
+    /// The battle's reticle of the given skin ("SJ", "TW" or "WWR") in the battle interface, its parts
+    /// under the module's wrapper; the battle camera becomes the main camera and an orthographic GUI
+    /// camera (640 units high) draws the interface.
+    /// </summary>
+    public static InterfaceModuleBase BuildGunSight(string skin)
+    {
+        var mainCamera = BattleCamera.Instance.gameObject;
+        mainCamera.tag = "MainCamera";
+        mainCamera.AddComponent<Camera>();
+        var guiCamera = new GameObject("GuiCamera").AddComponent<Camera>();
+        guiCamera.orthographic = true;
+        guiCamera.orthographicSize = 320f;
+        GameData.CurSceneGuiCamera = guiCamera;
+
+        var module = new GameObject("GunSight" + skin);
+        module.transform.SetParent(BattleGUI.Instance.transform, false);
+        var wrapper = UiChild<tk2dUIMask>(module, "Wrapper").gameObject;
+        switch (skin)
+        {
+            case "SJ":
+                var target = UiChild<tk2dUIMask>(wrapper, "Target").gameObject;
+                return EngineHost.AddComponent<Module_GunSightSJ>(module, ("wrapper", wrapper), ("staticGunsight", UiChild<tk2dSprite>(wrapper, "Static").gameObject),
+                    ("targetGunsight", target), ("innerSprite", UiChild<tk2dSprite>(target, "Inner")), ("outerSprite", UiChild<tk2dSprite>(target, "Outer")));
+            case "TW":
+                return EngineHost.AddComponent<Module_GunSightTW>(module, ("wrapper", wrapper), ("gunsightWrapper", UiChild<tk2dSprite>(wrapper, "Sight")));
+            default:
+                var root = UiChild<tk2dUIMask>(wrapper, "Root").gameObject;
+                // The default place is where the robot's aim line crosses the screen.
+                var defaultPosition = UiChild<tk2dUIMask>(wrapper, "Default").transform;
+                defaultPosition.position = new Vector3(0f, -2.7f, 0f);
+                var activePicture = UiChild<tk2dSprite>(root, "Active").gameObject;
+                activePicture.SetActive(false);
+                return EngineHost.AddComponent<Module_GunSightWWR>(module, ("wrapper", wrapper), ("_gunsightRoot", root), ("_defaultPosition", defaultPosition),
+                    ("_gunsightActivePicture", activePicture), ("_gunsightDisactivePicture", UiChild<tk2dSprite>(root, "Inactive").gameObject));
+        }
+    }
+
+    /// <summary>Where a world point is drawn on the GUI, as the reticles place it.</summary>
+    public static Vector3 OnGui(Vector3 world)
+    {
+        Vector3 viewport = Camera.main.WorldToViewportPoint(world);
+        viewport.z = 0f;
+        return GameData.CurSceneGuiCamera.ViewportToWorldPoint(viewport);
+    }
+
+    /// <summary>The analytics wrapper of the game, started as the first scene starts it, and the profile it reports.</summary>
+    public static Scripts.Analytics.DevToDevAnalyticsWrapper StartAnalytics()
+    {
+        ProfileInfo.LoadFromServer(@"{ ""id"": ""1042"", ""level"": 5, ""silver"": 1200, ""gold"": 30, ""currentVehicle"": 3 }");
+        return new GameObject("Analytics").AddComponent<Scripts.Analytics.DevToDevAnalyticsWrapper>();
+    }
+
+    /// <summary>
+    /// The analytics: a level-up before the server data is dropped; the server data initialises the
+    /// SDK and sends the start event once; the hangar's start sends the buffered events; then a
+    /// level-up, silver earned, a battle start and the battle's frame rate reach the SDK stand-in.
+    /// </summary>
+    private static void AnalyticsScene()
+    {
+        StartAnalytics();
+        Action<string> print = phase => Console.WriteLine($"{phase}: SDK initialised {DevToDev.Analytics.IsInitialized} " +
+            $"user {DevToDev.Analytics.UserId ?? "-"} version {DevToDev.Analytics.ApplicationVersion ?? "-"}, received [{string.Join("; ", DevToDev.Analytics.Received)}]");
+        Scripts.Analytics.DTDShortSender.LevelUp();
+        print("level-up before the server data");
+        Dispatcher.Send(EventId.ServerDataReceived, new EventInfo_SimpleEvent());
+        Dispatcher.Send(EventId.ServerDataReceived, new EventInfo_SimpleEvent());
+        print("server data received twice");
+        new GameObject("Hangar").AddComponent<HangarController>();
+        EngineHost.Frame();
+        Scripts.Analytics.DTDShortSender.LevelUp();
+        Scripts.Analytics.DTDShortSender.CurrencyEarned(Disconnect.CurrencyType.Silver, 250);
+        Scripts.Analytics.DTDShortSender.GoToBattle(GameManager.MapId.Map2);
+        Scripts.Analytics.DTDShortSender.FpsStat(29.2, 0.4);
+        print("hangar started, then level-up, silver earned, battle start and frame rate");
     }
 
     /// <summary>

@@ -120,6 +120,8 @@ public abstract class VehicleController : Photon.MonoBehaviour
 
     public Transform ForCam => forCam;
 
+    public BodykitController BodykitController => GetComponentInChildren<BodykitController>();
+
     /// <summary>Where the bot's AI wants to go; the clip maker's tasks set it under its other name.</summary>
     public Vector3 NeedMoveDirection { get; set; }
 
@@ -144,6 +146,8 @@ public abstract class VehicleController : Photon.MonoBehaviour
     protected virtual float TurretAxisControl => IsMain ? Input.GetAxis("Mouse X") : 0f;
 
     protected virtual bool FireButtonPressed => IsMain && Input.GetButton("Fire1");
+
+    public bool PrimaryFireIsOn => FireButtonPressed;
 
     /// <summary>Who dealt the deadly damage, and with what.</summary>
     protected int LastAttackerId { get; private set; }

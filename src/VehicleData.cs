@@ -13,6 +13,7 @@ public class VehicleData
     public float reloadTime = 1f;
     /// <summary>Speed level in percent: 100 is the normal speed.</summary>
     public float speed = 100f;
+    public int decalId;
     /// <summary>The spine's turn speed in percent of the camera's, above 0 and at most 100.</summary>
     public float spineRotationPercentagesSpeed = 100f;
 }

@@ -94,6 +94,10 @@ public class EffectTests
     [Fact]
     public void TheDebugSettingsWrapperReadsTheLoadedContainer()
     {
+        // The asset loader answers in the next frame.
+        Assert.NotNull(SpecialDebugSettingsWrapper.Instance);
+        EngineHost.Frame();
+
         Assert.True(SpecialDebugSettingsWrapper.Instance.IsActive());
         Assert.True(SpecialDebugSettingsWrapper.Instance.IsBotCreatingBlocked());
     }

@@ -106,8 +106,10 @@ public class ToolTests
     public void TheMaterialChangersSetWhatTheyName()
     {
         var painted = new GameObject("Painted").AddComponent<MeshRenderer>();
+        painted.sharedMaterial = new Material();
         painted.gameObject.AddComponent<MaterialChanger>();
         var other = new GameObject("Other").AddComponent<MeshRenderer>();
+        other.sharedMaterial = new Material();
         new GameObject("MatChanger").AddComponent<MatChanger>();
 
         Input.SetKey(KeyCode.G, true);
