@@ -123,6 +123,24 @@ public abstract class VehicleController : Photon.MonoBehaviour
     /// <summary>Where the bot's AI wants to go; the clip maker's tasks set it under its other name.</summary>
     public Vector3 NeedMoveDirection { get; set; }
 
+    public Vector3 NeedDirectionByBotAI
+    {
+        get { return NeedMoveDirection; }
+        set { NeedMoveDirection = value; }
+    }
+
+    /// <summary>What blocks paths through the vehicle's place: its own collider.</summary>
+    public Collider SelfObstacle => GetComponent<Collider>();
+
+    /// <summary>The layer of the vehicle's body.</summary>
+    public int OwnLayer
+    {
+        get { return gameObject.layer; }
+        set { gameObject.layer = value; }
+    }
+
+    public BodykitController BodykitController => GetComponent<BodykitController>();
+
     public float MaxSpeed
     {
         get { return maxSpeed; }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using ClipMaker;
 using BotGroupAI;
-using WWSharedLibrary;
 
 namespace ClipMaker
 {

@@ -100,8 +100,8 @@ namespace ClipMaker
                     Debug.LogError("В настройках ClipMaker не указан тип стартера");
                     return null;
                 }
-                // Nothing is assigned here, so this path always logs the error and returns null.
-                _starter = null;
+                Type typeStarter = Type.GetType(_settings.TypeStarter);
+                _starter = (typeStarter != null) ? Activator.CreateInstance(typeStarter) as IClipMakerStarter : null;
                 if (_starter == null)
                 {
                     Debug.LogError("В настройках ClipMaker не корректно задан тип стартера");
@@ -122,8 +122,8 @@ namespace ClipMaker
                     Debug.LogError("В настройках ClipMaker не указан тип для объекта скрывающего интерфейс");
                     return null;
                 }
-                // As with the starter, this always ends in null after the error is logged.
-                _hidderUI = null;
+                Type typeHidderUI = Type.GetType(_settings.TypeHidderUI);
+                _hidderUI = (typeHidderUI != null) ? Activator.CreateInstance(typeHidderUI) as IHidderUI : null;
                 if (_hidderUI == null)
                 {
                     Debug.LogError("В настройках ClipMaker не корректно задан тип для объекта скрывающего интерфейс");

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using BotGroupAI;
 using ClipMaker;
 using UnityEngine;
-using WWSharedLibrary;
 
 namespace ClipMaker
 {

@@ -1,4 +1,5 @@
 using ClipMaker;
+using ClipMakerWWR;
 using System;
 
 namespace ClipMakerTORRETIA

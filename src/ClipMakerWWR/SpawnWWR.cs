@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using ClipMaker;
 using ClipMaker.Multiplayer;
-using ProtocolWWR.Events;
-using ProtocolWWR.MessageHandlers;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
 

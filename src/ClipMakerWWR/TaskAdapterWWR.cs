@@ -17,7 +17,7 @@ namespace ClipMakerWWR
         }
         
 		/// <summary>
-		/// A vehicle resolved directly by the base is not returned; only the spawner's Unit is.
+		/// A vehicle resolved directly by the base is returned; otherwise the spawner's Unit is.
 		/// With no SpawnWWR on the object, GetComponent gives null and reading Unit throws.
 		/// </summary>
 		protected override VehicleController ConvertExecutor(GameObject executorArg)
@@ -34,7 +34,7 @@ namespace ClipMakerWWR
 				return spawner.Unit;		
 			}
 			else
-				return null;
+				return ctrl;
 				
 		}
         #endregion

@@ -49,6 +49,15 @@ namespace UnityEngine
             this.w = w;
         }
 
+        public Vector4 normalized
+        {
+            get
+            {
+                float mag = (float)Math.Sqrt(x * x + y * y + z * z + w * w);
+                return mag > 1E-05f ? new Vector4(x / mag, y / mag, z / mag, w / mag) : new Vector4(0f, 0f, 0f, 0f);
+            }
+        }
+
         public override string ToString() => $"({x:F2}, {y:F2}, {z:F2}, {w:F2})";
     }
 }

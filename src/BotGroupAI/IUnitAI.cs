@@ -1,0 +1,7 @@
+namespace BotGroupAI
+{
+    // Represent a unit that carries out the tasks of a bot group
+    public interface IUnitAI
+    {
+    }
+}
