@@ -3,13 +3,18 @@
 // game's scripts did. Usage: dotnet run --project example -- <scene>
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using _11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo;
 using _11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.VisualEffects.HolidayEffects;
 using Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.EffectsController;
 using Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts.AnimationEvents;
 using Battle.ColliderMarker;
 using Battle.VehicleControllers;
+using BotGroupAI;
+using ClipMaker;
+using ClipMakerWWR;
 using UnityEngine;
+using UnityEngine.Playables;
 
 public static class Program
 {
@@ -20,6 +25,7 @@ public static class Program
         ["tank"] = Tank,
         ["drone"] = Drone,
         ["shield"] = Shield,
+        ["clip"] = Clip,
     };
 
     /// <summary>The project's own layers, as its settings name them.</summary>
@@ -315,6 +321,162 @@ public static class Program
         }
     }
 
+    /// <summary>A scene of the clip, played in its order.</summary>
+    public static SceneClip AddClipScene(string name, int order, bool userAllowedPlay = true)
+    {
+        return EngineHost.AddComponent<SceneClip>(new GameObject(name), ("_order", order), ("_userAllowedPlay", userAllowedPlay));
+    }
+
+    /// <summary>A route of the scene, run by the bot of its target (a spawner).</summary>
+    public static PointsManager AddRoute(SceneClip scene, GameObject target, bool loopPlay = false, bool playAtStart = true)
+    {
+        var route = new GameObject("Route " + target.name);
+        route.transform.SetParent(scene.transform);
+        return EngineHost.AddComponent<PointsManager>(route, ("_target", target), ("_loopPlay", loopPlay), ("_playAtStart", playAtStart));
+    }
+
+    public static PointActions AddWaypoint(PointsManager route, Vector3 position)
+    {
+        var point = new GameObject("Point");
+        point.transform.SetParent(route.transform);
+        point.transform.position = position;
+        return point.AddComponent<PointActions>();
+    }
+
+    /// <summary>An action of the waypoint, with its inspector fields.</summary>
+    public static T AddAction<T>(PointActions point, params (string field, object value)[] fields) where T : TaskAdapterWWR
+    {
+        var action = new GameObject(typeof(T).Name);
+        action.transform.SetParent(point.transform, false);
+        return EngineHost.AddComponent<T>(action, fields);
+    }
+
+    /// <summary>A camera for an action: a plain one, or a Cinemachine virtual camera; with a timeline of that length.</summary>
+    public static GameObject AddActionCamera(string name, bool virtualCamera = false, double timeline = 0)
+    {
+        var camera = new GameObject(name);
+        if (virtualCamera)
+        {
+            camera.AddComponent<Cinemachine.CinemachineVirtualCamera>();
+        }
+        else
+        {
+            camera.AddComponent<Camera>();
+        }
+        if (timeline > 0)
+        {
+            camera.AddComponent<PlayableDirector>().duration = timeline;
+        }
+        return camera;
+    }
+
+    /// <summary>A spawner of a bot robot, with its paint and the points to bind to the bot's body parts.</summary>
+    public static SpawnWWR AddSpawner(string name, Vector3 position, Quaternion rotation, int camouflageId, int stickerId,
+        params (Transform point, string binding)[] bindings)
+    {
+        var spawner = new GameObject(name);
+        spawner.transform.position = position;
+        spawner.transform.rotation = rotation;
+        var layer = new BotLayer();
+        EngineHost.Set(layer, "_layer", VehicleLayer);
+        var list = bindings.Select(b =>
+        {
+            var binding = new Binding();
+            EngineHost.Set(binding, "_point", b.point);
+            EngineHost.Set(binding, "_typeBinding", b.binding);
+            return binding;
+        }).ToList();
+        return EngineHost.AddComponent<SpawnWWR>(spawner, ("_vehicleID", 1), ("_camouflageID", camouflageId), ("_stickerID", stickerId),
+            ("_botLayer", layer), ("_bindings", list));
+    }
+
+    /// <summary>
+    /// The battle begins: the player's robot joins (the spawners ask for their bots and get them),
+    /// then the battle respawns every vehicle, the bots first. The animator stand-in has no walk clip,
+    /// so the host moves a walking bot as the clip's root motion would.
+    /// </summary>
+    public static RobotController StartClipBattle()
+    {
+        var player = SpawnRobot(1, new Vector3(0f, 0f, -30f), Quaternion.identity);
+        foreach (var vehicle in BattleController.allVehicles.Values.OrderBy(v => v.IsBot ? 0 : 1).ToList())
+        {
+            if (vehicle.IsBot)
+            {
+                vehicle.gameObject.AddComponent<WalkRootMotion>();
+            }
+            vehicle.photonView.RPC("Respawn", PhotonTargets.All, vehicle.transform.position, vehicle.transform.rotation, true);
+        }
+        return player;
+    }
+
+    /// <summary>
+    /// Two clip scenes played by two bots: they are spawned for the spawners and put at their poses,
+    /// then the first scene moves one bot, turns its body and fires while the other waits for its
+    /// camera's animation and teleports; the second scene teleports the first bot and waits.
+    /// </summary>
+    private static void Clip()
+    {
+        BuildBattleScene();
+        ClipMakerData.TempData.ActiveClipMode = true;
+        var cameraPoint = new GameObject("CameraPointA");
+        cameraPoint.transform.localPosition = new Vector3(0f, 3f, -6f);
+        var spawnerA = AddSpawner("SpawnerA", Vector3.zero, Quaternion.identity, 3, 7, (cameraPoint.transform, "BodyCustom"));
+        var spawnerB = AddSpawner("SpawnerB", new Vector3(10f, 0f, 0f), Quaternion.identity, 4, 8);
+
+        var first = AddClipScene("Scene 1", 0);
+        var routeA = AddRoute(first, spawnerA.gameObject);
+        var pointA = AddWaypoint(routeA, new Vector3(0f, 0f, 10f));
+        AddAction<TaskAdapterMove>(pointA, ("_camera", AddActionCamera("Camera follow")));
+        AddAction<TaskAdapterRotateBody>(pointA, ("_lookAt", new Vector3(-10f, 0f, 10f)), ("_camera", AddActionCamera("Camera side", true)));
+        AddAction<TaskAdapterShot>(pointA, ("_timeShot", 0.2f));
+        AddAction<TaskAdapterWait>(AddWaypoint(routeA, new Vector3(0f, 0f, 10f)), ("_seconds", 1f));
+        var routeB = AddRoute(first, spawnerB.gameObject);
+        var pointB = AddWaypoint(routeB, new Vector3(10f, 0f, 0f));
+        AddAction<TaskAdapterWait>(pointB, ("_seconds", 0.5f));
+        AddAction<TaskAdapterWaitCamera>(pointB, ("_camera", AddActionCamera("Camera crane", timeline: 1.5)));
+        AddAction<TaskAdapterTeleport>(AddWaypoint(routeB, new Vector3(15f, 0f, 20f)), ("_lookAt", new Vector3(0f, 0f, 20f)));
+
+        var second = AddClipScene("Scene 2", 1);
+        var pointC = AddWaypoint(AddRoute(second, spawnerA.gameObject), new Vector3(-5f, 0f, 25f));
+        AddAction<TaskAdapterWait>(pointC, ("_seconds", 0.5f));
+        AddAction<TaskAdapterTeleport>(pointC, ("_lookAt", new Vector3(15f, 0f, 20f)));
+        AddAction<TaskAdapterWait>(pointC, ("_seconds", 0.5f));
+
+        EngineHost.Frame();
+        var player = StartClipBattle();
+        Console.WriteLine($"battle UI shown: {BattleGUI.Instance.gameObject.activeSelf}; {cameraPoint.name} bound to {cameraPoint.transform.parent.name} at {cameraPoint.transform.position}");
+        foreach (var spawner in new[] { spawnerA, spawnerB })
+        {
+            var bot = spawner.Unit;
+            Console.WriteLine($"{spawner.name}: bot {bot.data.playerId} of vehicle {bot.id} on layer {bot.OwnLayer}, camouflage " +
+                              $"{bot.BodykitController.CamouflageId}, decal {bot.BodykitController.DecalId}, at {bot.transform.position}");
+        }
+
+        // The tasks are made on their route's first step: the host hears of them after it, when the
+        // route's first action is already in work.
+        var heard = new HashSet<ITaskAdapter>();
+        for (int frame = 1; frame <= 1500 && !second.Complete; frame++)
+        {
+            EngineHost.Frame();
+            foreach (var action in UnityEngine.Object.FindObjectsOfType<TaskAdapterWWR>().Where(a => a.IsInitTask && heard.Add(a)))
+            {
+                var bot = action.GetComponentInParent<PointsManager>().Target.GetComponent<SpawnWWR>().Unit;
+                Action<string> print = what => Console.WriteLine(
+                    $"t={Time.time:F2} {action.GetName()} {what}: bot {bot.data.playerId} at {bot.transform.position} legs yaw " +
+                    $"{bot.transform.Find("Visual/Legs").eulerAngles.y:F0} turret aim {bot.Turret.up} shells {UnityEngine.Object.FindObjectsOfType<Shell>().Length}" +
+                    $" cameras on [{string.Join(", ", Camera.allCameras.Select(c => c.name))}] solo {Cinemachine.CinemachineBrain.SoloCamera?.Name}");
+                action.Task.Subscribe(TaskEvent.StartExecution, task => print("starts"));
+                action.Task.Subscribe(TaskEvent.EndExecution, task => print("ends"));
+                if (action.Task.IsInWork)
+                {
+                    print("starts");
+                }
+            }
+        }
+        Console.WriteLine($"t={Time.time:F2} the clip has ended: scene 1 complete {first.Complete}, scene 2 complete {second.Complete}; " +
+                          $"battle UI shown: {BattleGUI.Instance.gameObject.activeSelf}; player at {player.transform.position}");
+    }
+
     private static void PrintLowHpEffects(RobotController robot)
     {
         foreach (var particles in robot.GetComponentsInChildren<ParticleSystem>())
@@ -352,6 +514,32 @@ public static class Program
             case EventInfo_III iii: return $"({iii.int1}, {iii.int2}, {iii.int3})";
             case EventInfo_IIB iib: return $"({iib.int1}, {iib.int2}, {iib.bool1})";
             default: return info.GetType().Name;
+        }
+    }
+}
+
+/// <summary>
+/// The host's stand-in for the walk clip's root motion, which the animator stand-in lacks: while the
+/// robot walks with root motion on, its body moves along its legs at its speed.
+/// </summary>
+public class WalkRootMotion : MonoBehaviour
+{
+    private VehicleController _vehicle;
+    private Animator _animator;
+    private Transform _legs;
+
+    private void Awake()
+    {
+        _vehicle = GetComponent<VehicleController>();
+        _animator = GetComponentInChildren<Animator>();
+        _legs = transform.Find("Visual/Legs");
+    }
+
+    private void FixedUpdate()
+    {
+        if (_animator.applyRootMotion && _animator.GetInteger("Walk") == 1)
+        {
+            transform.position += _legs.forward * (_vehicle.MaxSpeed * _animator.GetFloat("WalkSpeed") * Time.fixedDeltaTime);
         }
     }
 }
