@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.Camera (Unity engine): no image is made; its projection is real. A camera
 // looks along its transform's forward (+z); a perspective camera by its vertical field of view, an
 // orthographic one by its half height (orthographicSize), both with the width-to-height aspect.
-// Camera.main is the first enabled camera tagged "MainCamera".
+// Camera.main is the first enabled camera tagged "MainCamera"; nothing is rendered, so no camera is
+// ever the one rendering now (current).
 using System.Linq;
 
 namespace UnityEngine
@@ -38,5 +39,11 @@ namespace UnityEngine
 
         private float HalfHeightAt(float distance) =>
             orthographic ? orthographicSize : distance * (float)System.Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+
+        /// <summary>The camera rendering at this moment; only set inside rendering, so always null here.</summary>
+        public static Camera current => null;
+
+        /// <summary>The enabled cameras of the scene on active objects.</summary>
+        public static Camera[] allCameras => Object.FindObjectsOfType<Camera>().Where(camera => camera.isActiveAndEnabled).ToArray();
     }
 }
