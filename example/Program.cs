@@ -745,6 +745,19 @@ public static class Program
         }
     }
 
+    /// <summary>The debug panel's quality changer (levels 1 to 4) with its label and fog button.</summary>
+    public static (QualityChanger changer, UnityEngine.UI.Text label, UnityEngine.UI.Image fogButton) BuildQualityChanger()
+    {
+        var panel = new GameObject("QualityPanel");
+        var label = new GameObject("Level").AddComponent<UnityEngine.UI.Text>();
+        var fogButton = new GameObject("Fog");
+        fogButton.AddComponent<UnityEngine.UI.Image>();
+        var changer = EngineHost.AddComponent<QualityChanger>(panel, ("_minQualityLevel", 1), ("_maxQualityLevel", 4),
+            ("_currentQualityLevelText", label), ("_fogButtoon", fogButton.AddComponent<UnityEngine.UI.Button>()),
+            ("_fogButtoonOnColor", Color.green), ("_fogButtoonOffColor", Color.gray));
+        return (changer, label, fogButton.GetComponent<UnityEngine.UI.Image>());
+    }
+
     /// <summary>A robot's visual controller under the debug input reader, and the FPS counter.</summary>
     public static (InputReader reader, FPSCounter fps) BuildDebugScene()
     {
@@ -792,6 +805,18 @@ public static class Program
         Console.WriteLine("slow frames: 20 per second");
         EngineHost.FrameTime = 0.05f;
         Run(40, "slow", print);
+
+        var (quality, label, fogButton) = BuildQualityChanger();
+        Func<string> describe = () => $"quality {QualitySettings.GetQualityLevel()} shown as \"{label.text}\", " +
+                                      $"fog {RenderSettings.fog} (button {fogButton.color})";
+        Console.WriteLine("quality panel: " + describe());
+        foreach (var (name, step) in new (string, Action)[] { ("up", quality.UpQualityValue), ("up", quality.UpQualityValue), ("up", quality.UpQualityValue),
+                     ("down", quality.DownQualityValue), ("down", quality.DownQualityValue), ("down", quality.DownQualityValue), ("down", quality.DownQualityValue),
+                     ("fog", quality.ChangeFogEnableState) })
+        {
+            step();
+            Console.WriteLine($"{name,-4}: " + describe());
+        }
     }
 
     /// <summary>A scene of the clip, played in its order.</summary>

@@ -103,6 +103,26 @@ public class ToolTests
     }
 
     [Fact]
+    public void TheQualityChangerStaysWithinItsBoundsAndTogglesFog()
+    {
+        QualitySettings.SetQualityLevel(5);
+        RenderSettings.fog = false;
+        var (changer, label, fogButton) = Program.BuildQualityChanger();
+        Assert.Equal((4, "Very High"), (QualitySettings.GetQualityLevel(), label.text));
+
+        changer.UpQualityValue();
+        Assert.Equal(4, QualitySettings.GetQualityLevel());
+        for (int i = 0; i < 5; i++)
+        {
+            changer.DownQualityValue();
+        }
+        Assert.Equal((1, "Low"), (QualitySettings.GetQualityLevel(), label.text));
+
+        changer.ChangeFogEnableState();
+        Assert.Equal((true, Color.green), (RenderSettings.fog, fogButton.color));
+    }
+
+    [Fact]
     public void TheMaterialChangersSetWhatTheyName()
     {
         var painted = new GameObject("Painted").AddComponent<MeshRenderer>();
