@@ -81,6 +81,7 @@ public class ConsumableTests
     [Fact]
     public void TheRobotShieldSitsOnItsPointFadesInPlaysItsSoundsAndGoesWhenTheOwnerDies()
     {
+        QualitySettings.SetQualityLevel(3);
         var shield = Program.SpawnConsumable("ShieldWWR", _player, new ConsumableInfo { duration = 10f });
         var high = shield.transform.Find("High");
         EngineHost.Frames(30);
