@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Threading.Tasks;
 using UnityEngine;
+using Disconnect;
 using System.Linq;
 using Engine.PropertyDrawer;
 using ExitGames.Client.Photon;
