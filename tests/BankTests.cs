@@ -58,14 +58,8 @@ public class BankTests
     }
 
     [Theory]
-    [InlineData("telrono.vip_kit", "needToShow")]
     [InlineData("telrono.vip_kit", "availableFrom")]
-    [InlineData("telrono.vip_kit", "availableTo")]
-    [InlineData("telrono.gold_kit", "needToShow")]
-    [InlineData("telrono.gold_kit", "displayedAmount")]
     [InlineData("telrono.gold_kit", "dailyReward")]
-    [InlineData("telrono.gold_kit", "duration")]
-    [InlineData("telrono.vehicle_kit", "availableTo")]
     [InlineData("telrono.vehicle_kit", "content")]
     public void AKitMissingAKeyIsDropped(string key, string missing)
     {

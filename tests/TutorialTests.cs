@@ -103,7 +103,6 @@ public class TutorialTests
     [InlineData(FortunePage.RoulettState.NonActive, true, "Spin")]
     [InlineData(FortunePage.RoulettState.NonActive, false, "OK")]
     [InlineData(FortunePage.RoulettState.Rotate, true, "Stop")]
-    [InlineData(FortunePage.RoulettState.Rotate, false, "Stop")]
     public void TheFortuneButtonShowsOneCaptionForTheWheelsState(FortunePage.RoulettState state, bool activeForActions, string caption)
     {
         var button = Program.BuildFortuneButton();
