@@ -118,7 +118,7 @@ public class LegMoverForwardOnly : BaseLegMover
         LegTransform.Rotate(Vector3.up, step, Space.World);
         if(needRotateSpineInOtherSide)
         {
-            SpineTransform.Rotate(Vector3.right, step, Space.World);
+            SpineTransform.Rotate(Vector3.right, step, Space.Self);
         }
 
         legForward = (LegTransform.forward - Vector3.up * LegTransform.forward.y).normalized;
@@ -130,7 +130,7 @@ public class LegMoverForwardOnly : BaseLegMover
             LegTransform.Rotate(Vector3.up, -step * 2, Space.World);
             if (needRotateSpineInOtherSide)
             {
-                SpineTransform.Rotate(Vector3.right, -step * 2, Space.World);
+                SpineTransform.Rotate(Vector3.right, -step * 2, Space.Self);
             }
         }
     }

@@ -72,7 +72,7 @@ public class StandartSpineMover : BaseSpineMover
 
     protected virtual void RotateSpine(float deltaRotation)
     {
-        Spine.Rotate(Vector3.left, deltaRotation, Space.World);
+        Spine.Rotate(Vector3.left, deltaRotation, Space.Self);
     }
     #endregion 
 }

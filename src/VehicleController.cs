@@ -131,8 +131,8 @@ public abstract class VehicleController : Photon.MonoBehaviour
         set { NeedMoveDirection = value; }
     }
 
-    /// <summary>What blocks paths through the vehicle's place: its own collider.</summary>
-    public Collider SelfObstacle => GetComponent<Collider>();
+    /// <summary>What blocks paths through the vehicle's place: its own solid collider.</summary>
+    public Collider SelfObstacle => System.Array.Find(GetComponentsInChildren<Collider>(), c => !c.isTrigger);
 
     /// <summary>The layer of the vehicle's body.</summary>
     public int OwnLayer

@@ -111,6 +111,31 @@ public class ClipMakerTests : IDisposable
     }
 
     [Fact]
+    public void TheLegAndRobotTurnsEndWithTheRootFacingTheirPointAndTheRouteGoesOn()
+    {
+        var spawner = Program.AddSpawner("Spawner", Vector3.zero, Quaternion.identity, 0, 0);
+        var scene = Program.AddClipScene("Scene", 0);
+        var point = Program.AddWaypoint(Program.AddRoute(scene, spawner.gameObject), Vector3.zero);
+        var turns = new (TaskAdapterWWR action, Vector3 lookAt)[]
+        {
+            (Program.AddAction<TaskAdapterRotateLeg>(point, ("_lookAt", new Vector3(-10f, 0f, 0f))), new Vector3(-10f, 0f, 0f)),
+            (Program.AddAction<TaskAdapterTeleport>(point, ("_lookAt", new Vector3(0f, 0f, 10f))), new Vector3(0f, 0f, 10f)),
+            (Program.AddAction<TaskAdapterRotateLeg>(point, ("_lookAt", new Vector3(6f, 0f, 8f)), ("_isRightSideRotation", true)), new Vector3(6f, 0f, 8f)),
+            (Program.AddAction<TaskAdapterRotateRobot>(point, ("_lookAt", new Vector3(0f, 0f, -10f)), ("_isRightSideRotation", true)), new Vector3(0f, 0f, -10f)),
+        };
+        EngineHost.Frame();
+        Program.StartClipBattle();
+        var bot = spawner.Unit;
+
+        foreach (var (action, lookAt) in turns)
+        {
+            RunUntil(() => action.IsComplete);
+            Assert.True(Program.HeadingOff(bot.transform.forward, lookAt - bot.transform.position) <= 2f, action.GetName());
+        }
+        RunUntil(() => scene.Complete);
+    }
+
+    [Fact]
     public void AnActionsCameraBecomesTheOnlyOneAndItsDirectorPlays()
     {
         var spawner = Program.AddSpawner("Spawner", Vector3.zero, Quaternion.identity, 0, 0);

@@ -23,6 +23,12 @@ public class VehicleTests
 
     private static float Yaw(Transform t) => Mathf.DeltaAngle(0f, t.eulerAngles.y);
 
+    private static void AssertAimsLevelAt(float heading, Transform spine)
+    {
+        Vector3 aim = Program.Aim(spine);
+        Assert.Equal(new[] { 0f, heading, 0f }, new[] { aim.x, aim.y, aim.z }, (a, b) => Mathf.Abs(a - b) < 0.1f);
+    }
+
     [Fact]
     public void SideInputTurnsTheLegsAtTheirSpeedTowardTheCameraRightAndWalks()
     {
@@ -63,19 +69,27 @@ public class VehicleTests
     }
 
     [Fact]
-    public void TurretInputTurnsTheCameraRootAndTheSpineFollowsAtItsCap()
+    public void TurretInputTurnsTheCameraRootAndTheSpineTurnsAfterItAtItsCapAndHoldsWhileTheLegsTurn()
     {
         var robot = SpawnOnGround();
         var cameraRoot = robot.CameraInModelLookDirection;
-        var spine = robot.transform.Find("Visual/Legs/Spine");
-        Quaternion spineStart = spine.rotation;
 
         Input.SetAxis("Mouse X", 0.05f);
-        EngineHost.Frames(5);
+        EngineHost.Frames(10);
+        Input.SetAxis("Mouse X", 0f);
 
-        // 0.05 × 180 = 9° a frame for the camera; the spine at 50 % of 180 °/s, 1.8° a frame.
-        Assert.Equal(45f, Yaw(cameraRoot), 2);
-        Assert.Equal(9f, Quaternion.Angle(spineStart, spine.rotation), 1);
+        // 0.05 × 180 = 9° a frame for the camera; the spine at 50 % of 180 °/s, 1.8° a frame, level.
+        Assert.Equal(90f, Yaw(cameraRoot), 2);
+        AssertAimsLevelAt(18f, robot.Turret);
+        EngineHost.Frames(45);
+        AssertAimsLevelAt(90f, robot.Turret);
+
+        // Walking back from the camera turns the legs (the robot's root) to -90; the spine keeps its heading.
+        Input.SetAxis("Vertical", -1f);
+        EngineHost.Frames(70);
+        Assert.Equal(-90f, Yaw(robot.transform), 1);
+        AssertAimsLevelAt(90f, robot.Turret);
+
         // The logic rig left the robot's hierarchy and only follows its position.
         Assert.NotEqual(robot.transform, cameraRoot.root);
         robot.transform.position = new Vector3(3f, 0f, 0f);
@@ -129,18 +143,23 @@ public class VehicleTests
     }
 
     [Fact]
-    public void TheAnkleTiltsOnlyWhileOneProbeHasNoGround()
+    public void OnASlopeTheAnkleTiltsUntilBothProbesTouchThenStops()
     {
         var robot = SpawnOnGround();
-        var foot = robot.transform.Find("Visual/Legs/Foot");
-        EngineHost.Frames(5);
-        Assert.Equal(Quaternion.identity, foot.localRotation);
+        var ankle = robot.GetComponentInChildren<LegAnkleController>();
+        robot.transform.position = Program.AddSlope(new Vector3(50f, 5f, 50f), 30f);
+        robot.GetComponent<Rigidbody>().useGravity = false;
+        robot.GetComponent<Rigidbody>().velocity = Vector3.zero;
 
-        // Over the ground's edge: the front probe finds nothing.
-        robot.transform.position = new Vector3(0f, 0f, 99.7f);
-        EngineHost.Frames(10);
+        EngineHost.Frames(50);
+        Quaternion settled = ankle.transform.localRotation;
+        EngineHost.Frames(20);
 
-        Assert.Equal(2f, Mathf.DeltaAngle(0f, foot.localEulerAngles.z), 1);
+        Assert.Equal(settled, ankle.transform.localRotation);
+        // The foot's front rose with the slope, both probes within the ray's reach of the ground.
+        Assert.InRange(Mathf.DeltaAngle(0f, ankle.transform.localEulerAngles.z), -10f, -1f);
+        Assert.InRange(Program.HeightAboveGround(ankle.CheckPointFront), -0.5f, 0.2f);
+        Assert.InRange(Program.HeightAboveGround(ankle.CheckPointBack), -0.5f, 0.2f);
     }
 
     [Fact]

@@ -74,7 +74,11 @@ public class WeaponTests
 
         Assert.Equal(75, _player.Armor);
         Assert.Equal(75, PhotonNetwork.player.CustomProperties["hl"]);
+        Assert.Contains("robot_shot", TestScene.Sounds());
         Assert.Contains("robot_blow", TestScene.Sounds());
+        Transform Effect(string name) => Object.FindObjectsOfType<ParticleSystem>().Single(effect => effect.name == name + "(Clone)").transform;
+        Assert.Equal(new Vector3(0f, 1.5f, 0f), Effect("VehicleHit").position);
+        Assert.Equal(shooter.CannonEnd.position, Effect("Shot").position);
     }
 
     [Fact]
@@ -85,12 +89,23 @@ public class WeaponTests
         var farEnemy = Program.SpawnRemoteRobot(4, new Vector3(12f, 0f, 20f), Quaternion.identity);
         var friend = Program.SpawnRemoteRobot(5, new Vector3(-2.5f, 0f, 21f), Quaternion.identity, team: 1);
         _player.data.team = 1;
+        var wall = new GameObject("Wall") { layer = Program.TerrainLayer };
+        wall.transform.position = new Vector3(0f, 0.8f, 10f);
+        wall.AddComponent<BoxCollider>().size = new Vector3(10f, 1.6f, 0.5f);
         var averages = new List<int>();
         Dispatcher.Subscribe(EventId.AoeAverageDamagePerHit, (id, info) => averages.Add(((EventInfo_II)info).int2));
         EngineHost.Frame();
 
         _player.GetComponentInChildren<WeaponContainer>().GetLeftWeaponPrefab().Shot();
-        EngineHost.Frames(60);
+        var grenade = Assert.Single(FlyingShells()).transform;
+        float start = grenade.position.y, apex = start;
+        for (int frame = 0; frame < 60; frame++, EngineHost.Frame())
+        {
+            apex = Mathf.Max(apex, grenade.position.y);
+        }
+
+        // The arc rose over the wall instead of flying through it.
+        Assert.True(apex > start + 1f);
 
         Assert.Equal(new[] { 90, 90, 100, 100 }, new[] { target.Armor, nearEnemy.Armor, farEnemy.Armor, friend.Armor });
         Assert.Equal(new[] { 10 }, averages);
