@@ -173,10 +173,8 @@ public static class Program
 
         var robot = SpawnRobot(1, new Vector3(0f, 6f, 0f), Quaternion.identity, team: 1);
         var animator = robot.GetComponentInChildren<Animator>();
-        var legs = robot.transform.Find("Visual/Legs");
-        var spine = robot.transform.Find("Visual/Legs/Spine");
         Action<string> print = phase => Console.WriteLine(
-            $"{phase,-8} t={Time.time:F2} pos {robot.transform.position} legs yaw {legs.eulerAngles.y:F1} spine {spine.eulerAngles} " +
+            $"{phase,-8} t={Time.time:F2} pos {robot.transform.position} legs yaw {robot.transform.eulerAngles.y:F1} spine (pitch, heading, roll) {Aim(robot.Turret)} " +
             $"Walk {animator.GetInteger("Walk")} WalkSpeed {animator.GetFloat("WalkSpeed"):F2} Fall {animator.GetBool("Fall")} " +
             $"JetPackEnd {animator.GetBool("JetPackEnd")} Death {animator.GetBool("Death")} camera {BattleCamera.Instance.transform.position} " +
             $"weather {weather.transform.position} sounds [{string.Join(", ", PlayingSounds())}] {reticle()}");
@@ -194,14 +192,23 @@ public static class Program
         Input.SetAxis("Horizontal", 1f);
         Run(30, "right", print);
         Input.SetAxis("Horizontal", 0f);
+        Console.WriteLine("the camera turns 90 degrees right; the spine follows at its capped speed");
         Input.SetAxis("Mouse X", 0.05f);
-        Run(20, "aim", print);
+        EngineHost.Frames(10);
         Input.SetAxis("Mouse X", 0f);
+        Run(50, "aim", print);
+        Console.WriteLine("the legs walk round to -90 degrees; the spine keeps its heading");
+        Input.SetAxis("Vertical", -1f);
+        Run(70, "back", print);
+        Input.SetAxis("Vertical", 0f);
 
-        Console.WriteLine("two enemies stand in front; the player fires: hands alternate, rockets and grenades fly");
-        var enemy = SpawnRemoteRobot(2, new Vector3(0f, 0f, 25f), Quaternion.Euler(0f, 180f, 0f), team: 2);
-        var secondEnemy = SpawnRemoteRobot(3, new Vector3(2.5f, 0f, 26f), Quaternion.Euler(0f, 180f, 0f), team: 2);
-        robot.CameraInModelLookDirection.rotation = Quaternion.identity;
+        Console.WriteLine("two enemies stand 18 m ahead of the spine, behind a 1.6 m wall halfway; the player fires: hands alternate, " +
+                          "rockets fly straight, grenades arc over the wall");
+        var wall = new GameObject("Wall") { layer = TerrainLayer };
+        wall.transform.position = new Vector3(9f, 0.8f, 0f);
+        wall.AddComponent<BoxCollider>().size = new Vector3(0.5f, 1.6f, 10f);
+        var enemy = SpawnRemoteRobot(2, new Vector3(18f, 0f, 0f), Quaternion.Euler(0f, -90f, 0f), team: 2);
+        var secondEnemy = SpawnRemoteRobot(3, new Vector3(19f, 0f, -2.5f), Quaternion.Euler(0f, -90f, 0f), team: 2);
         EngineHost.Frames(10);
         Input.SetButton("Fire1", true);
         for (int i = 1; i <= 150; i++)
@@ -216,12 +223,20 @@ public static class Program
             }
         }
         Input.SetButton("Fire1", false);
+        UnityEngine.Object.Destroy(wall);
+
+        Console.WriteLine("the first enemy's shot reaches this client (its Shoot RPC) and hits the player: its shot flash and sound, the hit effect at the hit point");
+        enemy.photonView.RPC("Shoot", PhotonTargets.All, 1, new Vector3(0f, 1.5f, 0f), 10);
+        foreach (var effect in new[] { "Shot", "VehicleHit" })
+        {
+            var shown = Array.Find(UnityEngine.Object.FindObjectsOfType<ParticleSystem>(), p => p.isPlaying && p.gameObject.name == effect + "(Clone)");
+            Console.WriteLine($"  {effect} {(shown ? "at " + shown.transform.position : "not shown")}");
+        }
+        Console.WriteLine($"  the enemy's cannon end {enemy.CannonEnd.position}; sounds [{string.Join(", ", PlayingSounds())}], player armor {robot.Armor}");
 
         Console.WriteLine("a bot of the enemies' team appears: it picks the player, walks toward it (its legs and animator; no root " +
                           "motion here), turns its spine to it and, brought near, fires once its aim is on the player");
         var bot = SpawnBot(4, new Vector3(-10f, 0f, 40f), Quaternion.Euler(0f, 180f, 0f), team: 2);
-        var botLegs = bot.transform.Find("Visual/Legs");
-        var botSpine = bot.transform.Find("Visual/Legs/Spine");
         for (int i = 1; i <= 160; i++)
         {
             if (i == 61)
@@ -232,7 +247,7 @@ public static class Program
             if (i % 20 == 0)
             {
                 Console.WriteLine($"bot      t={Time.time:F2} target {(bot.BotAI.Target ? bot.BotAI.Target.data.playerId : 0)} move {bot.NeedMoveDirection} " +
-                                  $"legs yaw {botLegs.eulerAngles.y:F1} spine {botSpine.eulerAngles} Walk {bot.GetComponentInChildren<Animator>().GetInteger("Walk")} " +
+                                  $"legs yaw {bot.transform.eulerAngles.y:F1} spine {Aim(bot.Turret)} Walk {bot.GetComponentInChildren<Animator>().GetInteger("Walk")} " +
                                   $"aimed {bot.TargetAimed} player armor {robot.Armor}");
             }
         }
@@ -249,6 +264,38 @@ public static class Program
         Console.WriteLine("the robot respawns elsewhere; the weather point follows it");
         robot.photonView.RPC("Respawn", PhotonTargets.All, new Vector3(10f, 0f, 5f), Quaternion.identity, true);
         Run(10, "respawn", print);
+
+        Console.WriteLine("the robot stands on a 30 degree slope (the host holds it still: the stand-in has no friction); its ankle tilts until both probes touch");
+        robot.transform.position = AddSlope(new Vector3(50f, 5f, 50f), 30f);
+        robot.GetComponent<Rigidbody>().useGravity = false;
+        robot.GetComponent<Rigidbody>().velocity = Vector3.zero;
+        var ankle = robot.GetComponentInChildren<LegAnkleController>();
+        for (int i = 1; i <= 60; i++)
+        {
+            EngineHost.Frame();
+            if (i % 10 == 0)
+            {
+                Console.WriteLine($"slope    t={Time.time:F2} ankle tilt {Mathf.DeltaAngle(0f, ankle.transform.localEulerAngles.z):F1} " +
+                                  $"front probe {HeightAboveGround(ankle.CheckPointFront):F2} m above the ground, back probe {HeightAboveGround(ankle.CheckPointBack):F2} m");
+            }
+        }
+    }
+
+    /// <summary>A slope of the terrain rising forward (+z) at that angle, its surface through the point; the point is returned.</summary>
+    public static Vector3 AddSlope(Vector3 point, float angle)
+    {
+        var slope = new GameObject("Slope") { layer = TerrainLayer };
+        slope.transform.rotation = Quaternion.Euler(-angle, 0f, 0f);
+        slope.transform.position = point - slope.transform.up * 0.5f;
+        slope.AddComponent<BoxCollider>().size = new Vector3(10f, 1f, 10f);
+        return point;
+    }
+
+    /// <summary>How far above the terrain a point is (negative: inside it), as a probe ray from half a metre above finds it.</summary>
+    public static float HeightAboveGround(Transform point)
+    {
+        Physics.Raycast(point.position + Vector3.up * 0.5f, Vector3.down, out RaycastHit hit, 5f, 1 << TerrainLayer);
+        return hit.distance - 0.5f;
     }
 
     /// <summary>
@@ -940,6 +987,15 @@ public static class Program
         AddAction<TaskAdapterTeleport>(pointC, ("_lookAt", new Vector3(15f, 0f, 20f)));
         AddAction<TaskAdapterWait>(pointC, ("_seconds", 0.5f));
 
+        var third = AddClipScene("Scene 3", 2);
+        var pointD = AddWaypoint(AddRoute(third, spawnerA.gameObject), Vector3.zero);
+        AddAction<TaskAdapterTeleport>(pointD, ("_lookAt", new Vector3(0f, 0f, 10f)));
+        AddAction<TaskAdapterRotateLeg>(pointD, ("_lookAt", new Vector3(-10f, 0f, 0f)));
+        AddAction<TaskAdapterTeleport>(pointD, ("_lookAt", new Vector3(0f, 0f, 10f)));
+        AddAction<TaskAdapterRotateLeg>(pointD, ("_lookAt", new Vector3(6f, 0f, 8f)), ("_isRightSideRotation", true));
+        AddAction<TaskAdapterRotateRobot>(pointD, ("_lookAt", new Vector3(0f, 0f, -10f)), ("_isRightSideRotation", true));
+        AddAction<TaskAdapterWait>(pointD, ("_seconds", 0.2f));
+
         EngineHost.Frame();
         var player = StartClipBattle();
         Console.WriteLine($"battle UI shown: {BattleGUI.Instance.gameObject.activeSelf}; {cameraPoint.name} bound to {cameraPoint.transform.parent.name} at {cameraPoint.transform.position}");
@@ -953,16 +1009,19 @@ public static class Program
         // The tasks are made on their route's first step: the host hears of them after it, when the
         // route's first action is already in work.
         var heard = new HashSet<ITaskAdapter>();
-        for (int frame = 1; frame <= 1500 && !second.Complete; frame++)
+        for (int frame = 1; frame <= 2500 && !third.Complete; frame++)
         {
             EngineHost.Frame();
             foreach (var action in UnityEngine.Object.FindObjectsOfType<TaskAdapterWWR>().Where(a => a.IsInitTask && heard.Add(a)))
             {
                 var bot = action.GetComponentInParent<PointsManager>().Target.GetComponent<SpawnWWR>().Unit;
+                Vector3? lookAt = (action as TaskAdapterRotateLeg)?.LookAt ?? (action as TaskAdapterRotateRobot)?.LookAt;
                 Action<string> print = what => Console.WriteLine(
                     $"t={Time.time:F2} {action.GetName()} {what}: bot {bot.data.playerId} at {bot.transform.position} legs yaw " +
                     $"{bot.transform.Find("Visual/Legs").eulerAngles.y:F0} turret aim {bot.Turret.up} shells {UnityEngine.Object.FindObjectsOfType<Shell>().Length}" +
-                    $" cameras on [{string.Join(", ", Camera.allCameras.Select(c => c.name))}] solo {Cinemachine.CinemachineBrain.SoloCamera?.Name}");
+                    $" cameras on [{string.Join(", ", Camera.allCameras.Select(c => c.name))}] solo {Cinemachine.CinemachineBrain.SoloCamera?.Name}" +
+                    (lookAt.HasValue ? $"; facing {lookAt.Value}: root off by {HeadingOff(bot.transform.forward, lookAt.Value - bot.transform.position):F0}, " +
+                                       $"turret off by {HeadingOff(bot.Turret.up, lookAt.Value - bot.Turret.position):F0}" : ""));
                 action.Task.Subscribe(TaskEvent.StartExecution, task => print("starts"));
                 action.Task.Subscribe(TaskEvent.EndExecution, task => print("ends"));
                 if (action.Task.IsInWork)
@@ -971,8 +1030,14 @@ public static class Program
                 }
             }
         }
-        Console.WriteLine($"t={Time.time:F2} the clip has ended: scene 1 complete {first.Complete}, scene 2 complete {second.Complete}; " +
+        Console.WriteLine($"t={Time.time:F2} the clip has ended: scene 1 complete {first.Complete}, scene 2 complete {second.Complete}, scene 3 complete {third.Complete}; " +
                           $"battle UI shown: {BattleGUI.Instance.gameObject.activeSelf}; player at {player.transform.position}");
+    }
+
+    /// <summary>The angle between two directions seen from above.</summary>
+    public static float HeadingOff(Vector3 facing, Vector3 toPoint)
+    {
+        return Vector3.Angle(new Vector3(facing.x, 0f, facing.z), new Vector3(toPoint.x, 0f, toPoint.z));
     }
 
     /// <summary>The art painted on the vehicle's body under that texture name.</summary>
@@ -990,6 +1055,13 @@ public static class Program
                 Console.WriteLine($"  low-HP effect {particles.name} at {particles.transform.parent.parent.name}: playing {particles.isPlaying}, size {particles.main.startSize:F2}");
             }
         }
+    }
+
+    /// <summary>How a robot's spine aims (its up axis; its left axis is the world's up): pitch, heading and roll.</summary>
+    public static Vector3 Aim(Transform spine)
+    {
+        Vector3 angles = Quaternion.LookRotation(spine.up, -spine.right).eulerAngles;
+        return new Vector3(Mathf.DeltaAngle(0f, angles.x), Mathf.DeltaAngle(0f, angles.y), Mathf.DeltaAngle(0f, angles.z));
     }
 
     private static string[] PlayingSounds()
