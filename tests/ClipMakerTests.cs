@@ -68,6 +68,25 @@ public class ClipMakerTests : IDisposable
     }
 
     [Fact]
+    public void AWaypointWithNoActionsIsCompleteAndItsRouteGoesOn()
+    {
+        var spawner = Program.AddSpawner("Spawner", Vector3.zero, Quaternion.identity, 0, 0);
+        var scene = Program.AddClipScene("Scene", 0);
+        var route = Program.AddRoute(scene, spawner.gameObject);
+        Program.AddAction<TaskAdapterWait>(Program.AddWaypoint(route, Vector3.zero), ("_seconds", 0.2f));
+        var empty = Program.AddWaypoint(route, Vector3.zero);
+        var last = Program.AddAction<TaskAdapterWait>(Program.AddWaypoint(route, Vector3.zero), ("_seconds", 0.2f));
+        EngineHost.Frame();
+        Program.StartClipBattle();
+        float start = Time.time;
+
+        RunUntil(() => scene.Complete);
+        Assert.Equal((true, 100), (empty.Complete, (int)empty.PercentPlay));
+        Assert.True(last.IsComplete);
+        Assert.InRange(Time.time - start, 0.4f, 0.5f);
+    }
+
+    [Fact]
     public void EachActionMovesTurnsFiresWaitsOrTeleportsTheBotAsNamedAndCompletes()
     {
         var spawner = Program.AddSpawner("Spawner", Vector3.zero, Quaternion.identity, 0, 0);

@@ -229,6 +229,7 @@ namespace ClipMaker
             ITaskAdapter[] tasks = _tasks;
             if (tasks.Length == 0)
             {
+                _complete = true;
                 return 100;
             }
             if (!tasks[_indexTask].IsInitTask)
