@@ -33,6 +33,7 @@ public static class Program
         ["tutorial"] = TutorialScene,
         ["analytics"] = AnalyticsScene,
         ["clip"] = Clip,
+        ["clipchain"] = ClipChain,
     };
 
     /// <summary>The project's own layers, as its settings name them.</summary>
@@ -950,12 +951,68 @@ public static class Program
                               $"{Painted(bot, BodykitController.CAMOUFLAGE_TEXTURE)}, {Painted(bot, BodykitController.DECAL_TEXTURE)}, at {bot.transform.position}");
         }
 
+        PlayClip(first, second);
+        Console.WriteLine($"t={Time.time:F2} the clip has ended: scene 1 complete {first.Complete}, scene 2 complete {second.Complete}; " +
+                          $"battle UI shown: {BattleGUI.Instance.gameObject.activeSelf}; player at {player.transform.position}");
+    }
+
+    /// <summary>
+    /// Three clip scenes for one bot: First waits 0.3 s, Empty has no routes, and Next waits 0.2 s, passes
+    /// a waypoint with no actions and waits 0.2 s. Nothing is started before the battle's respawn.
+    /// </summary>
+    private static void ClipChain()
+    {
+        BuildBattleScene();
+        ClipMakerData.TempData.ActiveClipMode = true;
+        var spawner = AddSpawner("Spawner", Vector3.zero, Quaternion.identity, 3, 7).gameObject;
+        var first = AddClipScene("First", 0);
+        AddAction<TaskAdapterWait>(AddWaypoint(AddRoute(first, spawner), Vector3.zero), ("_seconds", 0.3f));
+        var empty = AddClipScene("Empty", 1);
+        var next = AddClipScene("Next", 2);
+        var route = AddRoute(next, spawner);
+        AddAction<TaskAdapterWait>(AddWaypoint(route, Vector3.zero), ("_seconds", 0.2f));
+        AddWaypoint(route, Vector3.zero);
+        AddAction<TaskAdapterWait>(AddWaypoint(route, Vector3.zero), ("_seconds", 0.2f));
+
+        EngineHost.Frames(25);
+        var started = new[] { first, empty, next }.Where(scene => scene.AllowedPlay).Select(scene => scene.name).ToList();
+        Console.WriteLine($"t={Time.time:F2} before the battle's first respawn: scenes started [{string.Join(", ", started)}]");
+        StartClipBattle();
+        PlayClip(first, empty, next);
+        Console.WriteLine($"t={Time.time:F2} the clip has ended: Next's waypoints complete " +
+                          string.Join(", ", route.GetComponentsInChildren<PointActions>().Select(point => point.Complete)));
+    }
+
+    /// <summary>
+    /// Runs the frames until the last scene is complete; prints each scene as it starts and ends, and each
+    /// action as it starts and ends with where its bot is and which camera is on.
+    /// </summary>
+    private static void PlayClip(params SceneClip[] scenes)
+    {
+        var started = new HashSet<SceneClip>();
+        var ended = new HashSet<SceneClip>();
+        Action printScenes = () =>
+        {
+            foreach (var scene in scenes)
+            {
+                if (scene.AllowedPlay && started.Add(scene))
+                {
+                    Console.WriteLine($"t={Time.time:F2} {scene.name} starts");
+                }
+                if (scene.Complete && ended.Add(scene))
+                {
+                    Console.WriteLine($"t={Time.time:F2} {scene.name} ends");
+                }
+            }
+        };
+        printScenes();
         // The tasks are made on their route's first step: the host hears of them after it, when the
         // route's first action is already in work.
         var heard = new HashSet<ITaskAdapter>();
-        for (int frame = 1; frame <= 1500 && !second.Complete; frame++)
+        for (int frame = 1; frame <= 1500 && !scenes.Last().Complete; frame++)
         {
             EngineHost.Frame();
+            printScenes();
             foreach (var action in UnityEngine.Object.FindObjectsOfType<TaskAdapterWWR>().Where(a => a.IsInitTask && heard.Add(a)))
             {
                 var bot = action.GetComponentInParent<PointsManager>().Target.GetComponent<SpawnWWR>().Unit;
@@ -971,8 +1028,6 @@ public static class Program
                 }
             }
         }
-        Console.WriteLine($"t={Time.time:F2} the clip has ended: scene 1 complete {first.Complete}, scene 2 complete {second.Complete}; " +
-                          $"battle UI shown: {BattleGUI.Instance.gameObject.activeSelf}; player at {player.transform.position}");
     }
 
     /// <summary>The art painted on the vehicle's body under that texture name.</summary>

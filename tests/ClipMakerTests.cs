@@ -68,6 +68,25 @@ public class ClipMakerTests : IDisposable
     }
 
     [Fact]
+    public void ASceneWithNoRoutesWaitsForItsStartThenPassesTheChainOnAtOnce()
+    {
+        var spawner = Program.AddSpawner("Spawner", Vector3.zero, Quaternion.identity, 0, 0);
+        var first = Program.AddClipScene("First", 0);
+        var empty = Program.AddClipScene("Empty", 1);
+        var next = Program.AddClipScene("Next", 2);
+        AddWait(first, spawner.gameObject, 0.3f);
+        var waitNext = AddWait(next, spawner.gameObject, 0.2f);
+        EngineHost.Frames(10);
+        Assert.False(next.AllowedPlay);
+
+        Program.StartClipBattle();
+        RunUntil(() => first.Complete);
+        Assert.Equal((true, true), (empty.Complete, next.Playing));
+        RunUntil(() => next.Complete);
+        Assert.True(waitNext.IsComplete);
+    }
+
+    [Fact]
     public void AWaypointWithNoActionsIsCompleteAndItsRouteGoesOn()
     {
         var spawner = Program.AddSpawner("Spawner", Vector3.zero, Quaternion.identity, 0, 0);

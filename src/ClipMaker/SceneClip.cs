@@ -116,12 +116,14 @@ namespace ClipMaker
         {
             get
             {
+                if (!_allowedPlay)
+                    return false;
                 IPointsManager[] managers = _managers;
                 foreach (IPointsManager manager in managers)
                 {
                     if (!manager.Complete)
                     {
-                        // A scene with no routes is complete at once.
+                        // A started scene with no routes is complete at once.
                         return false;
                     }
                 }
@@ -193,8 +195,8 @@ namespace ClipMaker
                 PlayLoopedManagers();
             }
 
-            // Checked every physics step even before the scene starts, so a scene whose routes are
-            // already complete passes the chain on as soon as the scene before it has started.
+            // Checked every physics step; a scene is complete only once started, so a started scene
+            // whose routes are already complete passes the chain on at once.
             if (Complete)
             {
                 EndPlay();
