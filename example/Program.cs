@@ -247,7 +247,7 @@ public static class Program
         Run(100, "dying", print);
         PrintLowHpEffects(robot);
 
-        Console.WriteLine("the robot respawns elsewhere; the weather point follows it");
+        Console.WriteLine("the host sends the Respawn RPC: the robot respawns elsewhere; the weather point follows it");
         robot.photonView.RPC("Respawn", PhotonTargets.All, new Vector3(10f, 0f, 5f), Quaternion.identity, true);
         Run(10, "respawn", print);
     }
