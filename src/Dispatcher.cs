@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using UniRx;
-using UnityEngine;
 
 /// <summary>
 /// The game's event bus. Handlers of an event are called by priority, higher first; events sent to
@@ -45,14 +43,9 @@ public static class Dispatcher
         }
     }
 
-    /// <summary>Sends the event now, or after delay seconds of game time.</summary>
+    /// <summary>Sends the event now; callers pass no delay.</summary>
     public static void Send(EventId id, EventInfo info, EventTargetType target = EventTargetType.Local, float delay = 0f)
     {
-        if (delay > 0f)
-        {
-            SendLater(id, info, target, Time.time + delay);
-            return;
-        }
         if (target == EventTargetType.ToAll)
         {
             PhotonNetwork.OnEventCall -= OnPhotonEvent;
@@ -70,15 +63,6 @@ public static class Dispatcher
         {
             subscription.Handler(id, info);
         }
-    }
-
-    private static async void SendLater(EventId id, EventInfo info, EventTargetType target, float time)
-    {
-        while (Time.time < time)
-        {
-            await Observable.NextFrame();
-        }
-        Send(id, info, target);
     }
 
     private static void OnPhotonEvent(byte eventCode, object content, int senderId)

@@ -94,7 +94,7 @@ public class EffectTests
     [Fact]
     public void TheDebugSettingsWrapperReadsTheLoadedContainer()
     {
-        // The asset loader answers in the next frame.
+        // The first use starts the load; the asset loader answers in the next frame.
         Assert.NotNull(SpecialDebugSettingsWrapper.Instance);
         EngineHost.Frame();
 
