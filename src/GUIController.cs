@@ -17,16 +17,17 @@ public static class GUIController
 
     /// <summary>
     /// Scrolls a panel toward a position, one frame's step, and gives what to pass on the next frame.
-    /// A position below 0 is nothing to do; 0 to 1 is taken at once (the page is not shown); 2 to 3 is
-    /// the position plus 2, scrolled to smoothly while the page is shown. Gives -1 once it is there.
+    /// A position below -0.5 is nothing to do; up to 1.5 it is taken at once (the page is not shown);
+    /// from 1.5 it is the position plus 2, scrolled to smoothly while the page is shown. Gives -1 once
+    /// it is there.
     /// </summary>
     public static float ScrollPanel(tk2dUIScrollableArea area, float position)
     {
-        if (position < 0f)
+        if (position < -0.5f)
         {
             return position;
         }
-        if (position < 2f)
+        if (position < 1.5f)
         {
             area.Value = position;
             return -1f;

@@ -93,6 +93,18 @@ public class ShopTests
     }
 
     [Fact]
+    public void TheFirstCellScrollsTheShownListSmoothlyToItsStart()
+    {
+        var (shop, _) = OpenShop();
+        var list = shop.GetComponentInChildren<tk2dUIScrollableArea>();
+        list.Value = 0.5f;
+
+        EngineHost.Frame();
+
+        Assert.Equal(0.46f, list.Value, 3);
+    }
+
+    [Fact]
     public void ADeliveryNotStartedHidesTheDeliverButton()
     {
         var (shop, window) = OpenShop(Program.ModulesProfile.Replace("900", "1000"));
