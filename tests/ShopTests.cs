@@ -82,8 +82,7 @@ public class ShopTests
         Assert.Equal("20", Text(window, "btnDeliver/Value"));
         Assert.Equal("0:15:00", Text(window, "btnDeliver/TimeRemaining"));
 
-        EngineHost.Frames(100);
-        Dispatcher.Send(EventId.TimerTick, new EventInfo_SimpleEvent());
+        EngineHost.Frames(110);
 
         Assert.Equal("0:14:58", Text(window, "btnDeliver/TimeRemaining"));
         Assert.Equal(0.102f, window.transform.Find("btnDeliver/Progress").GetComponent<ProgressBar>().Percentage, 3);
