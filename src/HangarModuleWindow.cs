@@ -161,14 +161,14 @@ public class HangarModuleWindow : MonoBehaviour
 
 		if (GameData.IsGame(Game.IronTanks))
 		{
-			// Removing the last character strips the index added by the format above. The index is
+			// Removing the index's digits strips the index added by the format above. The index is
 			// then appended again, so Iron Tanks sprites are named per index. Other games use the
 			// name without an index.
-			sprPicture.SetSprite(moduleName.Substring(0, moduleName.Length - 1) + moduleIndex);
+			sprPicture.SetSprite(moduleName.Substring(0, moduleName.Length - moduleIndex.ToString().Length) + moduleIndex);
 		}
 		else if (GameData.IsGame(Game.Armada | Game.WarfareRobots))
 		{
-			sprPicture.SetSprite(moduleName.Substring(0, moduleName.Length - 1));
+			sprPicture.SetSprite(moduleName.Substring(0, moduleName.Length - moduleIndex.ToString().Length));
 		}
 	}
 

@@ -103,6 +103,18 @@ public class ShopTests
         Assert.Equal(0.46f, list.Value, 3);
     }
 
+    [Theory]
+    [InlineData(Game.WarfareRobots, "Module_Cannon")]
+    [InlineData(Game.IronTanks, "Module_Cannon10")]
+    public void ALevel46ModuleShowsItsPictureWithoutItsTwoDigitIndex(Game game, string picture)
+    {
+        GameData.CurrentGame = game;
+        var (_, window) = OpenShop(Program.ModulesProfile.Replace(@"""Cannon"": 1", @"""Cannon"": 46"));
+        GameData.CurrentGame = Game.WarfareRobots;
+
+        Assert.Equal(picture, window.transform.Find("Picture").GetComponent<tk2dSprite>().SpriteName);
+    }
+
     [Fact]
     public void ADeliveryNotStartedHidesTheDeliverButton()
     {
