@@ -352,12 +352,12 @@ public static class Program
         new GameObject("Hangar").AddComponent<HangarController>();
 
         var shopObject = new GameObject("ModuleShop");
-        var list = UiChild<tk2dUIScrollableArea>(shopObject, "List", ("_contentLength", 1600f));
+        var list = UiChild<tk2dUIScrollableArea>(shopObject, "List", ("_contentLength", 2400f));
         foreach (ModuleType moduleType in new[] { ModuleType.Cannon, ModuleType.Reloader, ModuleType.Armor, ModuleType.Engine, ModuleType.Tracks })
         {
             var cell = new GameObject("btnModule_" + moduleType);
             cell.transform.SetParent(list.transform, false);
-            cell.transform.localPosition = new Vector3(200f * (int)moduleType, 0f, 0f);
+            cell.transform.localPosition = new Vector3(500f * (int)moduleType - 50f, 0f, 0f);
             cell.AddComponent<tk2dUIToggleButton>();
             EngineHost.AddComponent<ModuleShopItemCell>(cell, ("moduleType", moduleType),
                 ("sprUpgradeArrow", UiChild<tk2dSprite>(cell, "Arrow")), ("lblLevel", UiChild<tk2dTextMesh>(cell, "Level")));
@@ -404,7 +404,7 @@ public static class Program
         var buttons = new[] { "btnBuy", "btnDeliver", "btnDeliverFree", "btnInstalled" }.Where(name => window.transform.Find(name).gameObject.activeSelf);
         return $"{text("Title")} / {text("Description")} / {text("Level")} / picture {window.transform.Find("Picture").GetComponent<tk2dSprite>().SpriteName} / " +
                $"buttons [{string.Join(", ", buttons)}] buy {text("btnBuy/Value")} deliver {text("btnDeliver/Value")} in {text("btnDeliver/TimeRemaining")} " +
-               $"progress {window.transform.Find("btnDeliver/Progress").GetComponent<ProgressBar>().Percentage:F2}";
+               $"progress {window.transform.Find("btnDeliver/Progress").GetComponent<ProgressBar>().Percentage:F3}";
     }
 
     /// <summary>A pattern or decal cell of the bodykit shops, filled with its data.</summary>
@@ -458,11 +458,15 @@ public static class Program
             Console.WriteLine($"cell {cell.name}: level {cell.transform.Find("Level").GetComponent<tk2dTextMesh>().text}, " +
                               $"upgrade arrow {(arrow.gameObject.activeSelf ? arrow.GetComponent<tk2dSprite>().SpriteName : "hidden")}");
         }
-        foreach (ModuleType module in new[] { ModuleType.Armor, ModuleType.Engine, ModuleType.Cannon })
+        var list = shop.GetComponentInChildren<tk2dUIScrollableArea>();
+        foreach (ModuleType module in new[] { ModuleType.Engine, ModuleType.Armor, ModuleType.Cannon })
         {
             shop.SelectItem(GameData.moduleInfos[module].Id);
-            EngineHost.Frame();
-            Console.WriteLine($"{module,-6} selected: {DescribeModuleWindow(window)}");
+            foreach (int frames in new[] { 1, 49, 50 })
+            {
+                EngineHost.Frames(frames);
+                Console.WriteLine($"{module,-6} selected, t={Time.time:F2}: list scroll {list.Value:F2}, {DescribeModuleWindow(window)}");
+            }
         }
         window.transform.Find("btnBuy").GetComponent<tk2dUIItem>().Click();
         var request = Http.Manager.Instance().Requests.Last();
@@ -473,6 +477,16 @@ public static class Program
             @"{ ""id"": 1004, ""type"": ""Pattern"", ""idString"": ""camo_4"", ""description"": ""Desert"", ""availabilityLevel"": 3, ""vip"": true }", 20)));
         Console.WriteLine(DescribeBodykitCell(BuildBodykitCell<DecalShopItemCell>(
             @"{ ""id"": 7, ""type"": ""Decal"", ""idString"": ""decal_7"", ""description"": ""Tiger"", ""availabilityLevel"": 9, ""parameters"": { ""armor"": 0.15, ""speed"": 0.05 } }")));
+        foreach (var game in new[] { Game.WarfareRobots, Game.IronTanks })
+        {
+            GameData.CurrentGame = game;
+            foreach (int level in new[] { 45, 46 })
+            {
+                ProfileInfo.LoadFromServer(ModulesProfile.Replace(@"""Cannon"": 1", @"""Cannon"": " + level));
+                Dispatcher.Send(EventId.VehiclesUpgradesReceived, new EventInfo_SimpleEvent());
+                Console.WriteLine($"{game} cannon at level {level}: picture {window.transform.Find("Picture").GetComponent<tk2dSprite>().SpriteName}");
+            }
+        }
     }
 
     /// <summary>The energy-block glow on a robot's body: its second material's rim value.</summary>
