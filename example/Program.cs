@@ -576,7 +576,7 @@ public static class Program
         var tutorial = EngineHost.AddComponent<RewardTutorial>(tutorialObject, ("holder", new TutorialHolder { Wrapper = wrapper }),
             ("CharacterAnchor", UiChild<tk2dUIMask>(wrapper, "CharacterAnchor").transform),
             ("TutorialMessageAnchor", UiChild<tk2dUIMask>(wrapper, "MessageAnchor").transform));
-        new GameObject("Hangar").AddComponent<HangarController>();
+        UiChild<ScoresController>(new GameObject("Hangar").AddComponent<HangarController>().gameObject, "Scores");
         return tutorial;
     }
 

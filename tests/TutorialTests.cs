@@ -1,21 +1,12 @@
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class TutorialTests
 {
-    private readonly List<bool> _scoresShown = new List<bool>();
-
     public TutorialTests()
     {
         TestScene.Reset();
-        Dispatcher.Subscribe(EventId.ChangeElementStateRequest, (id, info) =>
-        {
-            var request = (ChangeElementStateRequestInfo)((EventInfo_U)info)[0];
-            Assert.Equal(typeof(ScoresController), request.ElementType);
-            _scoresShown.Add(request.State);
-        });
         GUIPager.SetActivePage(TutorialPages.Reward.ToString());
     }
 
@@ -28,6 +19,8 @@ public class TutorialTests
     {
         return tutorial.transform.Find("Wrapper/CharacterAnchor").Cast<Transform>().SingleOrDefault();
     }
+
+    private static bool ScoresShown => HangarController.Instance.transform.Find("Scores").gameObject.activeSelf;
 
     [Fact]
     public void TheRewardTutorialPlacesItsCharacterAndMessageAndClosesOnTheReward()
@@ -44,7 +37,7 @@ public class TutorialTests
         var message = character.GetComponentInChildren<tk2dTextMesh>();
         Assert.Equal("tutorialMessageKey_11_23", message.text);
         Assert.Equal(new Vector3(200f, 150f, 0f), message.transform.localPosition);
-        Assert.False(_scoresShown.Last());
+        Assert.False(ScoresShown);
 
         Dispatcher.Send(EventId.GetTutorReward, new EventInfo_SimpleEvent());
         EngineHost.Frame();
@@ -52,7 +45,7 @@ public class TutorialTests
         Assert.Equal(2, ProfileInfo.TutorialIndex);
         Assert.False(Wrapper(tutorial).activeSelf);
         Assert.Null(Character(tutorial));
-        Assert.True(_scoresShown.Last());
+        Assert.True(ScoresShown);
     }
 
     [Fact]
