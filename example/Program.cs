@@ -589,30 +589,30 @@ public static class Program
     }
 
     /// <summary>
-    /// The reward tutorial: it starts with the hangar on the reward page, places its character near
-    /// the vehicle shop button and its message beside the character, hides the scores; the reward is
-    /// taken and it closes. Then the fortune button's caption for each state of the wheel.
+    /// The reward tutorial: the hangar starts on another page; on the reward page the tutorial places
+    /// its character near the vehicle shop button and its message beside the character, and the
+    /// scores hide; the reward is taken and it closes. Then the fortune button's caption for each
+    /// state of the wheel.
     /// </summary>
     private static void TutorialScene()
     {
-        Dispatcher.Subscribe(EventId.ChangeElementStateRequest, (id, info) =>
-        {
-            var request = (ChangeElementStateRequestInfo)((EventInfo_U)info)[0];
-            Console.WriteLine($"  event {id}: {request.ElementType.Name} shown {request.State}");
-        });
-        GUIPager.SetActivePage(TutorialPages.Reward.ToString());
+        GUIPager.SetActivePage("Armory");
         var tutorial = BuildRewardTutorial();
         var wrapper = tutorial.transform.Find("Wrapper");
         Action<string> print = phase =>
         {
             var character = wrapper.Find("CharacterAnchor").GetComponentInChildren<SpriteFromRes>();
             var message = character ? character.GetComponentInChildren<tk2dTextMesh>() : null;
-            Console.WriteLine($"{phase}: profile at step {ProfileInfo.TutorialIndex}, active {tutorial.IsActive}, shown {wrapper.gameObject.activeSelf}" +
+            Console.WriteLine($"{phase}: profile at step {ProfileInfo.TutorialIndex}, active {tutorial.IsActive}, shown {wrapper.gameObject.activeSelf}, " +
+                              $"scores shown {HangarController.Instance.transform.Find("Scores").gameObject.activeSelf}" +
                               (character ? $", character at {character.transform.position} on layer {character.gameObject.layer} with sprite {character.Sprite.dimensions}" : ", no character") +
                               (message ? $", message \"{message.text}\" at {message.transform.localPosition} beside it" : ""));
         };
         EngineHost.Frames(2);
-        print("hangar started");
+        print("hangar started on the armory page");
+        GUIPager.SetActivePage(TutorialPages.Reward.ToString());
+        EngineHost.Frames(2);
+        print("reward page");
         Console.WriteLine("the reward is taken");
         Dispatcher.Send(EventId.GetTutorReward, new EventInfo_SimpleEvent());
         EngineHost.Frames(2);

@@ -171,7 +171,7 @@ public abstract class Tutorial : MonoBehaviour
             part.transform.localPosition = placement;
         }
 
-        var label = part.GetComponentInChildren<tk2dTextMesh>();
+        var label = part.GetComponentInChildren<tk2dTextMesh>(true);
         if (key != null && label != null)
         {
             label.text = Localizer.GetText(key);

@@ -60,7 +60,7 @@ public class TutorialTests
     }
 
     [Fact]
-    public void TheTutorialWaitsForItsPage()
+    public void TheTutorialWaitsForItsPageThenShowsItsMessage()
     {
         GUIPager.SetActivePage("Armory");
         var tutorial = Program.BuildRewardTutorial();
@@ -72,7 +72,7 @@ public class TutorialTests
         EngineHost.Frames(2);
 
         Assert.True(Wrapper(tutorial).activeSelf);
-        Assert.NotNull(Character(tutorial));
+        Assert.Equal("tutorialMessageKey_11_23", Character(tutorial).GetComponentInChildren<tk2dTextMesh>().text);
     }
 
     [Fact]
