@@ -159,6 +159,7 @@ public static class Program
     /// </summary>
     private static void Battle()
     {
+        GameData.LoadFromServer(@"{ ""isNewYear"": true }");
         var (weather, decorations) = BuildBattleScene();
         ProfileInfo.LoadFromServer(@"{ ""battleTutorialCompleted"": true }");
         var gunSightRoot = BuildGunSight("WWR").transform.Find("Wrapper/Root");
@@ -169,7 +170,7 @@ public static class Program
         {
             Dispatcher.Subscribe(id, (eventId, info) => Console.WriteLine($"  event {eventId} {Describe(info)}"));
         }
-        Console.WriteLine($"network send rate {PhotonNetwork.sendRate}, new-year decorations shown: {decorations.activeSelf}");
+        Console.WriteLine($"network send rate {PhotonNetwork.sendRate}, server data with the new-year flag: decorations shown {decorations.activeSelf}");
 
         var robot = SpawnRobot(1, new Vector3(0f, 6f, 0f), Quaternion.identity, team: 1);
         var animator = robot.GetComponentInChildren<Animator>();
@@ -257,7 +258,8 @@ public static class Program
     /// </summary>
     private static void Tank()
     {
-        BuildBattleScene();
+        var (_, decorations) = BuildBattleScene();
+        Console.WriteLine($"no new-year flag: decorations shown {decorations.activeSelf}");
         var tank = SpawnTank(1, Vector3.zero, Quaternion.identity);
         Action<string> print = phase => Console.WriteLine(
             $"{phase,-9} t={Time.time:F2} pos {tank.transform.position} on ground {tank.CheckIsOnGround()} armor {tank.Armor} " +

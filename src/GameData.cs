@@ -79,11 +79,12 @@ public static class GameData
 
     /// <summary>
     /// Takes the game server's data of the shop: { "modules": { "Cannon": { module data }, .. },
-    /// "vehicles": { "3": { vehicle data }, .. } }.
+    /// "vehicles": { "3": { vehicle data }, .. } }, and the new-year flag "isNewYear".
     /// </summary>
     public static void LoadFromServer(object gameData)
     {
         JsonPrefs prefs = new JsonPrefs(gameData);
+        isNewYear = prefs.ValueBool("isNewYear");
         vehicleInfos.Clear();
         foreach (var vehicle in prefs.ValueObjectDict("vehicles"))
         {

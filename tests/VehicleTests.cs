@@ -182,7 +182,7 @@ public class VehicleTests
         Assert.False(_scene.decorations.activeSelf);
 
         TestScene.Reset();
-        GameData.isNewYear = true;
+        GameData.LoadFromServer(@"{ ""isNewYear"": true }");
         Assert.True(Program.BuildBattleScene().decorations.activeSelf);
     }
 
