@@ -160,6 +160,7 @@ public static class Program
     /// </summary>
     private static void Battle()
     {
+        GameData.LoadFromServer(@"{ ""isNewYear"": true }");
         var (weather, decorations) = BuildBattleScene();
         ProfileInfo.LoadFromServer(@"{ ""battleTutorialCompleted"": true }");
         var gunSightRoot = BuildGunSight("WWR").transform.Find("Wrapper/Root");
@@ -170,7 +171,7 @@ public static class Program
         {
             Dispatcher.Subscribe(id, (eventId, info) => Console.WriteLine($"  event {eventId} {Describe(info)}"));
         }
-        Console.WriteLine($"network send rate {PhotonNetwork.sendRate}, new-year decorations shown: {decorations.activeSelf}");
+        Console.WriteLine($"network send rate {PhotonNetwork.sendRate}, server data with the new-year flag: decorations shown {decorations.activeSelf}");
 
         var robot = SpawnRobot(1, new Vector3(0f, 6f, 0f), Quaternion.identity, team: 1);
         var animator = robot.GetComponentInChildren<Animator>();
@@ -305,7 +306,8 @@ public static class Program
     /// </summary>
     private static void Tank()
     {
-        BuildBattleScene();
+        var (_, decorations) = BuildBattleScene();
+        Console.WriteLine($"no new-year flag: decorations shown {decorations.activeSelf}");
         var tank = SpawnTank(1, Vector3.zero, Quaternion.identity);
         Action<string> print = phase => Console.WriteLine(
             $"{phase,-9} t={Time.time:F2} pos {tank.transform.position} on ground {tank.CheckIsOnGround()} armor {tank.Armor} " +
@@ -400,12 +402,12 @@ public static class Program
         new GameObject("Hangar").AddComponent<HangarController>();
 
         var shopObject = new GameObject("ModuleShop");
-        var list = UiChild<tk2dUIScrollableArea>(shopObject, "List", ("_contentLength", 1600f));
+        var list = UiChild<tk2dUIScrollableArea>(shopObject, "List", ("_contentLength", 2400f));
         foreach (ModuleType moduleType in new[] { ModuleType.Cannon, ModuleType.Reloader, ModuleType.Armor, ModuleType.Engine, ModuleType.Tracks })
         {
             var cell = new GameObject("btnModule_" + moduleType);
             cell.transform.SetParent(list.transform, false);
-            cell.transform.localPosition = new Vector3(200f * (int)moduleType, 0f, 0f);
+            cell.transform.localPosition = new Vector3(500f * (int)moduleType - 50f, 0f, 0f);
             cell.AddComponent<tk2dUIToggleButton>();
             EngineHost.AddComponent<ModuleShopItemCell>(cell, ("moduleType", moduleType),
                 ("sprUpgradeArrow", UiChild<tk2dSprite>(cell, "Arrow")), ("lblLevel", UiChild<tk2dTextMesh>(cell, "Level")));
@@ -452,7 +454,7 @@ public static class Program
         var buttons = new[] { "btnBuy", "btnDeliver", "btnDeliverFree", "btnInstalled" }.Where(name => window.transform.Find(name).gameObject.activeSelf);
         return $"{text("Title")} / {text("Description")} / {text("Level")} / picture {window.transform.Find("Picture").GetComponent<tk2dSprite>().SpriteName} / " +
                $"buttons [{string.Join(", ", buttons)}] buy {text("btnBuy/Value")} deliver {text("btnDeliver/Value")} in {text("btnDeliver/TimeRemaining")} " +
-               $"progress {window.transform.Find("btnDeliver/Progress").GetComponent<ProgressBar>().Percentage:F2}";
+               $"progress {window.transform.Find("btnDeliver/Progress").GetComponent<ProgressBar>().Percentage:F3}";
     }
 
     /// <summary>A pattern or decal cell of the bodykit shops, filled with its data.</summary>
@@ -506,11 +508,15 @@ public static class Program
             Console.WriteLine($"cell {cell.name}: level {cell.transform.Find("Level").GetComponent<tk2dTextMesh>().text}, " +
                               $"upgrade arrow {(arrow.gameObject.activeSelf ? arrow.GetComponent<tk2dSprite>().SpriteName : "hidden")}");
         }
-        foreach (ModuleType module in new[] { ModuleType.Armor, ModuleType.Engine, ModuleType.Cannon })
+        var list = shop.GetComponentInChildren<tk2dUIScrollableArea>();
+        foreach (ModuleType module in new[] { ModuleType.Engine, ModuleType.Armor, ModuleType.Cannon })
         {
             shop.SelectItem(GameData.moduleInfos[module].Id);
-            EngineHost.Frame();
-            Console.WriteLine($"{module,-6} selected: {DescribeModuleWindow(window)}");
+            foreach (int frames in new[] { 1, 49, 50 })
+            {
+                EngineHost.Frames(frames);
+                Console.WriteLine($"{module,-6} selected, t={Time.time:F2}: list scroll {list.Value:F2}, {DescribeModuleWindow(window)}");
+            }
         }
         window.transform.Find("btnBuy").GetComponent<tk2dUIItem>().Click();
         var request = Http.Manager.Instance().Requests.Last();
@@ -521,6 +527,16 @@ public static class Program
             @"{ ""id"": 1004, ""type"": ""Pattern"", ""idString"": ""camo_4"", ""description"": ""Desert"", ""availabilityLevel"": 3, ""vip"": true }", 20)));
         Console.WriteLine(DescribeBodykitCell(BuildBodykitCell<DecalShopItemCell>(
             @"{ ""id"": 7, ""type"": ""Decal"", ""idString"": ""decal_7"", ""description"": ""Tiger"", ""availabilityLevel"": 9, ""parameters"": { ""armor"": 0.15, ""speed"": 0.05 } }")));
+        foreach (var game in new[] { Game.WarfareRobots, Game.IronTanks })
+        {
+            GameData.CurrentGame = game;
+            foreach (int level in new[] { 45, 46 })
+            {
+                ProfileInfo.LoadFromServer(ModulesProfile.Replace(@"""Cannon"": 1", @"""Cannon"": " + level));
+                Dispatcher.Send(EventId.VehiclesUpgradesReceived, new EventInfo_SimpleEvent());
+                Console.WriteLine($"{game} cannon at level {level}: picture {window.transform.Find("Picture").GetComponent<tk2dSprite>().SpriteName}");
+            }
+        }
     }
 
     /// <summary>The energy-block glow on a robot's body: its second material's rim value.</summary>
@@ -610,7 +626,7 @@ public static class Program
         var tutorial = EngineHost.AddComponent<RewardTutorial>(tutorialObject, ("holder", new TutorialHolder { Wrapper = wrapper }),
             ("CharacterAnchor", UiChild<tk2dUIMask>(wrapper, "CharacterAnchor").transform),
             ("TutorialMessageAnchor", UiChild<tk2dUIMask>(wrapper, "MessageAnchor").transform));
-        new GameObject("Hangar").AddComponent<HangarController>();
+        UiChild<ScoresController>(new GameObject("Hangar").AddComponent<HangarController>().gameObject, "Scores");
         return tutorial;
     }
 
@@ -623,30 +639,30 @@ public static class Program
     }
 
     /// <summary>
-    /// The reward tutorial: it starts with the hangar on the reward page, places its character near
-    /// the vehicle shop button and its message beside the character, hides the scores; the reward is
-    /// taken and it closes. Then the fortune button's caption for each state of the wheel.
+    /// The reward tutorial: the hangar starts on another page; on the reward page the tutorial places
+    /// its character near the vehicle shop button and its message beside the character, and the
+    /// scores hide; the reward is taken and it closes. Then the fortune button's caption for each
+    /// state of the wheel.
     /// </summary>
     private static void TutorialScene()
     {
-        Dispatcher.Subscribe(EventId.ChangeElementStateRequest, (id, info) =>
-        {
-            var request = (ChangeElementStateRequestInfo)((EventInfo_U)info)[0];
-            Console.WriteLine($"  event {id}: {request.ElementType.Name} shown {request.State}");
-        });
-        GUIPager.SetActivePage(TutorialPages.Reward.ToString());
+        GUIPager.SetActivePage("Armory");
         var tutorial = BuildRewardTutorial();
         var wrapper = tutorial.transform.Find("Wrapper");
         Action<string> print = phase =>
         {
             var character = wrapper.Find("CharacterAnchor").GetComponentInChildren<SpriteFromRes>();
             var message = character ? character.GetComponentInChildren<tk2dTextMesh>() : null;
-            Console.WriteLine($"{phase}: profile at step {ProfileInfo.TutorialIndex}, active {tutorial.IsActive}, shown {wrapper.gameObject.activeSelf}" +
+            Console.WriteLine($"{phase}: profile at step {ProfileInfo.TutorialIndex}, active {tutorial.IsActive}, shown {wrapper.gameObject.activeSelf}, " +
+                              $"scores shown {HangarController.Instance.transform.Find("Scores").gameObject.activeSelf}" +
                               (character ? $", character at {character.transform.position} on layer {character.gameObject.layer} with sprite {character.Sprite.dimensions}" : ", no character") +
                               (message ? $", message \"{message.text}\" at {message.transform.localPosition} beside it" : ""));
         };
         EngineHost.Frames(2);
-        print("hangar started");
+        print("hangar started on the armory page");
+        GUIPager.SetActivePage(TutorialPages.Reward.ToString());
+        EngineHost.Frames(2);
+        print("reward page");
         Console.WriteLine("the reward is taken");
         Dispatcher.Send(EventId.GetTutorReward, new EventInfo_SimpleEvent());
         EngineHost.Frames(2);

@@ -82,14 +82,37 @@ public class ShopTests
         Assert.Equal("20", Text(window, "btnDeliver/Value"));
         Assert.Equal("0:15:00", Text(window, "btnDeliver/TimeRemaining"));
 
-        EngineHost.Frames(100);
-        Dispatcher.Send(EventId.TimerTick, new EventInfo_SimpleEvent());
+        EngineHost.Frames(110);
 
         Assert.Equal("0:14:58", Text(window, "btnDeliver/TimeRemaining"));
         Assert.Equal(0.102f, window.transform.Find("btnDeliver/Progress").GetComponent<ProgressBar>().Percentage, 3);
 
         window.transform.Find("btnDeliver").GetComponent<tk2dUIItem>().Click();
         Assert.Equal("deliverModule", Http.Manager.Instance().Requests.Last().Method);
+    }
+
+    [Fact]
+    public void TheFirstCellScrollsTheShownListSmoothlyToItsStart()
+    {
+        var (shop, _) = OpenShop();
+        var list = shop.GetComponentInChildren<tk2dUIScrollableArea>();
+        list.Value = 0.5f;
+
+        EngineHost.Frame();
+
+        Assert.Equal(0.46f, list.Value, 3);
+    }
+
+    [Theory]
+    [InlineData(Game.WarfareRobots, "Module_Cannon")]
+    [InlineData(Game.IronTanks, "Module_Cannon10")]
+    public void ALevel46ModuleShowsItsPictureWithoutItsTwoDigitIndex(Game game, string picture)
+    {
+        GameData.CurrentGame = game;
+        var (_, window) = OpenShop(Program.ModulesProfile.Replace(@"""Cannon"": 1", @"""Cannon"": 46"));
+        GameData.CurrentGame = Game.WarfareRobots;
+
+        Assert.Equal(picture, window.transform.Find("Picture").GetComponent<tk2dSprite>().SpriteName);
     }
 
     [Fact]
