@@ -198,9 +198,10 @@ public static class Program
         Run(20, "aim", print);
         Input.SetAxis("Mouse X", 0f);
 
-        Console.WriteLine("two enemies stand in front; the player fires: hands alternate, rockets and grenades fly");
+        Console.WriteLine("two enemies and a friend stand in front; the player fires: hands alternate, rockets and grenades fly");
         var enemy = SpawnRemoteRobot(2, new Vector3(0f, 0f, 25f), Quaternion.Euler(0f, 180f, 0f), team: 2);
         var secondEnemy = SpawnRemoteRobot(3, new Vector3(2.5f, 0f, 26f), Quaternion.Euler(0f, 180f, 0f), team: 2);
+        var friend = SpawnRemoteRobot(5, new Vector3(-2.5f, 0f, 26f), Quaternion.Euler(0f, 180f, 0f), team: 1);
         robot.CameraInModelLookDirection.rotation = Quaternion.identity;
         EngineHost.Frames(10);
         Input.SetButton("Fire1", true);
@@ -211,11 +212,16 @@ public static class Program
             {
                 var shells = Array.FindAll(UnityEngine.Object.FindObjectsOfType<Shell>(), shell => shell.gameObject.activeInHierarchy);
                 Console.WriteLine($"fire     t={Time.time:F2} shells flying [{string.Join(", ", Array.ConvertAll(shells, shell => $"{shell.shellName} {shell.transform.position}"))}] " +
-                                  $"enemy armor {enemy.Armor} energy-block glow {Glow(enemy):F2}, second enemy armor {secondEnemy.Armor} glow {Glow(secondEnemy):F2}, " +
+                                  $"enemy armor {enemy.Armor} energy-block glow {Glow(enemy):F2}, second enemy armor {secondEnemy.Armor} glow {Glow(secondEnemy):F2}, friend armor {friend.Armor}, " +
                                   $"sounds [{string.Join(", ", PlayingSounds())}] {reticle()}");
             }
         }
         Input.SetButton("Fire1", false);
+        Console.WriteLine("the enemy's copy fires its grenade at the player; the enemy's own client deals the damage");
+        Dispatcher.Send(EventId.StartBurstFireWithPositionAndWeaponId, new EventInfo_IIIV(2, 1, (int)WeaponHand.Left, Vector3.up), Dispatcher.EventTargetType.ToAll);
+        EngineHost.Frames(60);
+        Console.WriteLine($"player armor {robot.Armor}");
+        UnityEngine.Object.Destroy(friend.gameObject);
 
         Console.WriteLine("a bot of the enemies' team appears: it picks the player, walks toward it (its legs and animator; no root " +
                           "motion here), turns its spine to it and, brought near, fires once its aim is on the player");

@@ -66,6 +66,19 @@ public class WeaponTests
     }
 
     [Fact]
+    public void TheShootersCopyOfASplashShellDamagesNobodyHere()
+    {
+        Program.SpawnRemoteRobot(2, new Vector3(0f, 0f, 20f), Quaternion.Euler(0f, 180f, 0f), team: 2);
+
+        Dispatcher.Send(EventId.StartBurstFireWithPositionAndWeaponId,
+            new EventInfo_IIIV(2, 1, (int)WeaponHand.Left, Vector3.zero), Dispatcher.EventTargetType.ToAll);
+        EngineHost.Frames(60);
+
+        Assert.Empty(FlyingShells());
+        Assert.Equal(100, _player.Armor);
+    }
+
+    [Fact]
     public void TheShootRpcDamagesTheVictimAndUpdatesTheHealthPropertyOfItsOwner()
     {
         var shooter = Program.SpawnRemoteRobot(2, new Vector3(0f, 0f, 20f), Quaternion.Euler(0f, 180f, 0f));

@@ -67,7 +67,7 @@ namespace Battle.Shells
 					// hit.point, truncated to whole units.
 					this.AoeDistance = (int)Vector3.Distance (gameObject.transform.position, vehicleController.transform.position);
 
-					damage += InflictDamage (vehicleController, hit);
+					damage += ownerVehicleController.IsMine ? InflictDamage (vehicleController, hit) : 0;
 				}
 			}
 			if (vehiclesAround.Count > 0) {
