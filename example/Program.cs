@@ -129,11 +129,11 @@ public static class Program
         return PhotonHost.InstantiateRemote("Robot", position, rotation, playerId, RobotData(playerId, team)).GetComponent<RobotController>();
     }
 
-    /// <summary>A bot robot, spawned by this client as the room's master.</summary>
-    public static RobotBotController SpawnBot(int playerId, Vector3 position, Quaternion rotation, int team = 0)
+    /// <summary>A bot robot, spawned by this client as the room's master, or by the master for this other client.</summary>
+    public static RobotBotController SpawnBot(int playerId, Vector3 position, Quaternion rotation, int team = 0, bool remote = false)
     {
-        var data = new BotInstantiationData { Data = new VehicleData { playerId = playerId, team = team, spineRotationPercentagesSpeed = 50f }, BotBehaviour = new BotBehaviour() };
-        return PhotonNetwork.Instantiate("RobotBot", position, rotation, 0, new object[] { data }).GetComponent<RobotBotController>();
+        var data = new object[] { new BotInstantiationData { Data = new VehicleData { playerId = playerId, team = team, spineRotationPercentagesSpeed = 50f }, BotBehaviour = new BotBehaviour() } };
+        return (remote ? PhotonHost.InstantiateRemote("RobotBot", position, rotation, 2, data) : PhotonNetwork.Instantiate("RobotBot", position, rotation, 0, data)).GetComponent<RobotBotController>();
     }
 
     /// <summary>This player's tank.</summary>
@@ -255,6 +255,13 @@ public static class Program
         Console.WriteLine("the robot respawns elsewhere; the weather point follows it");
         robot.photonView.RPC("Respawn", PhotonTargets.All, new Vector3(10f, 0f, 5f), Quaternion.identity, true);
         Run(10, "respawn", print);
+
+        Console.WriteLine("on a client that is not the master, a bot's copy damaged by the player takes no target and its spine stays still");
+        PhotonHost.IsMasterClient = false;
+        var copy = SpawnBot(6, new Vector3(20f, 0f, 0f), Quaternion.identity, 2, remote: true);
+        var copySpine = copy.transform.Find("Visual/Legs/Spine");
+        Dispatcher.Send(EventId.TankTakesDamage, new EventInfo_U(6, 10, 1, 0, 1, Vector3.zero), Dispatcher.EventTargetType.ToAll);
+        Run(30, "bot copy", phase => Console.WriteLine($"{phase} t={Time.time:F2} target {copy.BotAI.Target?.data.playerId ?? 0} spine turned {Quaternion.Angle(Quaternion.identity, copySpine.localRotation):F1} degrees"));
     }
 
     /// <summary>

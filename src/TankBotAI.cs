@@ -105,4 +105,8 @@ public class DummyTankBotAI : TankBotAI
     public override void MyBotUpdate()
     {
     }
+
+    public override void OnBotTakesDamage(EventId id, EventInfo info)
+    {
+    }
 }

@@ -50,6 +50,20 @@ public class BotAndTankTests
     }
 
     [Fact]
+    public void OnAnotherClientADamagedBotTakesNoTargetAndKeepsItsSpineStill()
+    {
+        PhotonHost.IsMasterClient = false;
+        Program.SpawnRobot(1, Vector3.zero, Quaternion.identity, team: 1);
+        var bot = Program.SpawnBot(3, new Vector3(10f, 0f, 30f), Quaternion.identity, 2, remote: true);
+
+        Dispatcher.Send(EventId.TankTakesDamage, new EventInfo_U(3, 10, 1, 0, 1, Vector3.zero), Dispatcher.EventTargetType.ToAll);
+        EngineHost.Frames(50);
+
+        Assert.Null(bot.BotAI.Target);
+        Assert.Equal(0f, Quaternion.Angle(Quaternion.identity, bot.transform.Find("Visual/Legs/Spine").localRotation), 1);
+    }
+
+    [Fact]
     public void DestroyingABotRemovesItsEventsFromTheRoomCache()
     {
         var bot = Program.SpawnBot(3, new Vector3(0f, 0f, 30f), Quaternion.identity);
