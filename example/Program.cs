@@ -712,15 +712,25 @@ public static class Program
         BuildBattleScene();
         var robot = SpawnRobot(1, Vector3.zero, Quaternion.identity, team: 1);
         var enemy = SpawnRemoteRobot(2, new Vector3(6f, 0f, 20f), Quaternion.Euler(0f, 180f, 0f), team: 2);
+        var mate = SpawnRemoteRobot(3, new Vector3(4f, 0f, 0f), Quaternion.identity, team: 1);
         Dispatcher.Subscribe(EventId.DroneActivated, (id, info) => Console.WriteLine("  event DroneActivated"));
         Dispatcher.Subscribe(EventId.CachedBattleConsumableDestroyed, (id, info) => Console.WriteLine($"  event CachedBattleConsumableDestroyed ({((EventInfo_I)info).int1})"));
-        var drone = SpawnConsumable("Drone", robot, new ConsumableInfo { range = 2, powerValue = 20f, radius = 40f, duration = 5f, SuperWeaponType = SuperWeaponType.Drone });
+        var info = new ConsumableInfo { range = 2, powerValue = 20f, radius = 40f, duration = 5f, SuperWeaponType = SuperWeaponType.Drone };
+        var drone = SpawnConsumable("Drone", robot, info);
+        // The drone's copy as another client runs it; here it flies with a teammate, whose shells are not this client's.
+        var copy = PhotonHost.InstantiateRemote("Drone", mate.transform.position, Quaternion.identity, 2, new object[] { 3, info });
+        drone.AddComponent<TargetRelay>().Copy = copy.GetComponent<PhotonView>();
         var model = drone.transform.Find("Model").gameObject;
         for (int i = 1; i <= 400 && drone != null; i++)
         {
             if (i == 150)
             {
                 robot.transform.position = new Vector3(-4f, 0f, 0f);
+            }
+            if (i == 160)
+            {
+                Console.WriteLine("the enemy walks 70 m away");
+                enemy.transform.position = new Vector3(6f, 0f, 90f);
             }
             EngineHost.Frame();
             if (i % 25 == 0)
@@ -1032,6 +1042,24 @@ public static class Program
             case EventInfo_IIB iib: return $"({iib.int1}, {iib.int2}, {iib.bool1})";
             default: return info.GetType().Name;
         }
+    }
+}
+
+/// <summary>
+/// The room's part for a drone's target: each target its owner's client sends is printed, kept and
+/// handed on to the drone's copy, as the room hands the RPC to the other clients.
+/// </summary>
+public class TargetRelay : MonoBehaviour
+{
+    public readonly List<int> Sent = new List<int>();
+    public PhotonView Copy;
+
+    [PunRPC]
+    private void SetTarget_RPC(int targetId)
+    {
+        Console.WriteLine($"  RPC SetTarget_RPC ({targetId})");
+        Sent.Add(targetId);
+        Copy?.RPC("SetTarget_RPC", PhotonTargets.All, targetId);
     }
 }
 

@@ -25,7 +25,7 @@ public class BattleTurret_Searching : BaseBattleTurretState
 
     /// <summary>
     /// Every search period the strategy's best enemy that the turret can catch becomes the target
-    /// (handed to all clients) and the turret attacks it; meanwhile it idles.
+    /// (handed to all clients) and the turret attacks it, else the target is dropped; meanwhile it idles.
     /// </summary>
     public async override Task UpdateState()
     {
@@ -53,6 +53,7 @@ public class BattleTurret_Searching : BaseBattleTurretState
 
         if (best == null)
         {
+            BattleTurret.SetTarget(null);
             BattleTurret.ReturnToNormalRotation();
             return;
         }

@@ -64,6 +64,19 @@ public class ConsumableTests
     }
 
     [Fact]
+    public void TheOwnersDroneThatLosesItsEnemySendsNoTargetOnce()
+    {
+        var enemy = Program.SpawnRemoteRobot(2, new Vector3(6f, 0f, 20f), Quaternion.Euler(0f, 180f, 0f), team: 2);
+        var relay = Program.SpawnConsumable("Drone", _player, DroneInfo()).AddComponent<TargetRelay>();
+        EngineHost.Frames(100);
+
+        enemy.transform.position = new Vector3(6f, 0f, 90f);
+        EngineHost.Frames(60);
+
+        Assert.Equal(new[] { 2, -1 }, relay.Sent);
+    }
+
+    [Fact]
     public void EachSearchStrategyRanksEnemiesAsItsNameSays()
     {
         var near = Program.SpawnRemoteRobot(2, new Vector3(0f, 0f, 5f), Quaternion.identity, team: 2);
