@@ -710,6 +710,10 @@ public static class Program
     private static void Drone()
     {
         BuildBattleScene();
+        var movers = new GameObject("Movers").transform;
+        EngineHost.AddComponent<Common.RootForObjectGroups.RootForObjectGroups>(new GameObject("Roots"), ("RootForObjectsOfTypeMover", movers));
+        UnityEngine.Object.Destroy(new GameObject("Roots 2").AddComponent<Common.RootForObjectGroups.RootForObjectGroups>().gameObject);
+        EngineHost.Frame();
         var robot = SpawnRobot(1, Vector3.zero, Quaternion.identity, team: 1);
         var enemy = SpawnRemoteRobot(2, new Vector3(6f, 0f, 20f), Quaternion.Euler(0f, 180f, 0f), team: 2);
         var mate = SpawnRemoteRobot(3, new Vector3(4f, 0f, 0f), Quaternion.identity, team: 1);
@@ -717,6 +721,7 @@ public static class Program
         Dispatcher.Subscribe(EventId.CachedBattleConsumableDestroyed, (id, info) => Console.WriteLine($"  event CachedBattleConsumableDestroyed ({((EventInfo_I)info).int1})"));
         var info = new ConsumableInfo { range = 2, powerValue = 20f, radius = 40f, duration = 5f, SuperWeaponType = SuperWeaponType.Drone };
         var drone = SpawnConsumable("Drone", robot, info);
+        Console.WriteLine($"a second roots object turned itself off and was destroyed; the drone's mover is under {drone.transform.parent.parent?.name ?? "the scene's root"}");
         // The drone's copy as another client runs it; here it flies with a teammate, whose shells are not this client's.
         var copy = PhotonHost.InstantiateRemote("Drone", mate.transform.position, Quaternion.identity, 2, new object[] { 3, info });
         drone.AddComponent<TargetRelay>().Copy = copy.GetComponent<PhotonView>();

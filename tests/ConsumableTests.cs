@@ -77,6 +77,19 @@ public class ConsumableTests
     }
 
     [Fact]
+    public void AfterASecondRootsObjectIsDestroyedTheDronesMoverIsStillUnderTheMoverRoot()
+    {
+        var movers = new GameObject("Movers").transform;
+        EngineHost.AddComponent<Common.RootForObjectGroups.RootForObjectGroups>(new GameObject("Roots"), ("RootForObjectsOfTypeMover", movers));
+        Object.Destroy(new GameObject("Roots 2").AddComponent<Common.RootForObjectGroups.RootForObjectGroups>().gameObject);
+        EngineHost.Frame();
+
+        var drone = Program.SpawnConsumable("Drone", _player, DroneInfo());
+
+        Assert.Equal(movers, drone.transform.parent.parent);
+    }
+
+    [Fact]
     public void EachSearchStrategyRanksEnemiesAsItsNameSays()
     {
         var near = Program.SpawnRemoteRobot(2, new Vector3(0f, 0f, 5f), Quaternion.identity, team: 2);

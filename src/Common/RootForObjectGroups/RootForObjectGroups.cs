@@ -31,7 +31,7 @@ namespace Common.RootForObjectGroups
 
         void OnDestroy()
         {
-            if (instance == null)
+            if (instance != this)
                 return;
 
             instance = null;
