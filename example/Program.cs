@@ -161,7 +161,11 @@ public static class Program
     {
         var (weather, decorations) = BuildBattleScene();
         ProfileInfo.LoadFromServer(@"{ ""battleTutorialCompleted"": true }");
-        var gunSightRoot = BuildGunSight("WWR").transform.Find("Wrapper/Root");
+        // The aiming places the first active reticle: the robot's; SJ and TW wait for their turn at the end.
+        var gunSights = new[] { "WWR", "SJ", "TW" }.Select(BuildGunSight).ToArray();
+        gunSights[1].gameObject.SetActive(false);
+        gunSights[2].gameObject.SetActive(false);
+        var gunSightRoot = gunSights[0].transform.Find("Wrapper/Root");
         Func<string> reticle = () => $"reticle {(gunSightRoot.gameObject.activeInHierarchy ? gunSightRoot.position.ToString() : "hidden")} " +
                                      $"{(gunSightRoot.Find("Active").gameObject.activeSelf ? "on target" : "no target")}";
         foreach (var id in new[] { EventId.TankJoinedBattle, EventId.MainTankAppeared, EventId.TankHealthChanged, EventId.TankKilled,
@@ -255,6 +259,23 @@ public static class Program
         Console.WriteLine("the robot respawns elsewhere; the weather point follows it");
         robot.photonView.RPC("Respawn", PhotonTargets.All, new Vector3(10f, 0f, 5f), Quaternion.identity, true);
         Run(10, "respawn", print);
+
+        Console.WriteLine("with each reticle in use: the player is killed and respawns at the same place, the enemy still in the aim");
+        for (int i = 0; i < 3; i++)
+        {
+            Array.ForEach(gunSights, gunSight => gunSight.gameObject.SetActive(gunSight == gunSights[i]));
+            var shown = gunSights[i].transform.Find(new[] { "Wrapper/Root/Active", "Wrapper/Target", "Wrapper/Sight" }[i]);
+            Action<string> show = phase => Console.WriteLine($"{gunSights[i].name} {phase}: target {robot.Target?.data.playerId ?? 0}, target reticle " +
+                (shown.gameObject.activeInHierarchy ? shown.position.ToString() : "hidden") + (robot.Target ? $", aimed point on the GUI {OnGui(robot.TargetPosition)}" : ""));
+            EngineHost.Frames(60);
+            show("aimed");
+            Dispatcher.Send(EventId.TankTakesDamage, new EventInfo_U(1, 1000, 2, 0, 1, Vector3.zero), Dispatcher.EventTargetType.ToAll);
+            EngineHost.Frames(100);
+            show("killed");
+            robot.photonView.RPC("Respawn", PhotonTargets.All, new Vector3(10f, 0f, 5f), Quaternion.identity, true);
+            EngineHost.Frames(60);
+            show("respawned");
+        }
 
         Console.WriteLine("on a client that is not the master, a bot's copy damaged by the player takes no target and its spine stays still");
         PhotonHost.IsMasterClient = false;

@@ -81,6 +81,23 @@ public class GunSightTests
         Assert.False(Part(module, "").activeSelf);
     }
 
+    [Theory]
+    [InlineData("SJ", "Target")]
+    [InlineData("TW", "Sight")]
+    [InlineData("WWR", "Root/Active")]
+    public void AfterARespawnWithTheEnemyStillAimedTheTargetReticleShowsOnItAgain(string skin, string targetPart)
+    {
+        var (module, robot) = Battle(skin);
+        Program.SpawnRemoteRobot(2, new Vector3(2f, 0f, 30f), Quaternion.Euler(0f, 180f, 0f), team: 2);
+        EngineHost.Frames(60);
+
+        Dispatcher.Send(EventId.TankTakesDamage, new EventInfo_U(1, 1000, 2, 0, 1, Vector3.zero), Dispatcher.EventTargetType.ToAll);
+        EngineHost.Frames(100);
+        robot.photonView.RPC("Respawn", PhotonTargets.All, Vector3.zero, Quaternion.identity, true);
+        EngineHost.Frames(60);
+        AssertAt(Program.OnGui(robot.TargetPosition), Part(module, targetPart));
+    }
+
     [Fact]
     public void InTheBattleTutorialTheReticleShowsOnTheFirstShot()
     {

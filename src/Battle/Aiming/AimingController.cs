@@ -5,7 +5,7 @@ namespace Battle.Aiming
     /// <summary>
     /// Aims the owner's weapons: the enemy nearest to the shot point's line, within the weapons'
     /// reach and shooting angle and in sight, is the target; the hit point is kept in the target's
-    /// space. Tells the battle when the target changes.
+    /// space. Tells the battle when the target changes. While the owner is out of the battle there is none.
     /// </summary>
     public class AimingController : IAimingController
     {
@@ -37,7 +37,7 @@ namespace Battle.Aiming
             float bestAngle = _owner.MaxShootAngle;
             foreach (var vehicle in BattleController.allVehicles.Values)
             {
-                if (vehicle == _owner || !vehicle.IsAvailable || VehicleController.AreFriends(_owner, vehicle))
+                if (vehicle == _owner || !_owner.IsAvailable || !vehicle.IsAvailable || VehicleController.AreFriends(_owner, vehicle))
                 {
                     continue;
                 }
