@@ -130,11 +130,11 @@ public static class Program
         return PhotonHost.InstantiateRemote("Robot", position, rotation, playerId, RobotData(playerId, team)).GetComponent<RobotController>();
     }
 
-    /// <summary>A bot robot, spawned by this client as the room's master.</summary>
-    public static RobotBotController SpawnBot(int playerId, Vector3 position, Quaternion rotation, int team = 0)
+    /// <summary>A bot robot, spawned by this client as the room's master, or by the master for this other client.</summary>
+    public static RobotBotController SpawnBot(int playerId, Vector3 position, Quaternion rotation, int team = 0, bool remote = false)
     {
-        var data = new BotInstantiationData { Data = new VehicleData { playerId = playerId, team = team, spineRotationPercentagesSpeed = 50f }, BotBehaviour = new BotBehaviour() };
-        return PhotonNetwork.Instantiate("RobotBot", position, rotation, 0, new object[] { data }).GetComponent<RobotBotController>();
+        var data = new object[] { new BotInstantiationData { Data = new VehicleData { playerId = playerId, team = team, spineRotationPercentagesSpeed = 50f }, BotBehaviour = new BotBehaviour() } };
+        return (remote ? PhotonHost.InstantiateRemote("RobotBot", position, rotation, 2, data) : PhotonNetwork.Instantiate("RobotBot", position, rotation, 0, data)).GetComponent<RobotBotController>();
     }
 
     /// <summary>This player's tank.</summary>
@@ -163,7 +163,11 @@ public static class Program
         GameData.LoadFromServer(@"{ ""isNewYear"": true }");
         var (weather, decorations) = BuildBattleScene();
         ProfileInfo.LoadFromServer(@"{ ""battleTutorialCompleted"": true }");
-        var gunSightRoot = BuildGunSight("WWR").transform.Find("Wrapper/Root");
+        // The aiming places the first active reticle: the robot's; SJ and TW wait for their turn at the end.
+        var gunSights = new[] { "WWR", "SJ", "TW" }.Select(BuildGunSight).ToArray();
+        gunSights[1].gameObject.SetActive(false);
+        gunSights[2].gameObject.SetActive(false);
+        var gunSightRoot = gunSights[0].transform.Find("Wrapper/Root");
         Func<string> reticle = () => $"reticle {(gunSightRoot.gameObject.activeInHierarchy ? gunSightRoot.position.ToString() : "hidden")} " +
                                      $"{(gunSightRoot.Find("Active").gameObject.activeSelf ? "on target" : "no target")}";
         foreach (var id in new[] { EventId.TankJoinedBattle, EventId.MainTankAppeared, EventId.TankHealthChanged, EventId.TankKilled,
@@ -204,13 +208,14 @@ public static class Program
         Run(70, "back", print);
         Input.SetAxis("Vertical", 0f);
 
-        Console.WriteLine("two enemies stand 18 m ahead of the spine, behind a 1.6 m wall halfway; the player fires: hands alternate, " +
-                          "rockets fly straight, grenades arc over the wall");
+        Console.WriteLine("two enemies and a friend stand 18 m ahead of the spine, behind a 1.6 m wall halfway; the player fires: " +
+                          "hands alternate, rockets fly straight, grenades arc over the wall");
         var wall = new GameObject("Wall") { layer = TerrainLayer };
         wall.transform.position = new Vector3(9f, 0.8f, 0f);
         wall.AddComponent<BoxCollider>().size = new Vector3(0.5f, 1.6f, 10f);
         var enemy = SpawnRemoteRobot(2, new Vector3(18f, 0f, 0f), Quaternion.Euler(0f, -90f, 0f), team: 2);
         var secondEnemy = SpawnRemoteRobot(3, new Vector3(19f, 0f, -2.5f), Quaternion.Euler(0f, -90f, 0f), team: 2);
+        var friend = SpawnRemoteRobot(5, new Vector3(19f, 0f, 2.5f), Quaternion.Euler(0f, -90f, 0f), team: 1);
         EngineHost.Frames(10);
         Input.SetButton("Fire1", true);
         for (int i = 1; i <= 150; i++)
@@ -220,12 +225,18 @@ public static class Program
             {
                 var shells = Array.FindAll(UnityEngine.Object.FindObjectsOfType<Shell>(), shell => shell.gameObject.activeInHierarchy);
                 Console.WriteLine($"fire     t={Time.time:F2} shells flying [{string.Join(", ", Array.ConvertAll(shells, shell => $"{shell.shellName} {shell.transform.position}"))}] " +
-                                  $"enemy armor {enemy.Armor} energy-block glow {Glow(enemy):F2}, second enemy armor {secondEnemy.Armor} glow {Glow(secondEnemy):F2}, " +
+                                  $"enemy armor {enemy.Armor} energy-block glow {Glow(enemy):F2}, second enemy armor {secondEnemy.Armor} glow {Glow(secondEnemy):F2}, friend armor {friend.Armor}, " +
                                   $"sounds [{string.Join(", ", PlayingSounds())}] {reticle()}");
             }
         }
         Input.SetButton("Fire1", false);
         UnityEngine.Object.Destroy(wall);
+
+        Console.WriteLine("the enemy's copy fires its grenade at the player; the enemy's own client deals the damage");
+        Dispatcher.Send(EventId.StartBurstFireWithPositionAndWeaponId, new EventInfo_IIIV(2, 1, (int)WeaponHand.Left, Vector3.up), Dispatcher.EventTargetType.ToAll);
+        EngineHost.Frames(60);
+        Console.WriteLine($"player armor {robot.Armor}");
+        UnityEngine.Object.Destroy(friend.gameObject);
 
         Console.WriteLine("the first enemy's shot reaches this client (its Shoot RPC) and hits the player: its shot flash and sound, the hit effect at the hit point");
         enemy.photonView.RPC("Shoot", PhotonTargets.All, 1, new Vector3(0f, 1.5f, 0f), 10);
@@ -264,11 +275,29 @@ public static class Program
         PrintLowHpEffects(robot);
 
         Console.WriteLine("the host sends the Respawn RPC: the robot respawns elsewhere; the weather point follows it");
-        robot.photonView.RPC("Respawn", PhotonTargets.All, new Vector3(10f, 0f, 5f), Quaternion.identity, true);
+        robot.photonView.RPC("Respawn", PhotonTargets.All, new Vector3(5f, 0f, 0f), Quaternion.Euler(0f, 90f, 0f), true);
         Run(10, "respawn", print);
+
+        Console.WriteLine("with each reticle in use: the player is killed and respawns at the same place, the enemy still in the aim");
+        for (int i = 0; i < 3; i++)
+        {
+            Array.ForEach(gunSights, gunSight => gunSight.gameObject.SetActive(gunSight == gunSights[i]));
+            var shown = gunSights[i].transform.Find(new[] { "Wrapper/Root/Active", "Wrapper/Target", "Wrapper/Sight" }[i]);
+            Action<string> show = phase => Console.WriteLine($"{gunSights[i].name} {phase}: target {robot.Target?.data.playerId ?? 0}, target reticle " +
+                (shown.gameObject.activeInHierarchy ? shown.position.ToString() : "hidden") + (robot.Target ? $", aimed point on the GUI {OnGui(robot.TargetPosition)}" : ""));
+            EngineHost.Frames(60);
+            show("aimed");
+            Dispatcher.Send(EventId.TankTakesDamage, new EventInfo_U(1, 1000, 2, 0, 1, Vector3.zero), Dispatcher.EventTargetType.ToAll);
+            EngineHost.Frames(100);
+            show("killed");
+            robot.photonView.RPC("Respawn", PhotonTargets.All, new Vector3(5f, 0f, 0f), Quaternion.Euler(0f, 90f, 0f), true);
+            EngineHost.Frames(60);
+            show("respawned");
+        }
 
         Console.WriteLine("the robot stands on a 30 degree slope (the host holds it still: the stand-in has no friction); its ankle tilts until both probes touch");
         robot.transform.position = AddSlope(new Vector3(50f, 5f, 50f), 30f);
+        robot.transform.rotation = Quaternion.identity;
         robot.GetComponent<Rigidbody>().useGravity = false;
         robot.GetComponent<Rigidbody>().velocity = Vector3.zero;
         var ankle = robot.GetComponentInChildren<LegAnkleController>();
@@ -281,6 +310,13 @@ public static class Program
                                   $"front probe {HeightAboveGround(ankle.CheckPointFront):F2} m above the ground, back probe {HeightAboveGround(ankle.CheckPointBack):F2} m");
             }
         }
+
+        Console.WriteLine("on a client that is not the master, a bot's copy damaged by the player takes no target and its spine stays still");
+        PhotonHost.IsMasterClient = false;
+        var copy = SpawnBot(6, new Vector3(20f, 0f, 0f), Quaternion.identity, 2, remote: true);
+        var copySpineAtRest = copy.Turret.localRotation;
+        Dispatcher.Send(EventId.TankTakesDamage, new EventInfo_U(6, 10, 1, 0, 1, Vector3.zero), Dispatcher.EventTargetType.ToAll);
+        Run(30, "bot copy", phase => Console.WriteLine($"{phase} t={Time.time:F2} target {copy.BotAI.Target?.data.playerId ?? 0} spine turned {Quaternion.Angle(copySpineAtRest, copy.Turret.localRotation):F1} degrees"));
     }
 
     /// <summary>A slope of the terrain rising forward (+z) at that angle, its surface through the point; the point is returned.</summary>
@@ -761,17 +797,32 @@ public static class Program
     private static void Drone()
     {
         BuildBattleScene();
+        var movers = new GameObject("Movers").transform;
+        EngineHost.AddComponent<Common.RootForObjectGroups.RootForObjectGroups>(new GameObject("Roots"), ("RootForObjectsOfTypeMover", movers));
+        UnityEngine.Object.Destroy(new GameObject("Roots 2").AddComponent<Common.RootForObjectGroups.RootForObjectGroups>().gameObject);
+        EngineHost.Frame();
         var robot = SpawnRobot(1, Vector3.zero, Quaternion.identity, team: 1);
         var enemy = SpawnRemoteRobot(2, new Vector3(6f, 0f, 20f), Quaternion.Euler(0f, 180f, 0f), team: 2);
+        var mate = SpawnRemoteRobot(3, new Vector3(4f, 0f, 0f), Quaternion.identity, team: 1);
         Dispatcher.Subscribe(EventId.DroneActivated, (id, info) => Console.WriteLine("  event DroneActivated"));
         Dispatcher.Subscribe(EventId.CachedBattleConsumableDestroyed, (id, info) => Console.WriteLine($"  event CachedBattleConsumableDestroyed ({((EventInfo_I)info).int1})"));
-        var drone = SpawnConsumable("Drone", robot, new ConsumableInfo { range = 2, powerValue = 20f, radius = 40f, duration = 5f, SuperWeaponType = SuperWeaponType.Drone });
+        var info = new ConsumableInfo { range = 2, powerValue = 20f, radius = 40f, duration = 5f, SuperWeaponType = SuperWeaponType.Drone };
+        var drone = SpawnConsumable("Drone", robot, info);
+        Console.WriteLine($"a second roots object turned itself off and was destroyed; the drone's mover is under {drone.transform.parent.parent?.name ?? "the scene's root"}");
+        // The drone's copy as another client runs it; here it flies with a teammate, whose shells are not this client's.
+        var copy = PhotonHost.InstantiateRemote("Drone", mate.transform.position, Quaternion.identity, 2, new object[] { 3, info });
+        drone.AddComponent<TargetRelay>().Copy = copy.GetComponent<PhotonView>();
         var model = drone.transform.Find("Model").gameObject;
         for (int i = 1; i <= 400 && drone != null; i++)
         {
             if (i == 150)
             {
                 robot.transform.position = new Vector3(-4f, 0f, 0f);
+            }
+            if (i == 160)
+            {
+                Console.WriteLine("the enemy walks 70 m away");
+                enemy.transform.position = new Vector3(6f, 0f, 90f);
             }
             EngineHost.Frame();
             if (i % 25 == 0)
@@ -1163,6 +1214,24 @@ public static class Program
             case EventInfo_IIB iib: return $"({iib.int1}, {iib.int2}, {iib.bool1})";
             default: return info.GetType().Name;
         }
+    }
+}
+
+/// <summary>
+/// The room's part for a drone's target: each target its owner's client sends is printed, kept and
+/// handed on to the drone's copy, as the room hands the RPC to the other clients.
+/// </summary>
+public class TargetRelay : MonoBehaviour
+{
+    public readonly List<int> Sent = new List<int>();
+    public PhotonView Copy;
+
+    [PunRPC]
+    private void SetTarget_RPC(int targetId)
+    {
+        Console.WriteLine($"  RPC SetTarget_RPC ({targetId})");
+        Sent.Add(targetId);
+        Copy?.RPC("SetTarget_RPC", PhotonTargets.All, targetId);
     }
 }
 
