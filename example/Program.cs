@@ -296,10 +296,7 @@ public static class Program
         }
 
         Console.WriteLine("the robot stands on a 30 degree slope (the host holds it still: the stand-in has no friction); its ankle tilts until both probes touch");
-        robot.transform.position = AddSlope(new Vector3(50f, 5f, 50f), 30f);
-        robot.transform.rotation = Quaternion.identity;
-        robot.GetComponent<Rigidbody>().useGravity = false;
-        robot.GetComponent<Rigidbody>().velocity = Vector3.zero;
+        HoldOnSlope(robot, new Vector3(50f, 5f, 50f), 30f);
         var ankle = robot.GetComponentInChildren<LegAnkleController>();
         for (int i = 1; i <= 60; i++)
         {
@@ -314,19 +311,24 @@ public static class Program
         Console.WriteLine("on a client that is not the master, a bot's copy damaged by the player takes no target and its spine stays still");
         PhotonHost.IsMasterClient = false;
         var copy = SpawnBot(6, new Vector3(20f, 0f, 0f), Quaternion.identity, 2, remote: true);
-        var copySpineAtRest = copy.Turret.localRotation;
         Dispatcher.Send(EventId.TankTakesDamage, new EventInfo_U(6, 10, 1, 0, 1, Vector3.zero), Dispatcher.EventTargetType.ToAll);
-        Run(30, "bot copy", phase => Console.WriteLine($"{phase} t={Time.time:F2} target {copy.BotAI.Target?.data.playerId ?? 0} spine turned {Quaternion.Angle(copySpineAtRest, copy.Turret.localRotation):F1} degrees"));
+        Run(30, "bot copy", phase => Console.WriteLine($"{phase} t={Time.time:F2} target {copy.BotAI.Target?.data.playerId ?? 0} spine (pitch, heading, roll) {Aim(copy.Turret)}"));
     }
 
-    /// <summary>A slope of the terrain rising forward (+z) at that angle, its surface through the point; the point is returned.</summary>
-    public static Vector3 AddSlope(Vector3 point, float angle)
+    /// <summary>
+    /// A slope of the terrain rising forward (+z) at that angle, its surface through the point, and the
+    /// robot standing there facing up it, held still (the stand-in has no friction).
+    /// </summary>
+    public static void HoldOnSlope(VehicleController robot, Vector3 point, float angle)
     {
         var slope = new GameObject("Slope") { layer = TerrainLayer };
         slope.transform.rotation = Quaternion.Euler(-angle, 0f, 0f);
         slope.transform.position = point - slope.transform.up * 0.5f;
         slope.AddComponent<BoxCollider>().size = new Vector3(10f, 1f, 10f);
-        return point;
+        robot.transform.position = point;
+        robot.transform.rotation = Quaternion.identity;
+        robot.GetComponent<Rigidbody>().useGravity = false;
+        robot.GetComponent<Rigidbody>().velocity = Vector3.zero;
     }
 
     /// <summary>How far above the terrain a point is (negative: inside it), as a probe ray from half a metre above finds it.</summary>

@@ -147,9 +147,7 @@ public class VehicleTests
     {
         var robot = SpawnOnGround();
         var ankle = robot.GetComponentInChildren<LegAnkleController>();
-        robot.transform.position = Program.AddSlope(new Vector3(50f, 5f, 50f), 30f);
-        robot.GetComponent<Rigidbody>().useGravity = false;
-        robot.GetComponent<Rigidbody>().velocity = Vector3.zero;
+        Program.HoldOnSlope(robot, new Vector3(50f, 5f, 50f), 30f);
 
         EngineHost.Frames(50);
         Quaternion settled = ankle.transform.localRotation;
