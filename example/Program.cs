@@ -264,6 +264,18 @@ public static class Program
                                   $"aimed {bot.TargetAimed} player armor {robot.Armor}");
             }
         }
+        Console.WriteLine("a robot of the player's team at (0,0,24) sends its Shoot RPC at the bot, brought to (-6,0,4), hitting it at its local (0,1,0)");
+        var botPosition = bot.transform.position;
+        bot.transform.position = new Vector3(-6f, 0f, 4f);
+        var ally = SpawnRemoteRobot(6, new Vector3(0f, 0f, 24f), Quaternion.Euler(0f, 180f, 0f), team: 1);
+        var playing = UnityEngine.Object.FindObjectsOfType<AudioSource>();
+        ally.photonView.RPC("Shoot", PhotonTargets.All, 4, new Vector3(0f, 1f, 0f), 10);
+        var hit = Array.Find(UnityEngine.Object.FindObjectsOfType<ParticleSystem>(), p => p.isPlaying && p.gameObject.name == "VehicleHit(Clone)");
+        Console.WriteLine($"  sounds [{string.Join(", ", UnityEngine.Object.FindObjectsOfType<AudioSource>().Except(playing).Select(a => $"{a.clip.name} at {a.transform.position}"))}], " +
+                          $"VehicleHit at {hit.transform.position}, bot armor {bot.Armor}, room property {bot.KeyForHealth} {PhotonNetwork.room.CustomProperties[bot.KeyForHealth]}");
+        UnityEngine.Object.Destroy(ally.gameObject);
+        bot.transform.position = botPosition;
+
         Console.WriteLine("an enemy's shell takes 50 armor: the low-HP smoke starts");
         Dispatcher.Send(EventId.TankTakesDamage, new EventInfo_U(1, 50, 2, 0, 1, Vector3.zero), Dispatcher.EventTargetType.ToAll);
         PrintLowHpEffects(robot);
@@ -418,6 +430,7 @@ public static class Program
     /// <summary>The game server's data of the shop's modules: their ids and the price of each level.</summary>
     public const string ModulesData = @"{ ""modules"": {
         ""Cannon"": { ""id"": 1, ""prices"": [ { ""value"": 100, ""currency"": ""Silver"" }, { ""value"": 200, ""currency"": ""Silver"" }, { ""value"": 400, ""currency"": ""Silver"" } ] },
+        ""Reloader"": { ""id"": 2, ""prices"": [ { ""value"": 110, ""currency"": ""Silver"" } ] },
         ""Armor"": { ""id"": 3, ""prices"": [ { ""value"": 150, ""currency"": ""Silver"" }, { ""value"": 300, ""currency"": ""Silver"" } ] },
         ""Engine"": { ""id"": 4, ""prices"": [ { ""value"": 120, ""currency"": ""Silver"" }, { ""value"": 240, ""currency"": ""Silver"" } ] } } }";
 
@@ -428,6 +441,29 @@ public static class Program
     public const string ModulesProfile = @"{ ""serverTime"": 1000, ""level"": 5, ""currentVehicle"": 3, ""vehicles"": { ""3"": {
         ""modules"": { ""Cannon"": 1, ""Armor"": 2, ""Engine"": 0 },
         ""awaitedModule"": { ""type"": ""Engine"", ""deliveryStart"": 900, ""deliveryEnd"": 1900, ""quickDeliveryPrice"": { ""value"": 20, ""currency"": ""Gold"" } } } } }";
+
+    /// <summary>A profile with vehicle 4 installed, which has only a cannon, and vehicle 7 with a cannon, reloader, armor and engine.</summary>
+    public const string TwoVehiclesProfile = @"{ ""serverTime"": 1000, ""level"": 5, ""currentVehicle"": 4, ""vehicles"": {
+        ""4"": { ""modules"": { ""Cannon"": 2 } }, ""7"": { ""modules"": { ""Cannon"": 1, ""Reloader"": 1, ""Armor"": 0, ""Engine"": 1 } } } }";
+
+    /// <summary>Installs a vehicle of the profile, as the vehicle shop does.</summary>
+    public static void InstallVehicle(int vehicleId)
+    {
+        ProfileInfo.currentVehicle = vehicleId;
+        Dispatcher.Send(EventId.VehicleInstalled, new EventInfo_I(vehicleId));
+    }
+
+    /// <summary>Makes the module shop's list 1500 long, its cells 300 apart from x 150.</summary>
+    public static tk2dUIScrollableArea ShortenModuleList(ModuleShop shop)
+    {
+        var list = shop.GetComponentInChildren<tk2dUIScrollableArea>();
+        list.ContentLength = 1500f;
+        foreach (var cell in list.GetComponentsInChildren<ModuleShopItemCell>(true))
+        {
+            cell.transform.localPosition = new Vector3(300f * (int)cell.ModuleType - 150f, 0f, 0f);
+        }
+        return list;
+    }
 
     /// <summary>
     /// The hangar's module shop (a cell for each module type in its list) and the module window, with
@@ -532,7 +568,7 @@ public static class Program
     /// <summary>
     /// The module shop of the installed vehicle: its cells, the module window for the module in view
     /// and for each module selected, a press of buy and the request it sends; then a pattern cell and
-    /// a decal cell.
+    /// a decal cell; then a shorter list on vehicles with fewer modules.
     /// </summary>
     private static void ShopScene()
     {
@@ -573,6 +609,30 @@ public static class Program
                 ProfileInfo.LoadFromServer(ModulesProfile.Replace(@"""Cannon"": 1", @"""Cannon"": " + level));
                 Dispatcher.Send(EventId.VehiclesUpgradesReceived, new EventInfo_SimpleEvent());
                 Console.WriteLine($"{game} cannon at level {level}: picture {window.transform.Find("Picture").GetComponent<tk2dSprite>().SpriteName}");
+            }
+        }
+
+        Console.WriteLine("the list made 1500 long, its cells 300 apart from x 150; vehicles 4, 7, 4 and 7 installed with the shop open");
+        ShortenModuleList(shop);
+        ProfileInfo.LoadFromServer(TwoVehiclesProfile);
+        foreach (int vehicle in new[] { 4, 7, 4, 7 })
+        {
+            InstallVehicle(vehicle);
+            Console.WriteLine($"vehicle {vehicle} installed: cells [{string.Join(", ", list.GetComponentsInChildren<ModuleShopItemCell>().Select(cell => $"{cell.ModuleType} {cell.transform.Find("Level").GetComponent<tk2dTextMesh>().text}"))}]");
+        }
+        Console.WriteLine("the page closed and opened again with the cannon in view; then the last cell selected, then the first");
+        GUIPager.SetActivePage("Hangar");
+        GUIPager.SetActivePage(shop.GuiPageName);
+        foreach (ModuleType module in new[] { ModuleType.None, ModuleType.Engine, ModuleType.Cannon })
+        {
+            if (module != ModuleType.None)
+            {
+                shop.SelectItem(GameData.moduleInfos[module].Id);
+            }
+            foreach (int frames in new[] { 1, 12, 12, 25 })
+            {
+                EngineHost.Frames(frames);
+                Console.WriteLine($"{(module == ModuleType.None ? "opened" : module + " selected"),-15} t={Time.time:F2}: list scroll {list.Value:F3}");
             }
         }
     }

@@ -30,7 +30,8 @@ public class ModuleShop : ShopBase<ModuleShop, ModuleShopItemCell>
     protected override void Awake()
     {
         base.Awake();
-        Dispatcher.Subscribe(EventId.VehicleInstalled, OnVehicleInstalled);
+        // Ahead of its cells, so that a cell the new vehicle lacks is hidden before the cells refresh.
+        Dispatcher.Subscribe(EventId.VehicleInstalled, OnVehicleInstalled, 1);
     }
 
     protected override void OnDestroy()

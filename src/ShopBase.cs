@@ -219,12 +219,12 @@ public abstract class ShopBase<TShop, TItemCellScript> : MonoBehaviour
     {
         var shopSelectedItemTransform = SelectedShopItemScript.transform;
 
-        // Converts the cell's x into a fraction of the scrollable range. For example, with x=900,
+        // Converts the cell's x into a fraction of the scrollable range, 0 to 1. For example, with x=900,
         // half width 480 and content 2880: (900-480)/(2880-960) = 0.21875.
-        scrollPosition =
+        scrollPosition = Mathf.Clamp01(
             (shopSelectedItemTransform.transform.localPosition.x - GUIController.halfScreenWidth)
             /
-            (scrollableArea.ContentLength - GUIController.halfScreenWidth * 2);
+            (scrollableArea.ContentLength - GUIController.halfScreenWidth * 2));
 
         // The value passed to ScrollPanel is shifted by 2 only while this shop's page is active.
         if (GUIPager.ActivePageName == GuiPageName)

@@ -103,6 +103,39 @@ public class ShopTests
         Assert.Equal(0.46f, list.Value, 3);
     }
 
+    [Fact]
+    public void AShortListScrollsToItsStartForTheFirstCellAndToItsEndForTheLast()
+    {
+        var (shop, _) = Program.BuildModuleShop(Program.TwoVehiclesProfile.Replace(@"""currentVehicle"": 4", @"""currentVehicle"": 7"));
+        var list = Program.ShortenModuleList(shop);
+        EngineHost.Frame();
+        GUIPager.SetActivePage(shop.GuiPageName);
+        EngineHost.Frames(50);
+        Assert.Equal(0f, list.Value);
+
+        shop.SelectItem(GameData.moduleInfos[ModuleType.Engine].Id);
+        EngineHost.Frame();
+        Assert.Equal(0.04f, list.Value, 3);
+        EngineHost.Frames(50);
+        Assert.Equal(1f, list.Value);
+
+        shop.SelectItem(GameData.moduleInfos[ModuleType.Cannon].Id);
+        EngineHost.Frames(50);
+        Assert.Equal(0f, list.Value);
+    }
+
+    [Fact]
+    public void InstallingAVehicleWithFewerModulesHidesTheCellsItLacks()
+    {
+        var (shop, _) = OpenShop(Program.TwoVehiclesProfile);
+        Program.InstallVehicle(7);
+        Assert.Equal(4, shop.GetComponentsInChildren<ModuleShopItemCell>().Length);
+
+        Program.InstallVehicle(4);
+
+        Assert.Equal(new[] { "btnModule_Cannon:2" }, shop.GetComponentsInChildren<ModuleShopItemCell>().Select(cell => $"{cell.name}:{Text(cell, "Level")}"));
+    }
+
     [Theory]
     [InlineData(Game.WarfareRobots, "Module_Cannon")]
     [InlineData(Game.IronTanks, "Module_Cannon10")]

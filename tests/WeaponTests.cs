@@ -82,15 +82,18 @@ public class WeaponTests
     public void TheShootRpcDamagesTheVictimAndUpdatesTheHealthPropertyOfItsOwner()
     {
         var shooter = Program.SpawnRemoteRobot(2, new Vector3(0f, 0f, 20f), Quaternion.Euler(0f, 180f, 0f));
+        _player.transform.position = new Vector3(-6f, 0f, 4f);
 
         shooter.photonView.RPC("Shoot", PhotonTargets.All, 1, new Vector3(0f, 1.5f, 0f), 25);
 
         Assert.Equal(75, _player.Armor);
         Assert.Equal(75, PhotonNetwork.player.CustomProperties["hl"]);
         Assert.Contains("robot_shot", TestScene.Sounds());
-        Assert.Contains("robot_blow", TestScene.Sounds());
+        // The blow of the shot and the victim's own blow of the damage event, both at the hit point.
+        var blows = Object.FindObjectsOfType<AudioSource>().Where(source => source.clip.name == "robot_blow").Select(source => source.transform.position);
+        Assert.Equal(new[] { new Vector3(-6f, 1.5f, 4f), new Vector3(-6f, 1.5f, 4f) }, blows);
         Transform Effect(string name) => Object.FindObjectsOfType<ParticleSystem>().Single(effect => effect.name == name + "(Clone)").transform;
-        Assert.Equal(new Vector3(0f, 1.5f, 0f), Effect("VehicleHit").position);
+        Assert.Equal(new Vector3(-6f, 1.5f, 4f), Effect("VehicleHit").position);
         Assert.Equal(shooter.CannonEnd.position, Effect("Shot").position);
     }
 

@@ -401,7 +401,7 @@ namespace Battle.VehicleControllers
             if (victimController.IsAvailable && !AreFriends(this, victimController))
             {
                 Dispatcher.Send(EventId.TankTakesDamage,
-                    new EventInfo_U(victimId, damage, data.playerId, (int)DefaultShellType, 1, hitPos),
+                    new EventInfo_U(victimId, damage, data.playerId, (int)DefaultShellType, 1, position),
                     Dispatcher.EventTargetType.Local);
 
                 if (victimController.IsMine)
