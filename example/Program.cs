@@ -240,9 +240,11 @@ public static class Program
 
         Console.WriteLine("the first enemy's shot reaches this client (its Shoot RPC) and hits the player: its shot flash and sound, the hit effect at the hit point");
         enemy.photonView.RPC("Shoot", PhotonTargets.All, 1, new Vector3(0f, 1.5f, 0f), 10);
+        Func<string, ParticleSystem> playingEffect = effect =>
+            Array.Find(UnityEngine.Object.FindObjectsOfType<ParticleSystem>(), p => p.isPlaying && p.gameObject.name == effect + "(Clone)");
         foreach (var effect in new[] { "Shot", "VehicleHit" })
         {
-            var shown = Array.Find(UnityEngine.Object.FindObjectsOfType<ParticleSystem>(), p => p.isPlaying && p.gameObject.name == effect + "(Clone)");
+            var shown = playingEffect(effect);
             Console.WriteLine($"  {effect} {(shown ? "at " + shown.transform.position : "not shown")}");
         }
         Console.WriteLine($"  the enemy's cannon end {enemy.CannonEnd.position}; sounds [{string.Join(", ", PlayingSounds())}], player armor {robot.Armor}");
@@ -270,7 +272,7 @@ public static class Program
         var ally = SpawnRemoteRobot(6, new Vector3(0f, 0f, 24f), Quaternion.Euler(0f, 180f, 0f), team: 1);
         var playing = UnityEngine.Object.FindObjectsOfType<AudioSource>();
         ally.photonView.RPC("Shoot", PhotonTargets.All, 4, new Vector3(0f, 1f, 0f), 10);
-        var hit = Array.Find(UnityEngine.Object.FindObjectsOfType<ParticleSystem>(), p => p.isPlaying && p.gameObject.name == "VehicleHit(Clone)");
+        var hit = playingEffect("VehicleHit");
         Console.WriteLine($"  sounds [{string.Join(", ", UnityEngine.Object.FindObjectsOfType<AudioSource>().Except(playing).Select(a => $"{a.clip.name} at {a.transform.position}"))}], " +
                           $"VehicleHit at {hit.transform.position}, bot armor {bot.Armor}, room property {bot.KeyForHealth} {PhotonNetwork.room.CustomProperties[bot.KeyForHealth]}");
         UnityEngine.Object.Destroy(ally.gameObject);
@@ -623,17 +625,19 @@ public static class Program
         Console.WriteLine("the page closed and opened again with the cannon in view; then the last cell selected, then the first");
         GUIPager.SetActivePage("Hangar");
         GUIPager.SetActivePage(shop.GuiPageName);
-        foreach (ModuleType module in new[] { ModuleType.None, ModuleType.Engine, ModuleType.Cannon })
+        Action<string> scroll = phase =>
         {
-            if (module != ModuleType.None)
-            {
-                shop.SelectItem(GameData.moduleInfos[module].Id);
-            }
             foreach (int frames in new[] { 1, 12, 12, 25 })
             {
                 EngineHost.Frames(frames);
-                Console.WriteLine($"{(module == ModuleType.None ? "opened" : module + " selected"),-15} t={Time.time:F2}: list scroll {list.Value:F3}");
+                Console.WriteLine($"{phase,-15} t={Time.time:F2}: list scroll {list.Value:F3}");
             }
+        };
+        scroll("opened");
+        foreach (ModuleType module in new[] { ModuleType.Engine, ModuleType.Cannon })
+        {
+            shop.SelectItem(GameData.moduleInfos[module].Id);
+            scroll(module + " selected");
         }
     }
 
