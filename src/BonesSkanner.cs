@@ -78,9 +78,9 @@ public class BonesSkanner : MonoBehaviour
 
     private void OnValidate()
     {
-        _SMR = _SMR ?? GetComponent<SkinnedMeshRenderer>();
+        _SMR = _SMR != null ? _SMR : GetComponent<SkinnedMeshRenderer>();
         // Defaults the new root to a child named "Body" under the parent.
-        _newRoot = _newRoot ?? TransformExtensions.FindInHierarchy(transform.parent, "Body");
+        _newRoot = _newRoot != null ? _newRoot : TransformExtensions.FindInHierarchy(transform.parent, "Body");
     }
 
     [ContextMenu("ApplyBones")]

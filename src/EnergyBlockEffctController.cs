@@ -91,7 +91,11 @@ public class EnergyBlockEffctController : MonoBehaviour
 	{
 		if (!_vehicle)
 		{
-			_vehicle = GetComponent<VehicleController>() ?? GetComponentInParent<VehicleController>();
+			_vehicle = GetComponent<VehicleController>();
+		}
+		if (!_vehicle)
+		{
+			_vehicle = GetComponentInParent<VehicleController>();
 		}
 
 		var blocksQuantity = CountArmorBlockQuantity();
@@ -202,7 +206,11 @@ public class EnergyBlockEffctController : MonoBehaviour
 	{
 		if (!_vehicle)
 		{
-			_vehicle = GetComponent<VehicleController>() ?? GetComponentInParent<VehicleController>();
+			_vehicle = GetComponent<VehicleController>();
+		}
+		if (!_vehicle)
+		{
+			_vehicle = GetComponentInParent<VehicleController>();
 		}
 
 		if (!_vehicle)

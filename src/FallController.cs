@@ -77,8 +77,14 @@ public class FallController : MonoBehaviour
 
     private void Awake()
     {
-        _vehicleController =
-            _vehicleController ?? GetComponent<VehicleController>() ?? GetComponentInParent<VehicleController>();
+        if (_vehicleController == null)
+        {
+            _vehicleController = GetComponent<VehicleController>();
+        }
+        if (_vehicleController == null)
+        {
+            _vehicleController = GetComponentInParent<VehicleController>();
+        }
     }
 
     private void FixedUpdate()

@@ -53,8 +53,8 @@ public class MonoStandartRobotLogicHierarchy : BaseMonoLogicHierarchy
         
         transform.SetParent(StartParentInRobotHierarchy);
         transform.localPosition = StartLocalPosition;
-        // World rotation is restored, not local, so it matches the rotation recorded in Awake.
-        transform.rotation = StartRotation;
+        // Local rotation is restored, so the part faces the way its parent faces now.
+        transform.localRotation = StartRotation;
     }
 
     public override void Synchronisation()
@@ -85,6 +85,6 @@ public class MonoStandartRobotLogicHierarchy : BaseMonoLogicHierarchy
         StartParentInRobotHierarchy = transform.parent;
         StartLocalPosition = transform.localPosition;
         // Recorded in Awake, before any reparenting, as the target for GoToHardPointInHierarchy.
-        StartRotation = transform.rotation;
+        StartRotation = transform.localRotation;
     }
 }

@@ -229,8 +229,8 @@ public sealed class MonoTransformShiftBasedOnTargetTransformAndVelocity : MonoBe
 			_targetVehicle = _target.GetComponent<VehicleController>();
 		}
 
-		_targetRb = _targetRb ?? _target.GetComponent<Rigidbody>();
-		_targetVehicle = _targetVehicle ?? _target.GetComponent<VehicleController>();
+		_targetRb = _targetRb != null ? _targetRb : _target.GetComponent<Rigidbody>();
+		_targetVehicle = _targetVehicle != null ? _targetVehicle : _target.GetComponent<VehicleController>();
 	}
 
 	private void OnDrawGizmosSelected()

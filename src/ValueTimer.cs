@@ -11,7 +11,7 @@ public struct ValueTimer<T>
     public void SetValue(T newValue)
     {
         // The timer restarts only when the value really changes.
-        if (!value.Equals(newValue)) //если такое же значение то не обновляем таймер
+        if (!Equals(value, newValue)) //если такое же значение то не обновляем таймер
         {
             lastChanged = Time.time;
         }

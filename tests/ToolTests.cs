@@ -33,8 +33,12 @@ public class ToolTests
         Child(newRoot, "Mesh").gameObject.AddComponent<MeshRenderer>().sharedMaterial = material;
         var skinned = Child(model, "Skinned").gameObject.AddComponent<SkinnedMeshRenderer>();
         skinned.bones = oldBones;
-        var skanner = EngineHost.AddComponent<BonesSkanner>(skinned.gameObject, ("_newRoot", newRoot), ("_SMR", skinned));
+        var destroyed = new GameObject("Old").AddComponent<SkinnedMeshRenderer>();
+        UnityEngine.Object.DestroyImmediate(destroyed);
+        var skanner = EngineHost.AddComponent<BonesSkanner>(skinned.gameObject, ("_SMR", destroyed));
 
+        // The editor's validation fills a destroyed renderer and an empty root with their defaults.
+        typeof(BonesSkanner).GetMethod("OnValidate", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(skanner, null);
         EngineHost.ContextMenu(skanner, "CalculateBonesFirNewRootByName");
 
         Assert.Equal(new[] { newHip, newSpine }, skinned.bones);

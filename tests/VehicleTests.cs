@@ -98,6 +98,31 @@ public class VehicleTests
     }
 
     [Fact]
+    public void TheLogicRigBackAtItsHardPointFacesAsTheTurnedRobot()
+    {
+        var robot = SpawnOnGround();
+        var rig = robot.CameraInModelLookDirection.parent.GetComponent<MonoStandartRobotLogicHierarchy>();
+        robot.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+
+        rig.GoToHardPointInHierarchy();
+
+        Assert.Same(robot.transform, rig.transform.parent);
+        Assert.Equal(90f, Yaw(rig.transform), 1);
+    }
+
+    [Fact]
+    public void AValueTimerOfAReferenceTypeTakesItsFirstValueAsAChange()
+    {
+        var timer = new ValueTimer<string>();
+        EngineHost.Frames(5);
+
+        timer.SetValue("landed");
+
+        Assert.Equal("landed", timer.GetValue());
+        Assert.True(timer.CheckChangedDuring(0f));
+    }
+
+    [Fact]
     public void DeadlyDamagePlaysDeathAndPreDeathSoundThenSendsTheDeathEventOnceAfterTheAnimation()
     {
         var robot = SpawnOnGround();

@@ -17,7 +17,11 @@ namespace Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.
 		{
 			if (_class == VehicleClass.None)
 			{
-				var vehicleComponent = GetComponent<VehicleController>() ?? GetComponentInParent<VehicleController>();
+				var vehicleComponent = GetComponent<VehicleController>();
+				if (vehicleComponent == null)
+				{
+					vehicleComponent = GetComponentInParent<VehicleController>();
+				}
 				if (vehicleComponent == null)
 				{
 					Debug.LogError("Component AnimationStepEventListener need VehicleController on this or parent(s) object(s)");

@@ -23,7 +23,11 @@ namespace Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.
         {
             // Checks this object first, then its parents, so the component may sit on the vehicle
             // root or on any child of it.
-            _vehicle = GetComponent<VehicleController>() ?? GetComponentInParent<VehicleController>();
+            _vehicle = GetComponent<VehicleController>();
+            if (_vehicle == null)
+            {
+                _vehicle = GetComponentInParent<VehicleController>();
+            }
             CreateEffectsInRandomPoints();
             // Subscribed in Awake and removed in OnDestroy, so the dispatcher holds no callback to
             // a destroyed object.
@@ -87,7 +91,11 @@ namespace Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.
         /// </summary>
         public int FindAllPointsForLowHpEffectsInVehicleControllerHierarchy()
         {
-            var vehicleController = GetComponent<VehicleController>() ?? GetComponentInParent<VehicleController>();
+            var vehicleController = GetComponent<VehicleController>();
+            if (vehicleController == null)
+            {
+                vehicleController = GetComponentInParent<VehicleController>();
+            }
             _pointsForEffect = vehicleController.transform.FindChildsInHierarchyByPartOfName(START_NAME_PART_POINTS_FOR_LOW_HP_EFFECT).ToArray();
             return _pointsForEffect.Length;
         }

@@ -21,9 +21,9 @@ namespace Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.
 
         public void ApplyParametrToEffect(float parametrValue)
         {
-            // Mathf.Lerp clamps its third argument to 0..1. With a frame of 0.2..0.8, a parameter
-            // of 0.5 gives 0.5.
-            var clampedParametr = UnityEngine.Mathf.Lerp(_effectAndSettingsContainer.AdvancedSettingsReactFrameLowValue, _effectAndSettingsContainer.AdvancedSettingsReactFrameHiValue, parametrValue);
+            // The parameter's place in the react frame, clamped to 0..1. With a frame of 0.2..0.8, a
+            // parameter of 0.5 gives 0.5 and 0.8 or more gives 1.
+            var clampedParametr = UnityEngine.Mathf.InverseLerp(_effectAndSettingsContainer.AdvancedSettingsReactFrameLowValue, _effectAndSettingsContainer.AdvancedSettingsReactFrameHiValue, parametrValue);
             SetNewStartSize(clampedParametr);
         }
 

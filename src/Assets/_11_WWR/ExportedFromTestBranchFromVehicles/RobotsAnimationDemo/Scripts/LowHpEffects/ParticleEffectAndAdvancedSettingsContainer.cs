@@ -12,7 +12,7 @@ namespace Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.
         public ParticleSystem Effect;
         public float AdvancedSettingsReactFrameLowValue;
         /// <summary>
-        /// Parameter values outside the low..hi frame are clamped to its ends by Lerp.
+        /// Parameter values outside the low..hi frame are clamped to its ends by InverseLerp.
         /// </summary>
         public float AdvancedSettingsReactFrameHiValue = 1f;
 

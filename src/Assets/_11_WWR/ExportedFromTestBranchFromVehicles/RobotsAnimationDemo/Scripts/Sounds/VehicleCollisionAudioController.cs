@@ -71,7 +71,11 @@ namespace Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.
         {
             if (_owner == null)
             {
-                _owner = GetComponent<VehicleController>() ?? GetComponentInParent<VehicleController>();
+                _owner = GetComponent<VehicleController>();
+            }
+            if (_owner == null)
+            {
+                _owner = GetComponentInParent<VehicleController>();
             }
         }
     }
