@@ -90,6 +90,16 @@ public class ConsumableTests
     }
 
     [Fact]
+    public void TheDronesIdleLookTurnsFromAnAxisAlignedDirectionToo()
+    {
+        var look = RandomValuesGenerators.Vector3Rotations.LasyPotatrOnSharpAngleInXzPlane(Vector3.forward, 0.35f, 0.8f);
+
+        // 0.35 to 0.8 of the way to a right angle: 28° to 76° off forward, level.
+        Assert.InRange(Vector3.Angle(Vector3.forward, look), 28f, 76.5f);
+        Assert.Equal(0f, look.y);
+    }
+
+    [Fact]
     public void EachSearchStrategyRanksEnemiesAsItsNameSays()
     {
         var near = Program.SpawnRemoteRobot(2, new Vector3(0f, 0f, 5f), Quaternion.identity, team: 2);

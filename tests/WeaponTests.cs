@@ -129,6 +129,24 @@ public class WeaponTests
     }
 
     [Fact]
+    public void ASplashShellWithNoOwnerArcsToItsDefaultDistanceStraightAhead()
+    {
+        _player.GetComponentInChildren<WeaponContainer>().GetLeftWeaponPrefab().Shot();
+        var grenade = Assert.Single(FlyingShells()).transform;
+        Vector3 start = grenade.position;
+
+        grenade.GetComponent<Shell>().Activate(null, 10, _player.HitMask);
+        EngineHost.Frames(85);
+        Assert.True(grenade.position.y > start.y + 30f);
+        EngineHost.Frames(85);
+
+        // The arc comes back to its start height 100 units ahead.
+        Assert.Equal(start.x, grenade.position.x, 2);
+        Assert.InRange(grenade.position.z - start.z, 100f, 106f);
+        Assert.Equal(start.y, grenade.position.y, 2);
+    }
+
+    [Fact]
     public void AShellThatHitsNoVehicleSendsTheMissedShotEventAndThePoolReusesIt()
     {
         var missed = new List<int>();

@@ -22,7 +22,7 @@ namespace RandomValuesGenerators
         /// <summary>
         /// Flips the sign of x or z at random, then swaps their magnitudes while each keeps its new
         /// sign, giving a right-angle turn either way in XZ. Example: (1,0,2) with x flipped
-        /// becomes (-2,0,1).
+        /// becomes (-2,0,1). A zero keeps the sign of its flip, so (0,0,1) turns too.
         /// </summary>
         static void LasyRotateOnRightAngleInXzPlane(ref Vector3 vectorForChange)
         {
@@ -32,8 +32,8 @@ namespace RandomValuesGenerators
             { vectorForChange.z *= -1; }
 
             var canged = vectorForChange.z;
-            vectorForChange.z = System.Math.Sign(vectorForChange.z) * System.Math.Abs(vectorForChange.x);
-            vectorForChange.x = System.Math.Sign(vectorForChange.x) * System.Math.Abs(canged);
+            vectorForChange.z = System.MathF.CopySign(System.Math.Abs(vectorForChange.x), vectorForChange.z);
+            vectorForChange.x = System.MathF.CopySign(System.Math.Abs(canged), vectorForChange.x);
             return;
         }
     }

@@ -23,6 +23,12 @@ public class ShieldAnimator : MonoBehaviour
       _shieldMaterial = _shieldMaterialRenderer.material;  
    }
 
+   private void OnDestroy()
+   {
+      // The renderer's material is this shield's own copy.
+      Destroy(_shieldMaterial);
+   }
+
 
    private void Update()
    {
