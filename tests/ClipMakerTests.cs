@@ -227,6 +227,31 @@ public class ClipMakerTests : IDisposable
     }
 
     [Fact]
+    public void ASpawnerThatRegistersAfterTheMainTankAppearedGetsItsBotWhenTheMainTankAppearsAgain()
+    {
+        var player = Program.SpawnRobot(1, new Vector3(0f, 0f, -30f), Quaternion.identity);
+        EngineHost.Frame();
+        var spawner = Program.AddSpawner("Late", new Vector3(5f, 0f, 5f), Quaternion.identity, 3, 7);
+        EngineHost.Frame();
+
+        Dispatcher.Send(EventId.MainTankAppeared, new EventInfo_I(player.data.playerId));
+        EngineHost.Frames(2);
+
+        Assert.IsType<ClipMakerBotAI>(spawner.Unit.BotAI);
+    }
+
+    [Fact]
+    public void PointSettingsAreEqualByTheirValues()
+    {
+        var settings = SettingsPointActions.GetDefault();
+        var copy = settings.Clone();
+        Assert.True(settings.Equals(copy));
+
+        copy.SizeGizmos = 1f;
+        Assert.False(settings.Equals(copy));
+    }
+
+    [Fact]
     public void TheTrackMixerNamesClipsAfterTheirCamerasAndTheCameraHelpersTurnTowardATarget()
     {
         var camera = new GameObject("Close-up").AddComponent<CinemachineVirtualCamera>();

@@ -71,11 +71,10 @@ namespace ClipMaker
                 return false;
             }
 
-            // This compares references, so any other instance is reported unequal even when every
-            // field matches; only the same object reaches the field checks below.
-            if (this != objArg)
+            // The same object is equal to itself; another instance is compared field by field.
+            if (ReferenceEquals(this, objArg))
             {
-                return false;
+                return true;
             }
 
             // Exact float and Color comparison: values that differ only by rounding count as

@@ -46,7 +46,7 @@ namespace ClipMaker
                     }
                     _camera.enabled = value;
 
-                    if (_playableDirector != null)
+                    if (_playableDirector != null && value)
                     {
                         _playableDirector.Play();
                     }

@@ -183,9 +183,13 @@ namespace ClipMaker
         /// </summary>
         public virtual void Reset()
         {
-            // Runs when the component is reset in the editor; each call adds another
-            // SpriteRenderer.
-            _spriteRender = gameObject.AddComponent<SpriteRenderer>();
+            // Runs when the component is reset in the editor; a SpriteRenderer already there is
+            // reused.
+            _spriteRender = GetComponent<SpriteRenderer>();
+            if (_spriteRender == null)
+            {
+                _spriteRender = gameObject.AddComponent<SpriteRenderer>();
+            }
             _spriteRender.sprite = Resources.Load<Sprite>("TaskIcons/" + Icon);
 
             transform.localScale = Vector3.one;

@@ -68,10 +68,10 @@ namespace ClipMakerWWR
         /// </summary>
         private static void StartSpawn(EventId eid, EventInfo eventInfoArg)
 		{
-			if (_beginedSpawn)
+			// With no spawner registered yet the flag stays false, so a later MainTankAppeared
+			// starts the spawning.
+			if (_beginedSpawn || _spawns.Count == 0)
 				return;
-			// Spawn runs before the flag is set, so with no spawner registered the list lookup
-			// throws and the flag stays false.
 			Spawn();
 			_beginedSpawn = true;
 		}

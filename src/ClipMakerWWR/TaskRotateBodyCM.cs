@@ -47,10 +47,8 @@ namespace ClipMakerWWR
 		{
 			_point = pointArg;
 			_robotController = executorArg.ThisVehicle as RobotBotController;
-			// Reads transform before the null check below, so a non-robot executor throws here and
-			// the log line is never reached.
-			_transform = _robotController.transform;
-			_turret = _robotController.Turret;
+			_transform = _robotController != null ? _robotController.transform : null;
+			_turret = _robotController != null ? _robotController.Turret : null;
 			_rightSideRotation = rightSideRotationArg;
 			
 			if(_robotController == null)
