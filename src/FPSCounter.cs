@@ -24,7 +24,8 @@ public class FPSCounter : MonoBehaviour
             // Without a Text the object is disabled and Calc is never scheduled.
             return;
         }
-	    InvokeRepeating("Calc", 0, refreshInterval);
+	    // The first count is after one interval, so it never divides by no elapsed time.
+	    InvokeRepeating("Calc", refreshInterval, refreshInterval);
 	}
 
 	void Update()

@@ -17,6 +17,7 @@ public class HangarVehicle : MonoBehaviour
     private CancellationTokenSource cts;
     private Task changingVehicleMaterialTask;
     private GameObject bodyMesh;
+    private int geometryLoadNumber;
     public int Id { get; set; }
     public BodykitController BodykitController { get; set; }
     public VehicleInfo Info { get { return GameData.vehicleInfos[Id]; } }
@@ -132,10 +133,12 @@ public class HangarVehicle : MonoBehaviour
 
         const string vehiclehangarBundle = "vehicleshangar";
         string prefab = Info.IsComingSoon ? COMING_SOON_NAME : Info.PrefabNameHangar;
+        int loadNumber = ++geometryLoadNumber;
         UnityEngine.Object vehiclePrefab = await AssetBundleManager.LoadGameAssetAsync<GameObject>(vehiclehangarBundle, prefab);
 
         // Because after while awaiting, an exception caused by accessing destroyed transform can be sometimes thrown, so we need recheck Me
-        if (this == null)
+        // A disable while loading has unloaded the geometry, and an enable after it loads its own.
+        if (this == null || loadNumber != geometryLoadNumber)
             return;
         MoveVehicleInZeroPosition();
 
@@ -181,8 +184,8 @@ public class HangarVehicle : MonoBehaviour
             BodykitController.RefreshDefaultMaterials();
             await BodykitController.SpecialObjectsLoading();
         }
-        // This is checked again for the same reason after awaiting the special objects.
-        if (this == null)
+        // This is checked again for the same reasons after awaiting the special objects.
+        if (this == null || loadNumber != geometryLoadNumber)
             return;
         
         VehicleUpgrades vehicleUpgrades = null;
@@ -234,6 +237,7 @@ public class HangarVehicle : MonoBehaviour
     
     private void UnloadGeometry()
     {
+        geometryLoadNumber++;
         // Destroy is deferred until the end of the frame, so changing children while enumerating
         // them does not break the loop.
         foreach (Transform child in transform)

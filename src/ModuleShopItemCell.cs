@@ -122,6 +122,10 @@ public class ModuleShopItemCell : ShopItemCell
 
     private void UpdateArrowSprite()
     {
+        // As in Level, no installed vehicle upgrades leave nothing to show.
+        if (ProfileInfo.InstalledVehicleUpgrades == null)
+            return;
+
         var isAwaited = ProfileInfo.InstalledVehicleUpgrades.awaitedModule == ModuleData.type;
         // The arrow shows while the module is awaited or can still be upgraded.
         sprUpgradeArrow.gameObject.SetActive(isAwaited || !ProfileInfo.InstalledVehicleUpgrades.IsModuleUpgradedMaximally(ModuleType));

@@ -70,6 +70,26 @@ public class HangarTests
     }
 
     [Fact]
+    public void DisablingWhileTheModelLoadsLoadsNoneAndEnablingAgainLoadsOne()
+    {
+        var vehicle = Program.BuildHangar(3);
+        EngineHost.Frame();
+
+        vehicle.gameObject.SetActive(true);
+        vehicle.gameObject.SetActive(false);
+        EngineHost.Frames(3);
+        Assert.Equal(0, vehicle.transform.childCount);
+        Assert.Empty(_loaded);
+
+        vehicle.gameObject.SetActive(true);
+        vehicle.gameObject.SetActive(false);
+        vehicle.gameObject.SetActive(true);
+        EngineHost.Frames(3);
+        Assert.Equal(1, vehicle.transform.childCount);
+        Assert.Equal(new[] { 3 }, _loaded);
+    }
+
+    [Fact]
     public void AComingSoonVehicleShowsTheComingSoonModelAndKeepsTheCameraParameters()
     {
         var vehicle = Program.BuildHangar(5, @"{ ""vehicles"": { ""5"": {} } }");
