@@ -207,6 +207,8 @@ public class HangarVehicle : MonoBehaviour
             BodykitController.DrawDecal(vehicleUpgrades.DecalId);
         }
         await ChangeMaterials();
+        if (this == null || loadNumber != geometryLoadNumber)
+            return;
 
         // Other listeners learn about the finished vehicle only from this event. Every early
         // return above skips sending it.

@@ -87,6 +87,26 @@ public class ClipMakerTests : IDisposable
     }
 
     [Fact]
+    public void ARouteTheUserSwitchedOffDoesNotHoldItsScene()
+    {
+        var spawner = Program.AddSpawner("Spawner", Vector3.zero, Quaternion.identity, 0, 0);
+        var first = Program.AddClipScene("First", 0);
+        var next = Program.AddClipScene("Next", 1);
+        AddWait(first, spawner.gameObject, 0.2f);
+        var off = Program.AddRoute(first, spawner.gameObject);
+        off.UserAllowedPlay = false;
+        Program.AddAction<TaskAdapterWait>(Program.AddWaypoint(off, Vector3.zero), ("_seconds", 0.2f));
+        AddWait(next, spawner.gameObject, 0.2f);
+        EngineHost.Frame();
+
+        Program.StartClipBattle();
+        RunUntil(() => first.Complete);
+        EngineHost.Frame();
+
+        Assert.True(next.Playing);
+    }
+
+    [Fact]
     public void AWaypointWithNoActionsIsCompleteAndItsRouteGoesOn()
     {
         var spawner = Program.AddSpawner("Spawner", Vector3.zero, Quaternion.identity, 0, 0);

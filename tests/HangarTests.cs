@@ -76,6 +76,7 @@ public class HangarTests
         EngineHost.Frame();
 
         vehicle.gameObject.SetActive(true);
+        EngineHost.Frame();
         vehicle.gameObject.SetActive(false);
         EngineHost.Frames(3);
         Assert.Equal(0, vehicle.transform.childCount);

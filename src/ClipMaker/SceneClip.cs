@@ -121,7 +121,8 @@ namespace ClipMaker
                 IPointsManager[] managers = _managers;
                 foreach (IPointsManager manager in managers)
                 {
-                    if (!manager.Complete)
+                    // A route the user switched off never plays, so it does not hold the scene.
+                    if (manager.UserAllowedPlay && !manager.Complete)
                     {
                         // A started scene with no routes is complete at once.
                         return false;

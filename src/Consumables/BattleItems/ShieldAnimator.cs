@@ -50,9 +50,9 @@ public class ShieldAnimator : MonoBehaviour
    private async Task AnimateAppearingOrDisappearing(float animationTime, bool isAppearing)
    {
       // Starting at one frame's delta skips curve key 0; a zero or negative time runs no frames
-      // and sets nothing.
+      // and sets nothing. It stops once the shield is destroyed with its material.
       var time = Time.deltaTime;
-      while (time < animationTime)
+      while (time < animationTime && _shieldMaterial != null)
       {
          var animationkey = time / animationTime;
          var slice = _sliceAnimationCurve.Evaluate(animationkey);
