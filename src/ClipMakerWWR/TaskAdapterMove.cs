@@ -22,7 +22,7 @@ namespace ClipMakerWWR
 		/// Arrival distance passed to TaskMoveCM, where it is compared against a plain, not
 		/// squared, distance.
 		/// </summary>
-		private float _clearWaypointSqrDistance = 2.0f; 
+		private float _clearWaypointDistance = 2.0f; 
 
 
 		#endregion
@@ -44,7 +44,7 @@ namespace ClipMakerWWR
 			if (_executor != null)
 			{
 				// Needs a parent transform; its position is the target.
-				_task = new TaskMoveCM(_executor.BotAI as ClipMakerBotAI, CameraAdapter, EndManagers, _clearWaypointSqrDistance, gameObject.transform.parent.position);
+				_task = new TaskMoveCM(_executor.BotAI as ClipMakerBotAI, CameraAdapter, EndManagers, _clearWaypointDistance, gameObject.transform.parent.position);
 			}
 		}
 

@@ -14,7 +14,7 @@ namespace ClipMakerWWR
 
 		private Vector3 _point;
 		private float _distanceExecute;
-		private bool _findPath;
+		private bool _pathFound;
 		private VehicleController _vehicle;
 		
 		#endregion
@@ -43,7 +43,7 @@ namespace ClipMakerWWR
 			// The target is flattened to ground height.
 			_point.y = 0;
 			_distanceExecute = distanceExecuteArg;
-			_findPath = false;
+			_pathFound = false;
 			_vehicle = executorArg.ThisVehicle;
 		}
         
@@ -51,7 +51,7 @@ namespace ClipMakerWWR
         {
             base.Reset();
 
-            _findPath = false;
+            _pathFound = false;
         }
 
 		#endregion
@@ -71,7 +71,7 @@ namespace ClipMakerWWR
         {
 	        // Movement waits until the delayed path search succeeds; a failed search leaves the
 	        // bot still.
-	        if (_findPath)
+	        if (_pathFound)
 	        {
 		        _executor.Move(true);
 	        }
@@ -85,7 +85,7 @@ namespace ClipMakerWWR
 			// Cleared so the vehicle does not keep steering toward the old direction after the
 			// task.
 			_executor.ThisVehicle.NeedDirectionByBotAI = ClipMakerData.VectorZero;
-			_findPath = false;
+			_pathFound = false;
         }
 		
         /// <summary>
@@ -98,7 +98,7 @@ namespace ClipMakerWWR
 	        
 	        await Observable.NextFrame();
 	        
-	        _findPath = _executor.FindPath();
+	        _pathFound = _executor.FindPath();
 	        
 	        _vehicle.SelfObstacle.enabled = true;
 
