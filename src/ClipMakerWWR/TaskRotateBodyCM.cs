@@ -16,7 +16,7 @@ namespace ClipMakerWWR
 		private RobotBotController _robotController;
 		private Transform _transform;
 		private Transform _turret;
-		private float _newAngle;
+		private float _startAngle;
 		private bool _rightSideRotation;
 		
 		#endregion
@@ -31,10 +31,9 @@ namespace ClipMakerWWR
 		{
 			get
 			{
-				float a = CalculateAngle();
 				// Vector3.Angle is never negative, so Abs has no effect; 2 degrees is the
 				// tolerance.
-				return Mathf.Abs(a) <= 2;
+				return Mathf.Abs(CalculateAngle()) <= 2;
 			}
 		}
 		
@@ -63,8 +62,8 @@ namespace ClipMakerWWR
         {
             base.StartExecution();
 			
-            // Start angle is stored in _newAngle.
-            _newAngle = CalculateAngle();
+            // Start angle is stored in _startAngle.
+            _startAngle = CalculateAngle();
         }
         
 		protected override void ExecutionBase(BotGroupAI.SituationAI situationArg)

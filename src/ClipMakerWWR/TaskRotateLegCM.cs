@@ -30,8 +30,7 @@ namespace ClipMakerWWR
 		{
 			get
 			{
-				float a = CalculateAngle();
-				return Mathf.Abs(a) <= 2;
+				return Mathf.Abs(CalculateAngle()) <= 2;
 			}
 		}
 		
