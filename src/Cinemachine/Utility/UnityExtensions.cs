@@ -18,19 +18,19 @@ namespace Cinemachine.Utility
             if (vA.AlmostZero() || vB.AlmostZero())
                 return Quaternion.Slerp(qA, qB, t);
 
-            Quaternion q1 = Quaternion.LookRotation(vA, up);
-            // Both rotations are expressed relative to q1, the frame looking along vA with the
+            Quaternion qBase = Quaternion.LookRotation(vA, up);
+            // Both rotations are expressed relative to qBase, the frame looking along vA with the
             // given up, so the interpolation turns around that up.
-            Quaternion q2 = Quaternion.Inverse(q1) * qA;
-            Quaternion q3 = Quaternion.Inverse(q1) * qB;
-            var f1 = q2.eulerAngles;
-            var f2 = q3.eulerAngles;
+            Quaternion qAInBase = Quaternion.Inverse(qBase) * qA;
+            Quaternion qBInBase = Quaternion.Inverse(qBase) * qB;
+            var eulerA = qAInBase.eulerAngles;
+            var eulerB = qBInBase.eulerAngles;
             // LerpAngle takes the short way round 360, e.g. 350 to 10 at t=0.5 gives 0 rather than
             // 180.
-            return q1 * Quaternion.Euler(
-                    Mathf.LerpAngle(f1.x, f2.x, t),
-                    Mathf.LerpAngle(f1.y, f2.y, t),
-                    Mathf.LerpAngle(f1.z, f2.z, t));
+            return qBase * Quaternion.Euler(
+                    Mathf.LerpAngle(eulerA.x, eulerB.x, t),
+                    Mathf.LerpAngle(eulerA.y, eulerB.y, t),
+                    Mathf.LerpAngle(eulerA.z, eulerB.z, t));
         }
 
         /// <returns>A Quaternion whose components are  the normalized
