@@ -65,53 +65,38 @@ namespace TollsForEnergyBlocksAutoFill
 
                     // Reads names from the original's controller and resolves them among the new
                     // copies; unmatched names become null.
-                    BodykitController copy_Controller = original.GetComponent<BodykitController>();
-                    BodykitController final_Controller = copy.GetComponent<BodykitController>();
+                    BodykitController originalController = original.GetComponent<BodykitController>();
+                    BodykitController copyController = copy.GetComponent<BodykitController>();
 
-                    string oldTransformName;
-                    Transform tempTransform;
+                    copyController.PointForCenterBlock = FindInObjects(COPYEnergyBlockPoints, originalController.PointForCenterBlock.name);
 
-                    oldTransformName = copy_Controller.PointForCenterBlock.name;
-                    tempTransform = FindInObjects(COPYEnergyBlockPoints, oldTransformName);
-                    final_Controller.PointForCenterBlock = tempTransform;
+                    copyController.PointForRightBlock = FindInObjects(COPYEnergyBlockPoints, originalController.PointForRightBlock.name);
 
-                    oldTransformName = copy_Controller.PointForRightBlock.name;
-                    tempTransform = FindInObjects(COPYEnergyBlockPoints, oldTransformName);
-                    final_Controller.PointForRightBlock = tempTransform;
-
-                    oldTransformName = copy_Controller.PointForLeftBlock.name;
-                    tempTransform = FindInObjects(COPYEnergyBlockPoints, oldTransformName);
-                    final_Controller.PointForLeftBlock = tempTransform;
-                    if(copy_Controller.PointForSoloBlock != null)
+                    copyController.PointForLeftBlock = FindInObjects(COPYEnergyBlockPoints, originalController.PointForLeftBlock.name);
+                    if(originalController.PointForSoloBlock != null)
                     {
-                        oldTransformName = copy_Controller.PointForSoloBlock.name;
-                        tempTransform = FindInObjects(COPYEnergyBlockPoints, oldTransformName);
-                        final_Controller.PointForSoloBlock = tempTransform;
+                        copyController.PointForSoloBlock = FindInObjects(COPYEnergyBlockPoints, originalController.PointForSoloBlock.name);
                     } else
                     {
-                        final_Controller.PointForSoloBlock = null;
+                        copyController.PointForSoloBlock = null;
                     }
-                    if (copy_Controller.PointForRightBlockDual != null)
+                    if (originalController.PointForRightBlockDual != null)
                     {
-                        oldTransformName = copy_Controller.PointForRightBlockDual.name;
-                        tempTransform = FindInObjects(COPYEnergyBlockPoints, oldTransformName);
-                        final_Controller.PointForRightBlockDual = tempTransform;
+                        copyController.PointForRightBlockDual = FindInObjects(COPYEnergyBlockPoints, originalController.PointForRightBlockDual.name);
                     } else
                     {
-                        final_Controller.PointForRightBlockDual = null;
+                        copyController.PointForRightBlockDual = null;
                     }
-                    if (copy_Controller.PointForLeftBlockDual != null)
+                    if (originalController.PointForLeftBlockDual != null)
                     {
-                        oldTransformName = copy_Controller.PointForLeftBlockDual.name;
-                        tempTransform = FindInObjects(COPYEnergyBlockPoints, oldTransformName);
-                        final_Controller.PointForLeftBlockDual = tempTransform;
+                        copyController.PointForLeftBlockDual = FindInObjects(COPYEnergyBlockPoints, originalController.PointForLeftBlockDual.name);
                     } else
                     {
-                        final_Controller.PointForLeftBlockDual = null;
+                        copyController.PointForLeftBlockDual = null;
                     }
 
                     // Shares the same container reference rather than cloning it.
-                    final_Controller.BlocksKitContainer = copy_Controller.BlocksKitContainer;
+                    copyController.BlocksKitContainer = originalController.BlocksKitContainer;
                 }
 
                 Debug.LogError("Произведено автозаполнение");
