@@ -158,7 +158,7 @@ public class HangarVehicle : MonoBehaviour
         // The player can switch vehicles faster than the model loads. When the shop has moved on
         // to another vehicle, the new instance is left as a child, and a later disable destroys
         // it.
-        if (prefab != "Vehicle_ComingSoon" && VehicleShop.VehicleInViewInfo.PrefabNameHangar != prefab)
+        if (prefab != COMING_SOON_NAME && VehicleShop.VehicleInViewInfo.PrefabNameHangar != prefab)
         {
             // Вызов приплыл сюдя, когда переключил просмотр машин в ангаре быстрее, чем загружалась модель. /
             // Поэтому, в колбэке, вьюмодель в магазине уже нацелена на другую машину, и, соответственно, меняется префаб /
@@ -172,7 +172,7 @@ public class HangarVehicle : MonoBehaviour
 
         // The coming-soon model keeps the previous camera parameters. Those parameters are not
         // replaced, and no CamParamsLoaded event fires for it.
-        if (prefab != "Vehicle_ComingSoon")
+        if (prefab != COMING_SOON_NAME)
         {
             CamParams = hangarVehicleSourceGo.GetComponentInChildren<HangarVehicleCamParams>();
         }
@@ -253,8 +253,7 @@ public class HangarVehicle : MonoBehaviour
     {
         // For example, "12_Vehicle" gives 12. A name with no underscore is parsed whole.
         string[] name_splited = name.Split('_'); // Name of HangarVehicle is '<VehicleId>_Vehicle'. /
-        string vehicleIdSrt = name_splited[0];
-        return Int32.TryParse(vehicleIdSrt, out vehicleId);
+        return Int32.TryParse(name_splited[0], out vehicleId);
     }
 
     private void CorrectVehiclePosition(GameObject hangarVehicleSourceGo)
