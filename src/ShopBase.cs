@@ -85,8 +85,7 @@ public abstract class ShopBase<TShop, TItemCellScript> : MonoBehaviour
     /// </summary>
     public static bool ContainsItem(int itemId)
     {
-        bool retVal = Instance != null && Instance.Selectors != null ? Instance.Selectors.ContainsKey(itemId) : false;
-        return retVal;
+        return Instance != null && Instance.Selectors != null ? Instance.Selectors.ContainsKey(itemId) : false;
     }
 
     public bool IsInShop
@@ -217,12 +216,10 @@ public abstract class ShopBase<TShop, TItemCellScript> : MonoBehaviour
 
     protected void RewindToSelectedToggle()
     {
-        var shopSelectedItemTransform = SelectedShopItemScript.transform;
-
         // Converts the cell's x into a fraction of the scrollable range, 0 to 1. For example, with x=900,
         // half width 480 and content 2880: (900-480)/(2880-960) = 0.21875.
         scrollPosition = Mathf.Clamp01(
-            (shopSelectedItemTransform.transform.localPosition.x - GUIController.halfScreenWidth)
+            (SelectedShopItemScript.transform.localPosition.x - GUIController.halfScreenWidth)
             /
             (scrollableArea.ContentLength - GUIController.halfScreenWidth * 2));
 
