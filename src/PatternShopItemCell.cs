@@ -10,8 +10,7 @@ public class PatternShopItemCell : BodykitShopItemCell
         }
         else
         {
-            string numberString = ProfileInfo.InstalledVehicle.ToString("D2");
-            return string.Format("{0}_{1}", BodykitData.IdString, numberString);
+            return string.Format("{0}_{1}", BodykitData.IdString, ProfileInfo.InstalledVehicle.ToString("D2"));
         }
     }
 }

@@ -28,7 +28,7 @@ public class RewardTutorial : Tutorial
         Dispatcher.Unsubscribe(EventId.GetTutorReward, CloseTutorial);
     }
 
-    protected override void Init(EventId id = (EventId) 0, EventInfo info = null)
+    protected override void Init(EventId id = 0, EventInfo info = null)
     {
         base.Init(id, info);
         // Index and page are set before Refresh because IsActive reads both.
