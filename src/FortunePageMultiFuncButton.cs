@@ -32,13 +32,13 @@ public class FortunePageMultiFuncButton : MonoBehaviour
 
 	public void ChangeActiveLabel(GameObject newActiveObject)
 	{
-		foreach (var obj in Labels)
+		foreach (var label in Labels)
 		{
 			// Toggles only labels whose state differs from the target, so already-correct labels
 			// are not touched; a label not in the cached array is never shown.
-			if (obj.activeSelf != (obj == newActiveObject))
+			if (label.activeSelf != (label == newActiveObject))
 			{
-				obj.SetActive(!obj.activeSelf);
+				label.SetActive(!label.activeSelf);
 			}
 		}
 	}

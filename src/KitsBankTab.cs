@@ -56,11 +56,11 @@ public sealed class KitsBankTab : BankTab
         factory.DestroyAll();
 
         // Create new Kits
-        foreach(var pair in ProfileInfo.bankKits)
+        foreach(var tab in ProfileInfo.bankKits)
         {
-            foreach(var pair2 in pair.Value)
+            foreach(var kitEntry in tab.Value)
             {
-                NewbieKit kit = pair2.Value;
+                NewbieKit kit = kitEntry.Value;
 
                 // Shown only while AvailableFrom <= now < AvailableTo. With from 100 and to 200,
                 // time 200 is already hidden.
