@@ -508,7 +508,7 @@ namespace Battle.VehicleControllers
                 return;
             }
 
-            RobotSpeedContainer speedContainer = RobotsSpeeds.GetRobotSpeedData((int)id);
+            RobotSpeedContainer speedContainer = RobotsSpeeds.GetRobotSpeedData(id);
             RobotVisualController.SetSpeedBorders(speedContainer);
             RobotVisualController.Init();
         }
@@ -730,7 +730,7 @@ namespace Battle.VehicleControllers
             transform.position = state.pos;
             transform.rotation = state.rot;
             rb.velocity = state.vel;
-            Turret.localRotation = (state.tRotQ);
+            Turret.localRotation = state.tRotQ;
         }
 
 
