@@ -17,9 +17,7 @@ namespace Assets.Scripts.Battle.VehicleControllers.VehiclesComponents
         {
             // First throws InvalidOperationException when no entry has this id; with duplicate ids
             // the earliest entry wins.
-            var robotPair = _robotSpeedList.First(x => x.RobotId == robotId);
-
-            return robotPair;
+            return _robotSpeedList.First(x => x.RobotId == robotId);
         }
 
         public void SetRobotsSpeeds(List<RobotSpeedTestsResult> robotSpeedTestsResults)
