@@ -13,8 +13,7 @@ namespace _11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.Scripts
         {
             // Read once in Awake; a later change to the flag does not affect objects already
             // loaded.
-            var isNewYearState = GameData.isNewYear;
-            _objectsContainer.SetActive(isNewYearState);
+            _objectsContainer.SetActive(GameData.isNewYear);
         }
     }
 }
