@@ -28,16 +28,16 @@ namespace Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.
 			_stepEffectPlayersWithCallingCd = new IEffectPlayerWithCallingCd[LegBases.Length];
 			for (var i = 0; i < _stepEffectPlayersWithCallingCd.Length; i++)
 			{
-				var obj = Instantiate(StepEffect, LegBases[i]);
-				var ps = obj.GetComponent<ParticleSystem>();
-				if (ps == null)
+				var effectObject = Instantiate(StepEffect, LegBases[i]);
+				var effect = effectObject.GetComponent<ParticleSystem>();
+				if (effect == null)
 				{
 					Debug.LogError("StepEffect не является эффектом !!! (GetComponent<ParticleSystem>() == null)");
 					_stepEffectPlayersWithCallingCd[i] = null;
-					Destroy(obj);
+					Destroy(effectObject);
 				} else
 				{
-					_stepEffectPlayersWithCallingCd[i] = new EffectPlayerWithCallingCd(ps);
+					_stepEffectPlayersWithCallingCd[i] = new EffectPlayerWithCallingCd(effect);
 				}
 			}
 		}
