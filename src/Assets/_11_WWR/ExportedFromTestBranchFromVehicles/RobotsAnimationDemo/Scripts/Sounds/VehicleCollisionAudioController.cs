@@ -54,9 +54,9 @@ namespace Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.
             // Rejected collisions do not reset the timer or the last object.
             _lastCollisionObject = objectForCollision;
             _lastCollisionTime = Time.time;
-            var colliderMatrial = BattleController.Instance.GetColliderMarker().GetMarkByCollider(collision.collider);
+            var colliderMark = BattleController.Instance.GetColliderMarker().GetMarkByCollider(collision.collider);
             // The vehicle is always treated as metal.
-            var clipForPlayInCollisionAction = _collisionSoundsLibrary.GetClipForPlayingCollisionObjectsType(ColliderMark.MaterialType.Metal, colliderMatrial.ColliderMaterial);
+            var clipForPlayInCollisionAction = _collisionSoundsLibrary.GetClipForPlayingCollisionObjectsType(ColliderMark.MaterialType.Metal, colliderMark.ColliderMaterial);
             if (clipForPlayInCollisionAction != null)
             {
                 AudioDispatcher.PlayClipAtPosition(clipForPlayInCollisionAction, transform.position, HardCodeVolumeCoeffs.COLLISION_VOLUME_COEFF);
