@@ -75,7 +75,7 @@ public class EnergyBlockEffctController : MonoBehaviour
 	{
 		var data = (EventInfo_I)ei;
 
-		var joinedPlayerId = (int)data.int1;
+		var joinedPlayerId = data.int1;
 
 		// Scaling only happens once this vehicle joins the battle; until then every frame value is
 		// 0 and no glow appears.
@@ -123,7 +123,7 @@ public class EnergyBlockEffctController : MonoBehaviour
 	{
 		var blocksQuantity = 0;
 
-		var energyKit = _vehicle.BodykitController.BlocksKitContainer.GetBlocksKitByDecalId((int)_vehicle.data.decalId);
+		var energyKit = _vehicle.BodykitController.BlocksKitContainer.GetBlocksKitByDecalId(_vehicle.data.decalId);
 
 		if (energyKit.blockInCenter == EnergyBlockType.BigBlue || energyKit.blockInCenter == EnergyBlockType.SmallBlue)
 		{
@@ -166,7 +166,7 @@ public class EnergyBlockEffctController : MonoBehaviour
 	{
 		var data = (EventInfo_II)ei;
 
-		var changedHealthId = (int)data.int1;
+		var changedHealthId = data.int1;
 
 		if (changedHealthId != _vehicle.data.playerId)
 		{
