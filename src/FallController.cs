@@ -151,8 +151,7 @@ public class FallController : MonoBehaviour
         
         while (!isOnGround)
         {
-            var vector3 = Physics.gravity;
-            _rigidbody.AddForce(vector3);
+            _rigidbody.AddForce(Physics.gravity);
             await Observable.NextFrame();
         }
         
@@ -163,9 +162,7 @@ public class FallController : MonoBehaviour
     {
         
         var inColliders = Physics.OverlapCapsule(HiPointPos, LowPointPos, FindColliderRadius, _groundCheckLayerMask);
-        bool res = inColliders.Length > 0;
-        
-        return !res;
+        return inColliders.Length == 0;
     }
 
     private void StartFalling()

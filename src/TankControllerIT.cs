@@ -64,10 +64,9 @@ public class TankControllerIT : TankController
         damageTakenVoiceHandler = new DamageTakenVoiceHandler();
         var basicWheels = new List<Wheel>();
         var smartWheels = new List<SmartWheelIT>();
-        var wheelsArray = wheels;
-        for (var i = 0; i < wheelsArray.Length; i++)
+        for (var i = 0; i < wheels.Length; i++)
         {
-            var wheel = wheelsArray[i];
+            var wheel = wheels[i];
             if (wheel is SmartWheelIT)
             {
                 smartWheels.Add(wheel as SmartWheelIT);
@@ -82,10 +81,9 @@ public class TankControllerIT : TankController
         // smartWheels.
         wheels = basicWheels.ToArray();
         this.smartWheels = smartWheels.ToArray();
-        var smartWheelsArray = this.smartWheels;
-        for (var index = 0; index < smartWheelsArray.Length; index++)
+        for (var index = 0; index < this.smartWheels.Length; index++)
         {
-            var wheel = smartWheelsArray[index];
+            var wheel = this.smartWheels[index];
             var curve = wheel.mutationOverTimeWithoutGroun;
             // The last key's time is where the curve ends. Each curve needs at least one key, or
             // the index -1 throws.
