@@ -99,8 +99,7 @@ namespace BotGroupAI
         /// </summary>
         public virtual SituationAI Clone()
         {
-            SituationAI situationAI = new SituationAI(_teamID, _basesEnemy, _baseFriends);
-            return situationAI;
+            return new SituationAI(_teamID, _basesEnemy, _baseFriends);
         }
 
         /// <summary>

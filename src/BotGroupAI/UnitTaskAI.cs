@@ -82,10 +82,10 @@ namespace BotGroupAI
                 }
                 if (!IsComplete)
                 {
-                    TypeSituation val = situationArg as TypeSituation;
-                    if (val != null)
+                    TypeSituation typedSituation = situationArg as TypeSituation;
+                    if (typedSituation != null)
                     {
-                        ExecutionExtension(val);
+                        ExecutionExtension(typedSituation);
                     }
                     else
                     {
@@ -124,8 +124,8 @@ namespace BotGroupAI
             {
                 return false;
             }
-            TypeSituation val = situationArg as TypeSituation;
-            return (val != null) ? IsCanExecuteExtension(val) : IsCanExecuteBase(situationArg);
+            TypeSituation typedSituation = situationArg as TypeSituation;
+            return (typedSituation != null) ? IsCanExecuteExtension(typedSituation) : IsCanExecuteBase(situationArg);
         }
 
         public void Subscribe(TaskEvent eventArg, Action<ITaskAI> actionArg)
@@ -150,7 +150,7 @@ namespace BotGroupAI
         {
             Reset();
             _isInWork = true;
-            StartExecutionEvent((ITaskAI)this);
+            StartExecutionEvent(this);
         }
 
         /// <summary>
@@ -158,7 +158,7 @@ namespace BotGroupAI
         /// </summary>
         protected virtual void ExecutionExtension(TypeSituation situationArg)
         {
-            ExecutionBase((SituationAI)situationArg);
+            ExecutionBase(situationArg);
         }
 
         protected abstract void ExecutionBase(SituationAI situationArg);
@@ -176,7 +176,7 @@ namespace BotGroupAI
         protected virtual void EndExecution()
         {
             _isInWork = false;
-            EndExecutionEvent((ITaskAI)this);
+            EndExecutionEvent(this);
         }
     }
 }
