@@ -92,7 +92,7 @@ public class ConsumableTests
     [Fact]
     public void TheDronesIdleLookTurnsFromAnAxisAlignedDirectionToo()
     {
-        var look = RandomValuesGenerators.Vector3Rotations.LasyPotatrOnSharpAngleInXzPlane(Vector3.forward, 0.35f, 0.8f);
+        var look = RandomValuesGenerators.Vector3Rotations.LasyRotateOnSharpAngleInXzPlane(Vector3.forward, 0.35f, 0.8f);
 
         // 0.35 to 0.8 of the way to a right angle: 28° to 76° off forward, level.
         Assert.InRange(Vector3.Angle(Vector3.forward, look), 28f, 76.5f);

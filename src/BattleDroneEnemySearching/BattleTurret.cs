@@ -264,7 +264,7 @@ namespace BattleDroneEnemySearching
         {
             while (true)
             {
-                _randomLookDirect = RandomValuesGenerators.Vector3Rotations.LasyPotatrOnSharpAngleInXzPlane(_randomLookDirect, 0.35f, 0.8f);
+                _randomLookDirect = RandomValuesGenerators.Vector3Rotations.LasyRotateOnSharpAngleInXzPlane(_randomLookDirect, 0.35f, 0.8f);
                 yield return new WaitForSeconds(waitingTime);
             }
         }

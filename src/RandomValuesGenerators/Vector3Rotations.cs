@@ -5,7 +5,7 @@ namespace RandomValuesGenerators
 {
     public class Vector3Rotations
     {
-        public static Vector3 LasyPotatrOnSharpAngleInXzPlane(Vector3 origin, float minRotationInPartOfRightAngle = 0, float maxRotationInPartOfRightAngle = 1)
+        public static Vector3 LasyRotateOnSharpAngleInXzPlane(Vector3 origin, float minRotationInPartOfRightAngle = 0, float maxRotationInPartOfRightAngle = 1)
         {
             Vector3 RandomizeVector = origin;
 
@@ -14,9 +14,7 @@ namespace RandomValuesGenerators
             // Blends between the original and the turned vector by a random fraction, so 0 keeps
             // the direction and 1 gives the full right angle. The result is normalized, so it
             // always has unit length.
-            RandomizeVector = Vector3.Lerp(origin, RandomizeVector, Rnd.Range(minRotationInPartOfRightAngle, maxRotationInPartOfRightAngle)).normalized;
-
-            return RandomizeVector;
+            return Vector3.Lerp(origin, RandomizeVector, Rnd.Range(minRotationInPartOfRightAngle, maxRotationInPartOfRightAngle)).normalized;
         }
 
         /// <summary>
