@@ -220,8 +220,7 @@ namespace Battle.Shells
 		private float CalculateEffectScale()
 		{
 			// E.g. radius 3 with an effect made for 1.5 gives scale 2.
-			var scale = DamageRadius / DamageRadiusForOneEffectScale;
-			return scale;
+			return DamageRadius / DamageRadiusForOneEffectScale;
 		}
 
         protected override void RotateShell(VehicleController victim, Vector3 deltaPos)

@@ -86,8 +86,8 @@ public class ShieldWWR : BattleItem
 	private void OnVehicleKilled(EventId id, EventInfo ei)
 	{
 		// A kill skips the fade and removes the shield at once.
-		var value = (ei as EventInfo_III).int1;
-		if (value == owner.data.playerId)
+		var playerId = (ei as EventInfo_III).int1;
+		if (playerId == owner.data.playerId)
 			DestroyShield();
 	}
 

@@ -20,7 +20,7 @@ namespace Assets.Scripts.Consumables.BattleItems.BattleTurret.Movers
             float distanceLerp = distanceWithTarget / _maxDistance;
             // The target speed is read as a percentage: a value of 150 makes the mover 1.5 times
             // as fast.
-            float levelSpeedFactor = (float)_target.data.speed / 100;
+            float levelSpeedFactor = _target.data.speed / 100;
 
             float distantPerFrame = 0;
 
