@@ -300,8 +300,7 @@ namespace ClipMaker
                 return false;
             }
             _executor = managerArg.Target;
-            ITaskAdapter[] adapters = tasks;
-            foreach (ITaskAdapter adapter in adapters)
+            foreach (ITaskAdapter adapter in tasks)
             {
                 adapter.InitializeTask(_executor);
             }
@@ -313,8 +312,7 @@ namespace ClipMaker
         /// </summary>
         public void StartFromBeginning()
         {
-            ITaskAdapter[] tasks = _tasks;
-            foreach (ITaskAdapter adapter in tasks)
+            foreach (ITaskAdapter adapter in _tasks)
             {
                 adapter.Task.Reset();
             }
@@ -369,8 +367,7 @@ namespace ClipMaker
 
         private void SetTaskVisibility(bool isViewArg)
         {
-            ITaskAdapter[] tasks = _tasks;
-            foreach (ITaskAdapter task in tasks)
+            foreach (ITaskAdapter task in _tasks)
             {
                 task.SetIconVisibility(isViewArg);
             }

@@ -329,7 +329,7 @@ namespace ClipMaker
         /// </summary>
         public short Play()
         {
-            var points = (_points);
+            var points = _points;
             if (points.Length == 0)
             {
                 return 100;
@@ -462,8 +462,7 @@ namespace ClipMaker
 
         protected void UpdatePointsSettings()
         {
-            IPointActions[] points = _points;
-            foreach (IPointActions point in points)
+            foreach (IPointActions point in _points)
             {
                 point.SetSettings(this);
             }

@@ -118,8 +118,7 @@ namespace ClipMaker
             {
                 if (!_allowedPlay)
                     return false;
-                IPointsManager[] managers = _managers;
-                foreach (IPointsManager manager in managers)
+                foreach (IPointsManager manager in _managers)
                 {
                     // A route the user switched off never plays, so it does not hold the scene.
                     if (manager.UserAllowedPlay && !manager.Complete)
@@ -238,9 +237,7 @@ namespace ClipMaker
         /// </summary>
         public short Play()
         {
-            IPointsManager[] managers = GetManagers(false);
-
-            foreach (IPointsManager manager in managers)
+            foreach (IPointsManager manager in GetManagers(false))
             {
                 // Complete routes are skipped, so no point runs again once its route has finished.
                 if (manager.AllowedPlay && !manager.Complete)
@@ -271,9 +268,7 @@ namespace ClipMaker
         /// </summary>
         protected void PlayLoopedManagers()
         {
-            IPointsManager[] managers = GetManagers(true);
-
-            foreach (IPointsManager manager in managers)
+            foreach (IPointsManager manager in GetManagers(true))
             {
                 if (manager.AllowedPlay)
                 {

@@ -38,8 +38,7 @@ namespace ClipMaker
                     {
                         // allCameras lists only enabled cameras; all of them, this one included,
                         // are turned off so that only this camera ends up enabled.
-                        Camera[] cameras = Camera.allCameras;
-                        foreach (Camera cam in cameras)
+                        foreach (Camera cam in Camera.allCameras)
                         {
                             cam.enabled = false;
                         }
