@@ -139,7 +139,7 @@ namespace ClipMaker
                 // A null kind, which the empty-string check does not catch, would throw here.
                 if (!_bindingsParams.TryGetValue(binding, out bindingParams))
                 {
-                    Debug.LogError("Компонент спавна " + (GetType()).Name + " не поддерживает метод привязки " + 
+                    Debug.LogError("Компонент спавна " + GetType().Name + " не поддерживает метод привязки " + 
                         binding + ". Удалите его из ClipMaker/Core/Resources/ClipMakerSettings или опишите этот метод привязки в FillBindingParams");
                     continue;
                 }

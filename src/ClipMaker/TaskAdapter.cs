@@ -129,7 +129,7 @@ namespace ClipMaker
             // partial list.
             get
             {
-                var iPointsManager = new List<IPointsManager>();
+                var managers = new List<IPointsManager>();
                 if (_endManagers == null)
                 {
                     return null;
@@ -139,8 +139,8 @@ namespace ClipMaker
                 {
                     if (managerObject != null)
                     {
-                        iPointsManager.Add(managerObject.GetComponent<IPointsManager>());
-                        if (iPointsManager.Last() == null)
+                        managers.Add(managerObject.GetComponent<IPointsManager>());
+                        if (managers.Last() == null)
                         {
                             return null;
                         }
@@ -150,7 +150,7 @@ namespace ClipMaker
                         return null;
                     }
                 }
-                return iPointsManager;
+                return managers;
             }
         }
 
