@@ -228,12 +228,12 @@ public class RobotBotController : RobotController
         base.OnTargetAimed(id, ei);
         var data = (EventInfo_IIB) ei;
         if (!data.bool1) return;
-        int dderId = data.int1;
+        int aimerId = data.int1;
         int targetId = data.int2;
 
         // Reacts only when this bot did the aiming and the target is not already its current
         // target.
-        if (dderId != (int) this.data.playerId) return;
+        if (aimerId != this.data.playerId) return;
         if (BotAI.Target?.data.playerId == targetId) return;
 
         if (!BattleController.allVehicles.TryGetValue(targetId, out var target)) return;
@@ -248,7 +248,7 @@ public class RobotBotController : RobotController
 
         var victimId = (int) data[0];
         // Passes damage to the AI only when this bot is the victim.
-        if (victimId == (int) this.data.playerId)
+        if (victimId == this.data.playerId)
         {
             tankBotAI.OnBotTakesDamage(id, ei);
         }

@@ -36,8 +36,6 @@ public class WeaponCreatorFromPrefabToRootPoint : BaseMonoWeaponController
     {
         // Instantiating with a parent keeps the prefab's local offsets relative to RootForCreate;
         // a null Weapon makes Instantiate throw.
-        WeaponWWR newWeapon = Instantiate(containerWithWeapon.Weapon, containerWithWeapon.RootForCreate);
-
-        return newWeapon;
+        return Instantiate(containerWithWeapon.Weapon, containerWithWeapon.RootForCreate);
     }
 }

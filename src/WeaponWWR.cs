@@ -70,7 +70,7 @@ public class WeaponWWR : MonoBehaviour
         // shotPoint.up is the up hint, so the shell's roll follows the barrel.
         var localShell = await ShellPoolManager.GetShell(ShellOrigin, shotPoint.position, Quaternion.LookRotation((targetPosition - shotPoint.position).normalized,shotPoint.up));
 
-        localShell.Activate(_ownerVehicle, (int)_ownerVehicle.data.attack, _ownerVehicle.HitMask);
+        localShell.Activate(_ownerVehicle, _ownerVehicle.data.attack, _ownerVehicle.HitMask);
     }
 
     protected virtual void DrawVisualEffectAfterShot()
