@@ -137,7 +137,7 @@ public class Module_GunSightSJ : InterfaceModuleBase, IGunSight
 	{
 		EventInfo_IIB eventInfo_IIB = (EventInfo_IIB)ei;
 		// Only aim events for the local player change this reticle.
-		if (((EventInfo_IIB)ei).int1 != BattleController.MyPlayerId)
+		if (eventInfo_IIB.int1 != BattleController.MyPlayerId)
 		{
 			return;
 		}
@@ -270,9 +270,9 @@ public class Module_GunSightTW : InterfaceModuleBase, IGunSight
 		// defaults, distance 25 or less gives 1, distance 50 gives 0.5, which is raised to 0.8.
 		// The sprite scale is then doubled to 1.6 to 2. A distance of 0 gives infinity, which
 		// clamps to max.
-		float num = Mathf.Clamp(25f / distance, this.minGunsightScale, this.maxGunsightScale);
-		float num2 = 2f * num;
-		this.gunsightWrapper.scale = new Vector3(num2, num2, 1f);
+		float scale = Mathf.Clamp(25f / distance, this.minGunsightScale, this.maxGunsightScale);
+		float spriteScale = 2f * scale;
+		this.gunsightWrapper.scale = new Vector3(spriteScale, spriteScale, 1f);
 		position = this.Move(position);
 		// Same 200-unit snap rule as Module_GunSightSJ. Easing is by a fixed 10% per call, so it
 		// depends on frame rate.
@@ -495,8 +495,8 @@ public class Module_GunSightWWR : InterfaceModuleBase, IGunSight
 
 	private void OnVehicleRespawned(EventId eid, EventInfo ei)
 	{
-		int num = (ei as EventInfo_I).int1;
-		if (num != BattleController.MyPlayerId)
+		int playerId = (ei as EventInfo_I).int1;
+		if (playerId != BattleController.MyPlayerId)
 		{
 			return;
 		}
@@ -509,7 +509,7 @@ public class Module_GunSightWWR : InterfaceModuleBase, IGunSight
 	private void OnTargetAimed(EventId id, EventInfo ei)
 	{
 		EventInfo_IIB eventInfo_IIB = (EventInfo_IIB)ei;
-		if (((EventInfo_IIB)ei).int1 != BattleController.MyPlayerId)
+		if (eventInfo_IIB.int1 != BattleController.MyPlayerId)
 		{
 			return;
 		}
@@ -538,15 +538,15 @@ public class Module_GunSightWWR : InterfaceModuleBase, IGunSight
 		this.State = Module_GunSightWWR.States.Target;
 		this.GunRootActive = true;
 		position = this.PositionFrom3DCameraToGUI(position);
-		float num = Vector3.SqrMagnitude(this._actualPosition - this._gunsightRoot.transform.position);
+		float sqrDistance = Vector3.SqrMagnitude(this._actualPosition - this._gunsightRoot.transform.position);
 		// 4225 is 65 squared. While the root is more than 65 units from _actualPosition, a new
 		// target point is accepted only after more than 0.1 s of accumulated frame time, so a
 		// target that flickers briefly does not drag the reticle. Within 65 units it follows every
 		// frame. The timer is not reset when the distance drops back under 65.
-		if (num > 4225f)
+		if (sqrDistance > _MAX_DISTANCE_FOR_NOT_DETECTING_NEW_TARGET)
 		{
 			this._targetInStackTime += Time.deltaTime;
-			if (this._targetInStackTime > 0.1f)
+			if (this._targetInStackTime > TARGET_IN_STACK_TIME_RELAIBLE_BOUNDARY)
 			{
 				this._targetInStackTime = 0f;
 				this._actualPosition = position;
@@ -560,7 +560,7 @@ public class Module_GunSightWWR : InterfaceModuleBase, IGunSight
 		// to _actualPosition instead of lerping. The lerp factor is 20 * smoothDeltaTime, e.g.
 		// about 0.33 at 60 fps, so it can exceed 1 on very slow frames and Lerp clamps it to a
 		// snap.
-		this._gunsightRoot.transform.position = ((num <= 6.25E+06f) ? Vector3.Lerp(this._gunsightRoot.transform.position, this._actualPosition, 20f * Time.smoothDeltaTime) : this._actualPosition);
+		this._gunsightRoot.transform.position = ((sqrDistance <= _MAX_DISTANCE_FOR_SMOOTH_GUNSIGHT_MOVING) ? Vector3.Lerp(this._gunsightRoot.transform.position, this._actualPosition, _SMOOTH_GUNSIGHT_MOVING_COEFF * Time.smoothDeltaTime) : this._actualPosition);
 	}
 
 	public void ShowStaticGunSight(Vector3 position)
@@ -579,7 +579,7 @@ public class Module_GunSightWWR : InterfaceModuleBase, IGunSight
 			this._gunsightRoot.transform.position = position;
 			return;
 		}
-		this._gunsightRoot.transform.position = Vector3.Lerp(this._gunsightRoot.transform.position, position, 20f * Time.smoothDeltaTime);
+		this._gunsightRoot.transform.position = Vector3.Lerp(this._gunsightRoot.transform.position, position, _SMOOTH_GUNSIGHT_MOVING_COEFF * Time.smoothDeltaTime);
 	}
 
 	private void MoveStaticGunSightToDefaultPosition()
@@ -591,7 +591,7 @@ public class Module_GunSightWWR : InterfaceModuleBase, IGunSight
 			this._gunsightRoot.transform.position = this._defaultPosition.position;
 			return;
 		}
-		this._gunsightRoot.transform.position = Vector3.Lerp(this._gunsightRoot.transform.position, this._defaultPosition.position, 20f * Time.smoothDeltaTime);
+		this._gunsightRoot.transform.position = Vector3.Lerp(this._gunsightRoot.transform.position, this._defaultPosition.position, _SPEED_MOBING_TO_STANDART_POSITION * Time.smoothDeltaTime);
 	}
 
 	public void HideTargetGunSight()
