@@ -7,14 +7,14 @@ public class MatChanger : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.G))
         {
-            GetShader();   
+            ToggleAlwaysShaderPass();   
         }                
     }
 
-    private void GetShader()
+    private void ToggleAlwaysShaderPass()
     {
-        var staticMeshRenderer = FindObjectsOfType<MeshRenderer>();
-        foreach (var renderer in staticMeshRenderer)
+        var meshRenderers = FindObjectsOfType<MeshRenderer>();
+        foreach (var renderer in meshRenderers)
         {
             // Reading renderer.materials gives per-renderer instances, so the shared material
             // assets are left unchanged.
