@@ -38,7 +38,7 @@ namespace Scripts.Analytics
 		{
 			var dtdParameters = new CustomEventParams();
 			dtdParameters.AddParam("Map", mapId.ToString());
-			dtdParameters.AddParam("VehicleId", (int)ProfileInfo.currentVehicle);
+			dtdParameters.AddParam("VehicleId", ProfileInfo.currentVehicle);
 			dtdParameters.AddParam("PlayerLvl", ProfileInfo.Level);
 			DTDHelpTools.SendEvent("GoToBattle", dtdParameters);
 		}
