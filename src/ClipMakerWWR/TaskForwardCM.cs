@@ -13,7 +13,7 @@ namespace ClipMakerWWR
 		#region Fields
 
 		private float _secondsElapsed;
-		private float _secondForce;
+		private float _secondsForward;
 
 		#endregion
 		#region Global Properties
@@ -23,17 +23,17 @@ namespace ClipMakerWWR
 			get
 			{
 				// Guards the division when the duration is zero.
-				if(_secondForce == 0.0f)
+				if(_secondsForward == 0.0f)
 					return 0;
 				// Example: 1.5 s elapsed of 3 s gives 50. Elapsed time can overshoot by up to one
 				// step, and a cast past 255 wraps.
-				return (byte)((_secondsElapsed / _secondForce) * 100.0f);
+				return (byte)((_secondsElapsed / _secondsForward) * 100.0f);
 			}
 		}
 
 		public override bool IsComplete
 		{
-			get { return _secondsElapsed >= _secondForce; }
+			get { return _secondsElapsed >= _secondsForward; }
 		}
 
 		#endregion
@@ -42,7 +42,7 @@ namespace ClipMakerWWR
 		public TaskForwardCM(ClipMakerBotAI executorArg, ICameraAdapter cameraArg, List<IPointsManager> endManagersArg, float secondsArg)
 			: base(executorArg, cameraArg, endManagersArg)
 		{
-			_secondForce = secondsArg;
+			_secondsForward = secondsArg;
 		}
 
         public override void Reset()
