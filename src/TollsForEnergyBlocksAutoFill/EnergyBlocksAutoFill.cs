@@ -49,12 +49,12 @@ namespace TollsForEnergyBlocksAutoFill
                         string localObjectName = localPlacingPoint.name;
                         var localPos = localPlacingPoint.localPosition;
                         var localRot = localPlacingPoint.localRotation;
-                        string localPapentName = localPlacingPoint.parent.name;
+                        string localParentName = localPlacingPoint.parent.name;
                         // Each container is cloned and placed under the copy's object whose name
                         // matches the original parent, with the original local pose.
                         var backup = Instantiate(localPlacingPoint.gameObject, Vector3.zero, Quaternion.identity);
 
-                        var copyParent = copy.FindInHierarchy(localPapentName);
+                        var copyParent = copy.FindInHierarchy(localParentName);
                         backup.transform.SetParent(copyParent);
                         backup.name = localObjectName;
                         backup.transform.localPosition = localPos;
