@@ -54,13 +54,13 @@ public class RewardTutorial : Tutorial
         var tutorMessageHolder = character.GetComponent<SpriteFromRes>();
         if (isBattleTutor && tutorMessageHolder)
             tutorMessageHolder.SetTextureDimensions(shouldEvenlyAdjustPosX: true);
-        var tutorMessageSize = tutorMessageHolder
+        var characterSize = tutorMessageHolder
             ? tutorMessageHolder.Sprite.GetComponent<tk2dSlicedSprite>().dimensions
             : character.GetComponent<tk2dSlicedSprite>().dimensions;
         // Message sits relative to the character sprite size, e.g. a 300x200 sprite gives (200,
         // 150).
-        var tutorMessageTextPos = (Vector3) (tutorMessageSize + Vector2.right * MessageXOffset);
-        tutorMessageTextPos.y = tutorMessageSize.y + MessageYOffset;
+        var tutorMessageTextPos = (Vector3) (characterSize + Vector2.right * MessageXOffset);
+        tutorMessageTextPos.y = characterSize.y + MessageYOffset;
         await InstantiateTutorialPart(TutorPrefab.TutorialMessage, TutorialMessageAnchor,
             position: tutorMessageTextPos, parentTransform: character.transform, adjustPos: false,
             key: "tutorialMessageKey_11_23");
