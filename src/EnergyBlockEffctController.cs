@@ -27,7 +27,7 @@ public class EnergyBlockEffctController : MonoBehaviour
 
 	private float _refForSmooth;
 
-	private float _lastApplyedHpPercent = 1f;
+	private float _lastAppliedHpFraction = 1f;
 
 	#region MonoBehaviour
 
@@ -173,22 +173,22 @@ public class EnergyBlockEffctController : MonoBehaviour
 			return;
 		}
 
-		var currentHpPercent = (float)_vehicle.Armor / _vehicle.MaxArmor;
+		var currentHpFraction = (float)_vehicle.Armor / _vehicle.MaxArmor;
 
 		// Healing clears the glow. Small hits add up, while medium and large hits set the level
 		// directly.
-		if (currentHpPercent > _lastApplyedHpPercent)
+		if (currentHpFraction > _lastAppliedHpFraction)
 		{
 			_needParam = 0f;
-		} else if (currentHpPercent < _lastApplyedHpPercent)
+		} else if (currentHpFraction < _lastAppliedHpFraction)
 		{
 			//damage
-			var droppedHpPercent = _lastApplyedHpPercent - currentHpPercent;
+			var droppedHpFraction = _lastAppliedHpFraction - currentHpFraction;
 
-			if (droppedHpPercent < _energyBlockEffectSettings.FirstBoundaryDamagePercent)
+			if (droppedHpFraction < _energyBlockEffectSettings.FirstBoundaryDamagePercent)
 			{
 				_needParam += _paramLowFrameWithCoeff;
-			} else if (droppedHpPercent < _energyBlockEffectSettings.SecondBoundaryDamagePercent)
+			} else if (droppedHpFraction < _energyBlockEffectSettings.SecondBoundaryDamagePercent)
 			{
 				_needParam = _paramMiddleFrameWithCoeff;
 			} else
@@ -199,7 +199,7 @@ public class EnergyBlockEffctController : MonoBehaviour
 
 		// Stored after every event, so each comparison measures only the drop since the previous
 		// event.
-		_lastApplyedHpPercent = currentHpPercent;
+		_lastAppliedHpFraction = currentHpFraction;
 	}
 
 	private void FindAllRenderers()

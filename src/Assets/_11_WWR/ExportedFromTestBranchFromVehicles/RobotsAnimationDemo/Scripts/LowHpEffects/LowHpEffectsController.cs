@@ -49,12 +49,12 @@ namespace Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.
             // on.
             if (playerId != _vehicle.data.playerId) return;
             // Health as a fraction of max armor, for example 250 of 1000 gives 0.25. The float
-            // casts keep integer division from rounding it to 0.
-            var actualValueInPercents = (float)_vehicle.Armor / (float) _vehicle.MaxArmor;
-            _currentHpEffects.SetActualParametrValue(actualValueInPercents);
+            // cast keeps integer division from rounding it to 0.
+            var healthFraction = (float)_vehicle.Armor / _vehicle.MaxArmor;
+            _currentHpEffects.SetActualParametrValue(healthFraction);
             // The second effect stays at the full-health value until health drops to 2 percent or
             // less, then it is driven with 0.1.
-            _secondaryHpEffects.SetActualParametrValue(actualValueInPercents <= 0.02 ? 0.1f : 1f);
+            _secondaryHpEffects.SetActualParametrValue(healthFraction <= 0.02 ? 0.1f : 1f);
         }
 
         private void OnTankKilled(EventId id, EventInfo ei)
