@@ -11,11 +11,11 @@ namespace Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.
 		/// The probe aims half a unit in front of the standard point so obstacles slightly ahead
 		/// are caught too.
 		/// </summary>
-		private const float RORWARD_POINT_SHIFT_FOR_OBSTACLE_FINDING = 0.5f;
+		private const float FORWARD_POINT_SHIFT_FOR_OBSTACLE_FINDING = 0.5f;
 
 		public Transform _standartPointOnAxis;
 		public Transform _forwardPointOnAxis;
-		private Vector3 _acpirationPoint;
+		private Vector3 _aspirationPoint;
 
 		[SerializeField]
 		private LayerMask _hitMask;
@@ -30,7 +30,7 @@ namespace Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.
 
 		public void CustomLateUpdate()
 		{
-			_acpirationPoint = FindAspirationPoint();
+			_aspirationPoint = FindAspirationPoint();
 			MoveToAspirationPoint();
 		}
 
@@ -42,7 +42,7 @@ namespace Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.
 			var originPoint = _forwardPointOnAxis.position;
 			// The sphere is cast from the forward point back toward the standard point; a hit
 			// pulls the camera in front of the obstacle.
-			var destinationPoint = _standartPointOnAxis.position + _standartPointOnAxis.forward * RORWARD_POINT_SHIFT_FOR_OBSTACLE_FINDING;
+			var destinationPoint = _standartPointOnAxis.position + _standartPointOnAxis.forward * FORWARD_POINT_SHIFT_FOR_OBSTACLE_FINDING;
 			var rayNormal = destinationPoint - originPoint;
 
 			RaycastHit hit;
@@ -69,7 +69,7 @@ namespace Assets._11_WWR.ExportedFromTestBranchFromVehicles.RobotsAnimationDemo.
 		private void MoveToAspirationPoint()
 		{
 			// With a smoothing time of zero, SmoothDamp reaches the target almost at once.
-			transform.position = Vector3.SmoothDamp(transform.position, _acpirationPoint, ref _velocity, SMOOTH_TIME);
+			transform.position = Vector3.SmoothDamp(transform.position, _aspirationPoint, ref _velocity, SMOOTH_TIME);
 		}
 	}
 }
