@@ -28,15 +28,15 @@ public class EnergyBlockRendererOffer : MonoBehaviour
             // every editor update.
             MarkForActive = false;
  
-            foreach (Transform SearchipRoot in TransfromsForClean)
+            foreach (Transform SearchRoot in TransfromsForClean)
             {
-                Transform RendererBindingParent = SearchipRoot.FindInHierarchy("EnergyBlockPoints_WithShadows");
-                Transform SpineRederers = SearchipRoot.FindInHierarchy("EnergyBlockPoints_WithShadows_Spine");
-                Transform BodyRederers = SearchipRoot.FindInHierarchy("EnergyBlockPoints_WithShadows_Body");
+                Transform RendererBindingParent = SearchRoot.FindInHierarchy("EnergyBlockPoints_WithShadows");
+                Transform SpineRenderers = SearchRoot.FindInHierarchy("EnergyBlockPoints_WithShadows_Spine");
+                Transform BodyRenderers = SearchRoot.FindInHierarchy("EnergyBlockPoints_WithShadows_Body");
  
-                SetEnableAllRenderers(RendererBindingParent, NeedRendererEnableState);
-                SetEnableAllRenderers(SpineRederers, NeedRendererEnableState);
-                SetEnableAllRenderers(BodyRederers, NeedRendererEnableState);
+                DestroyAllRenderers(RendererBindingParent, NeedRendererEnableState);
+                DestroyAllRenderers(SpineRenderers, NeedRendererEnableState);
+                DestroyAllRenderers(BodyRenderers, NeedRendererEnableState);
             }
         
             Debug.LogError("EnergyBlockRendererOffer task completed");
@@ -47,7 +47,7 @@ public class EnergyBlockRendererOffer : MonoBehaviour
     /// This destroys components and objects rather than toggling them. A root that was not found
     /// comes in as null and is skipped.
     /// </summary>
-    private void SetEnableAllRenderers(Transform rootForSearching, bool needEnableState)
+    private void DestroyAllRenderers(Transform rootForSearching, bool needEnableState)
     {
         
         if (rootForSearching != null)
