@@ -20,7 +20,7 @@ public class MonoStandartRobotLogicHierarchy : BaseMonoLogicHierarchy
     
     protected Transform StartParentInRobotHierarchy;
     protected Vector3 StartLocalPosition;
-    protected Quaternion StartRotation;
+    protected Quaternion StartLocalRotation;
     protected VehicleController OwnerVehicleController;
 
     private bool _isFree;
@@ -54,7 +54,7 @@ public class MonoStandartRobotLogicHierarchy : BaseMonoLogicHierarchy
         transform.SetParent(StartParentInRobotHierarchy);
         transform.localPosition = StartLocalPosition;
         // Local rotation is restored, so the part faces the way its parent faces now.
-        transform.localRotation = StartRotation;
+        transform.localRotation = StartLocalRotation;
     }
 
     public override void Synchronisation()
@@ -85,6 +85,6 @@ public class MonoStandartRobotLogicHierarchy : BaseMonoLogicHierarchy
         StartParentInRobotHierarchy = transform.parent;
         StartLocalPosition = transform.localPosition;
         // Recorded in Awake, before any reparenting, as the target for GoToHardPointInHierarchy.
-        StartRotation = transform.localRotation;
+        StartLocalRotation = transform.localRotation;
     }
 }
