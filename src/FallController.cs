@@ -161,8 +161,7 @@ public class FallController : MonoBehaviour
     private bool CheckGroundIsFarEnough()
     {
         
-        var inColliders = Physics.OverlapCapsule(HiPointPos, LowPointPos, FindColliderRadius, _groundCheckLayerMask);
-        return inColliders.Length == 0;
+        return Physics.OverlapCapsule(HiPointPos, LowPointPos, FindColliderRadius, _groundCheckLayerMask).Length == 0;
     }
 
     private void StartFalling()
