@@ -12,17 +12,17 @@ namespace Battle.Shells
 
 		private const int STEPS_IN_TRAJECTORY_CALCULATING_UP = 7;
 		private const int STEPS_IN_TRAJECTORY_CALCULATING_DOWN = 5;
-		private const float TRAJECTORY_CALCULATING_UP_MAX_RACTOR = 3f;
-		private const float TRAJECTORY_CALCULATING_DOWN_MIN_RACTOR = 0f;
+		private const float TRAJECTORY_CALCULATING_UP_MAX_FACTOR = 3f;
+		private const float TRAJECTORY_CALCULATING_DOWN_MIN_FACTOR = 0f;
 		/// <summary>
 		/// (3 - 1) / 7 ≈ 0.286, so upward passes raise the height from 0.4 × 1.286 ≈ 0.51 to 0.4 ×
 		/// 3 = 1.2.
 		/// </summary>
-		protected const float TRAJECTORY_CALCULATING_UP_STEP_LENGH = (TRAJECTORY_CALCULATING_UP_MAX_RACTOR - 1f) / STEPS_IN_TRAJECTORY_CALCULATING_UP;
+		protected const float TRAJECTORY_CALCULATING_UP_STEP_LENGH = (TRAJECTORY_CALCULATING_UP_MAX_FACTOR - 1f) / STEPS_IN_TRAJECTORY_CALCULATING_UP;
 		/// <summary>
 		/// -(1 - 0) / 5 = -0.2, so downward passes lower the height 0.32, 0.24 ... down to 0.
 		/// </summary>
-		protected const float TRAJECTORY_CALCULATING_DOWN_STEP_LENGH = -(1f - TRAJECTORY_CALCULATING_DOWN_MIN_RACTOR) / STEPS_IN_TRAJECTORY_CALCULATING_DOWN;
+		protected const float TRAJECTORY_CALCULATING_DOWN_STEP_LENGH = -(1f - TRAJECTORY_CALCULATING_DOWN_MIN_FACTOR) / STEPS_IN_TRAJECTORY_CALCULATING_DOWN;
 
 		[Header("Вертикальная траектория полета снаряда")]
 		[Tooltip("Рекомендуемый интервал по Y = [0; 1]")]
@@ -147,9 +147,7 @@ namespace Battle.Shells
 				Ray ray = new Ray (currentTrajectoryPos, deltaPos.normalized);
 				RaycastHit hit;
 
-				var collide = Physics.Raycast(ray, out hit, deltaPos.magnitude, hitMask);
-
-				if (collide)
+				if (Physics.Raycast(ray, out hit, deltaPos.magnitude, hitMask))
 				{
 					CrashTriggerBase crashTriggerForBariers = null;
 					if (hit.collider.transform.parent != null)
@@ -186,12 +184,12 @@ namespace Battle.Shells
 
 			// Difference of two curve points, so each frame's move also follows the curve's
 			// height.
-			var vector = calculatedCurve.CalculatePos (percentForCurrentFrame) - calculatedCurve.CalculatePos(percentForCurrentFrame - deltaPercentForCurrentFrame);
-			Debug.DrawLine (transform.position, transform.position + vector, Color.yellow, 5f);
+			var deltaPos = calculatedCurve.CalculatePos (percentForCurrentFrame) - calculatedCurve.CalculatePos(percentForCurrentFrame - deltaPercentForCurrentFrame);
+			Debug.DrawLine (transform.position, transform.position + deltaPos, Color.yellow, 5f);
 
 			flightDistanceXZ += deltaDistanceForCurrentFrame;
 
-			return vector;
+			return deltaPos;
 		}
 
 		private void RecalculateImportantForCheckPoints()
