@@ -61,12 +61,12 @@ namespace BattleDroneEnemySearching
         Vector3 _randomLookDirect;
 
 
-        public BattleTurret(Photon.MonoBehaviour battleTurret, Transform rootVisualModel, VehicleController owner, System.Action<VehicleController> rpcTargetingActio, float movePeriod, AnimationCurve moveCurve, ObscuredFloat rotationSpeed, Shell shellPrefab, GameObject shotFx, GameObject shotFxLong, AudioClip launchSound, AudioClip[] shotSounds, Transform[] barrels, float fallingAcceleration,
+        public BattleTurret(Photon.MonoBehaviour battleTurret, Transform rootVisualModel, VehicleController owner, System.Action<VehicleController> rpcTargetingAction, float movePeriod, AnimationCurve moveCurve, ObscuredFloat rotationSpeed, Shell shellPrefab, GameObject shotFx, GameObject shotFxLong, AudioClip launchSound, AudioClip[] shotSounds, Transform[] barrels, float fallingAcceleration,
                             AudioClip disablingSound, SearchStrategy searchStrategy, ObscuredFloat damage, ObscuredFloat consumableRadius, int shotSoundsQuantity, float shotSoundsInterval)
         {
             _battleTurret = battleTurret;
             _rootVisualModel = rootVisualModel;
-            _rpcTargetingAction = rpcTargetingActio;
+            _rpcTargetingAction = rpcTargetingAction;
             _movePeriod = movePeriod;
             _moveCurve = moveCurve;
             _rotationSpeed = rotationSpeed;
@@ -185,8 +185,8 @@ namespace BattleDroneEnemySearching
 
         public bool RotateToPoint(Vector3 point)
         {
-            Vector3 relativePoint = (point - _battleTurret.transform.position).normalized;
-            Quaternion rotation = Quaternion.LookRotation(relativePoint, Vector3.up);
+            Vector3 directionToPoint = (point - _battleTurret.transform.position).normalized;
+            Quaternion rotation = Quaternion.LookRotation(directionToPoint, Vector3.up);
             _battleTurret.transform.rotation = Quaternion.RotateTowards(_battleTurret.transform.rotation, rotation, _rotationSpeed * Time.deltaTime);
 
             // Returns true once the turret is within 0.3 degrees of the wanted facing, which is

@@ -9,14 +9,14 @@ namespace BattleDroneEnemySearching
     {
         readonly Battle.AI.StateMachines.IStateMachine _stateMachine;
 
-        public BattleTurretStatesController(IBattleTurret battleTurret, IStateMachine stateMachin, ObscuredFloat reloadTime, ObscuredFloat targetSearchPeriod, ObscuredFloat waitingTargetPeriod)
+        public BattleTurretStatesController(IBattleTurret battleTurret, IStateMachine stateMachine, ObscuredFloat reloadTime, ObscuredFloat targetSearchPeriod, ObscuredFloat waitingTargetPeriod)
         {
             // Every state is built once up front and given this controller, so states change state
             // through SetState by numeric id.
             Dictionary<int, IState> stateDictionary = GetPosibleStates(battleTurret, reloadTime, targetSearchPeriod, waitingTargetPeriod);
 
-            stateMachin.InitiateStateMachine(stateDictionary);
-            _stateMachine = stateMachin;
+            stateMachine.InitiateStateMachine(stateDictionary);
+            _stateMachine = stateMachine;
         }
 
         public void SetState(BattleTurretStates stateId)

@@ -29,9 +29,9 @@ namespace RandomValuesGenerators
             else
             { vectorForChange.z *= -1; }
 
-            var canged = vectorForChange.z;
+            var oldZ = vectorForChange.z;
             vectorForChange.z = System.MathF.CopySign(System.Math.Abs(vectorForChange.x), vectorForChange.z);
-            vectorForChange.x = System.MathF.CopySign(System.Math.Abs(canged), vectorForChange.x);
+            vectorForChange.x = System.MathF.CopySign(System.Math.Abs(oldZ), vectorForChange.x);
             return;
         }
     }

@@ -4,7 +4,7 @@ namespace Assets.Scripts.Consumables.BattleItems.BattleTurret.Movers
 {
     public class MonoBattleTurretMover : global::Consumables.BattleItems.BattleTurret.Movers.BaseMonoBattleTurretMover
     {
-        const float PercentOfMaxDistanceAfterTeleport = 0.8f;
+        const float FractionOfMaxDistanceAfterTeleport = 0.8f;
 
         [SerializeField] float _minSpeed;
         [SerializeField] float _maxSpeed = 10;
@@ -22,22 +22,22 @@ namespace Assets.Scripts.Consumables.BattleItems.BattleTurret.Movers
             // as fast.
             float levelSpeedFactor = _target.data.speed / 100;
 
-            float distantPerFrame = 0;
+            float distancePerFrame = 0;
 
             if (distanceLerp < 1)
             {
                 float speed = Mathf.Lerp(_minSpeed, _maxSpeed, distanceLerp) * levelSpeedFactor;
-                distantPerFrame = speed * Time.deltaTime;
+                distancePerFrame = speed * Time.deltaTime;
             }
             else
             {
                 // Past the maximum distance the mover jumps in one frame so that it ends up at 80%
                 // of that distance: with a gap of 14 and a maximum of 10 it moves 6 and stays 8
                 // away.
-                distantPerFrame = Vector3.Distance(_target.PositionForDrone, transform.position) - _maxDistance * PercentOfMaxDistanceAfterTeleport;
+                distancePerFrame = Vector3.Distance(_target.PositionForDrone, transform.position) - _maxDistance * FractionOfMaxDistanceAfterTeleport;
             }
 
-            this.transform.position = Vector3.MoveTowards(transform.position, target, distantPerFrame);
+            this.transform.position = Vector3.MoveTowards(transform.position, target, distancePerFrame);
         }
     }
 }
