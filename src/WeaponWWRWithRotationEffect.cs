@@ -12,7 +12,7 @@ public class WeaponWWRWithRotationEffect : WeaponWWR
     /// Heating fraction at or above which the overheat after-streak effect is chosen, 0.8 meaning
     /// 80%.
     /// </summary>
-    private const float PercentWeaponOvereatingForPlaySpecificEffect = 0.8f;
+    private const float WeaponHeatingFractionForPlaySpecificEffect = 0.8f;
     #region Параметры
 
     [Space(20)]
@@ -112,7 +112,7 @@ public class WeaponWWRWithRotationEffect : WeaponWWR
         }
         // Overheat wins only when its effect is set, heating reaches 80%, and reload is long
         // enough for its window; otherwise the normal window is checked.
-        if (_effectsAfterStreakInOverheat.VisualEffectAfterShotStreak != null && _ownerVehicle.weapons[_ownerVehicle.DefaultShellType].HeatingProgress >= PercentWeaponOvereatingForPlaySpecificEffect &&
+        if (_effectsAfterStreakInOverheat.VisualEffectAfterShotStreak != null && _ownerVehicle.weapons[_ownerVehicle.DefaultShellType].HeatingProgress >= WeaponHeatingFractionForPlaySpecificEffect &&
             _ownerVehicle.weapons[_ownerVehicle.DefaultShellType].ReloadingTimeSeconds >= _effectsAfterStreakInOverheat.MinTimeIntervalForEffectAfterShotStreakPlaying)
         {
             // Invoke by method name, so renaming PlayOverheatedEffect or PlayNormalEffect silently
