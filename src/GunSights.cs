@@ -97,7 +97,7 @@ public class Module_GunSightSJ : InterfaceModuleBase, IGunSight
 		this.Hide(EventId.BattleStart, null);
 	}
 
-	private Vector3 Move(Vector3 position)
+	private Vector3 PositionFrom3DCameraToGUI(Vector3 position)
 	{
 		// World point to the main camera's viewport, then out through the GUI camera. Zeroing z
 		// puts the result on the GUI camera's near plane instead of at the world depth.
@@ -109,7 +109,7 @@ public class Module_GunSightSJ : InterfaceModuleBase, IGunSight
 
 	public void ShowTargetGunSight(Vector3 position, float distance)
 	{
-		position = this.Move(position);
+		position = this.PositionFrom3DCameraToGUI(position);
 		// 40000 is 200 squared. A new point within 200 GUI units eases in by 10% per call. A
 		// farther one, such as a new target, is taken at once so the reticle does not sweep across
 		// the screen.
@@ -120,7 +120,7 @@ public class Module_GunSightSJ : InterfaceModuleBase, IGunSight
 	{
 		if (this.staticGunsight.activeSelf)
 		{
-			this.staticGunsight.transform.position = this.Move(position);
+			this.staticGunsight.transform.position = this.PositionFrom3DCameraToGUI(position);
 		}
 	}
 
@@ -255,7 +255,7 @@ public class Module_GunSightTW : InterfaceModuleBase, IGunSight
 		this.Hide(EventId.BattleStart, null);
 	}
 
-	private Vector3 Move(Vector3 position)
+	private Vector3 PositionFrom3DCameraToGUI(Vector3 position)
 	{
 		position = Camera.main.WorldToViewportPoint(position);
 		position.z = 0f;
@@ -273,7 +273,7 @@ public class Module_GunSightTW : InterfaceModuleBase, IGunSight
 		float scale = Mathf.Clamp(25f / distance, this.minGunsightScale, this.maxGunsightScale);
 		float spriteScale = 2f * scale;
 		this.gunsightWrapper.scale = new Vector3(spriteScale, spriteScale, 1f);
-		position = this.Move(position);
+		position = this.PositionFrom3DCameraToGUI(position);
 		// Same 200-unit snap rule as Module_GunSightSJ. Easing is by a fixed 10% per call, so it
 		// depends on frame rate.
 		this.gunsightWrapper.transform.position = (Vector3.SqrMagnitude(position - this.gunsightWrapper.transform.position) <= 40000f) ? Vector3.Lerp(this.gunsightWrapper.transform.position, position, 0.1f) : position;
@@ -609,7 +609,7 @@ public class Module_GunSightWWR : InterfaceModuleBase, IGunSight
 		// z below 0 means the point is behind the main camera. x may sit up to 10% past either
 		// edge before the root hides. y is not checked. This runs on every call, so it overrides
 		// the GunRootActive = true set just before it.
-		if (position.z < 0f || position.x < -0.1f || position.x > 1.1f)
+		if (position.z < 0f || position.x < -_CAMERA_PSEUDO_FRAME_COEFF_SIZE || position.x > 1f + _CAMERA_PSEUDO_FRAME_COEFF_SIZE)
 		{
 			this.GunRootActive = false;
 		}
